@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class DaltarixController : Singleton<DaltarixController> {
+	AndroidJavaObject _jo = null;
+	public void init()
+	{
+		if (Application.platform != RuntimePlatform.Android) return;
+		
+		using(AndroidJavaClass jc = new AndroidJavaClass("com.daltarix.services.AdModulePlugin"))
+		{
+			_jo = jc.CallStatic<AndroidJavaObject>("instance");
+		}
+		HideAd();
+	}
+
+	public void StartAnaliticsService()
+	{
+		if (Application.platform != RuntimePlatform.Android) return;
+		if (_jo != null) {_jo.Call("startAnaliticsService");}
+	}
+
+	public void ShowAd()
+	{
+		if (Application.platform != RuntimePlatform.Android) return;
+		if(!PlayerPrefs.HasKey("AdBuy") && _jo != null) 
+		{_jo.Call("showAd");}
+	}
+	
+	public void HideAd()
+	{
+
+		if (Application.platform != RuntimePlatform.Android) return;
+		if(!PlayerPrefs.HasKey("AdBuy") && _jo != null) 
+		{_jo.Call("hideAd");}
+	}
+
+	// Height Of if usage banner in Pix in currently device
+	public int getHeight()
+	{
+		float h = Screen.height;
+		int heightOfIs;
+		if(h < 800f)
+		{
+			heightOfIs = 50;
+		}
+		else if(h < 960f)
+		{
+			heightOfIs = 75;
+		}
+		else if(h < 1480f)
+		{
+			heightOfIs = 100;
+		}
+		else
+		{
+			heightOfIs = 150;
+		}
+
+		float heightScene = GameScreenConsts.HeightScene;
+		float sizeAspect = heightScene / h ;
+		return (int)((float)heightOfIs * sizeAspect);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DelayedDestroy : MonoBehaviour
+{
+    public float delay;
+
+    void Awake()
+    {
+        Destroy(gameObject, delay);
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Draws the level number from one or two digit sprites; the label moves along with them.
+/// </summary>
+public class LevelShopHeaderController : MonoBehaviour
+{
+	public UISprite firstDigit;
+	public UISprite secondDigit;
+	public UISprite label;
+	private Vector3? _firstDigitPosition;
+	private Vector3? _secondDigitPosition;
+	private Vector3? _labelPosition;
+	
+	public void init(int levelIndex)
+	{
+		// Captures the prefab's positions once, so shifts from earlier calls do not add up.
+		this.firstInit();
+		// Displays levelIndex+1. Only numbers up to 99 fit, because num2 would be 10 at 100.
+		int num = levelIndex + 1;
+		int num2 = num / 10;
+		int num3 = num % 10;
+		Vector3 vector;
+		if (num2 == 0)
+		{
+			// A single digit moves by half the digit spacing so that it is centred; the second
+			// sprite is hidden.
+			vector = (this._secondDigitPosition.Value - this._firstDigitPosition.Value) / 2f;
+			this.firstDigit.enabled = true;
+			this.secondDigit.enabled = false;
+			this.firstDigit.spriteName = num3.ToString();
+		}
+		else
+		{
+			vector = Vector3.zero;
+			this.firstDigit.enabled = true;
+			this.secondDigit.enabled = true;
+			this.firstDigit.spriteName = num2.ToString();
+			this.secondDigit.spriteName = num3.ToString();
+		}
+		this.firstDigit.transform.localPosition = this._firstDigitPosition.Value + vector;
+		this.secondDigit.transform.localPosition = this._secondDigitPosition.Value + vector;
+		this.label.transform.localPosition = this._labelPosition.Value + vector;
+	}
+	
+	/// <summary>
+	/// Runs only on the first call; after that the stored positions stay the baseline.
+	/// </summary>
+	private void firstInit()
+	{
+		if (!this._firstDigitPosition.HasValue)
+		{
+			this._firstDigitPosition = new Vector3?(this.firstDigit.transform.localPosition);
+		}
+		if (!this._secondDigitPosition.HasValue)
+		{
+			this._secondDigitPosition = new Vector3?(this.secondDigit.transform.localPosition);
+		}
+		if (!this._labelPosition.HasValue)
+		{
+			this._labelPosition = new Vector3?(this.label.transform.localPosition);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+public static class OverallUtils {
+	public static void Swap<T>(ref T obj1, ref T obj2) {
+		T temp = obj1;
+		obj1 = obj2;
+		obj2 = temp;
+	}
+
+	public static T[] SubArray<T>(this T[] data, int index, int length) {
+		T[] result = new T[length];
+		// Throws unless index plus length fits inside data.
+		Array.Copy (data, index, result, 0, length);
+		return result;
+	}
+}

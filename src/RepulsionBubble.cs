@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class RepulsionBubble  {
+    /// <summary>
+    /// Pushes the bubble away from the spring point by a tenth of their distance times force.
+    /// Example: 20 units away with force 1 moves it 2 units. The tween is reused so repeated hits
+    /// restart it instead of stacking.
+    /// </summary>
+    public void getRepulsion(Bubble bubble, Vector3 spring, float force) {
+        var tween = bubble.gameObject.GetComponent<TweenPosition>();
+        if (tween == null) {
+            tween = bubble.gameObject.AddComponent<TweenPosition>();
+        }
+        
+        tween.from = bubble.transform.localPosition;
+        tween.to = tween.from + ((tween.from - spring) / 10) * force;
+
+        tween.duration = 0.07f;
+        tween.method = UITweener.Method.EaseOut;
+
+        tween.Reset();
+        tween.enabled = true;
+        // After the outward move, the tween runs back to the start and then clears its callback,
+        // so it ends after one bounce.
+        tween.onFinished = OnTPFinishedRepulsion;
+    }
+
+    private void OnTPFinishedRepulsion(UITweener tween) {
+        var finisedTween = (TweenPosition)tween;
+        var temp = finisedTween.from;
+        finisedTween.from = finisedTween.to;
+        finisedTween.to = temp;
+        finisedTween.method = UITweener.Method.EaseIn;
+        finisedTween.Reset();
+        finisedTween.enabled = true;
+        finisedTween.onFinished = null;
+    }
+}

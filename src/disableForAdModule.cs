@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class disableForAdModule : MonoBehaviour {
+
+	void Start () {
+	}
+}
