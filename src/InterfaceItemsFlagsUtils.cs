@@ -33,7 +33,7 @@ public static class InterfaceItemsFlagsUtils
     public static bool IsSet(this InterfaceItemsFlags flags, InterfaceItemsFlags flagToTest)
     {
         // An empty mask would make every value count as set, so it is rejected instead.
-        if (flagToTest == InterfaceItemsFlags.NONE)
+        if (flagToTest == InterfaceItemsFlags.None)
             throw new ArgumentOutOfRangeException("flagToTest", "Value must not be 0");
         return (flags & flagToTest) == flagToTest;
     }

@@ -357,7 +357,7 @@ public class InterfacePopUp : AbstractPopUp
     PopUpHideEventArgs eventArgs = new PopUpHideEventArgs();
     eventArgs.popUpAnimation = PopUpShowEventArgs.PopUpAnimation.IncScaleWithAlpha;
     PopUpManager.Instance.Close("LevelPack", eventArgs);
-    _viewCameraController.scaleDown();
+    _viewCameraController.scaleDown(null);
   }
 
   public void openSettings()

@@ -6,37 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class MapperGroupTypes {
     /// <summary>
-    /// Order is kept only for readability; lookups go by enum value, so members can be added
-    /// anywhere unless values are stored elsewhere.
-    /// </summary>
-    public enum GroupTypes{
-        star,
-        lightning,
-        bat,
-        doom,
-
-        colorCyan,
-        colorYellow,
-        colorRed,
-        colorGreen,
-        colorOrange,
-        colorBlue,
-        colorPink,
-
-        prison,
-        plus,
-        toxic,
-
-        ice,
-        stone,
-        steel,
-
-        sludge,
-
-        sneekpeek
-    }
-
-    /// <summary>
     /// Every list is built fresh per key, so changing one kind's counters never alters another
     /// kind's.
     /// </summary>
