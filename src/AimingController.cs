@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BoostInfo;
-using Bubble;
+using static Bubble;
 
 public class AimingController : MonoBehaviour {
 	// get from editor	

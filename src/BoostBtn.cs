@@ -45,7 +45,7 @@ public class BoostBtn : MonoBehaviour
 
 		if (_curBoostInfo.getType() != BoostInfo.Type.EMPTY)
 		{
-			if (_curBoostInfo.getCurrency() == BoostInfo.CurrencyType.Banana)
+			if (_curBoostInfo.getCurrency() == BoostInfo.CurrencyType.Bananas)
 			{
 				sprite_currency.spriteName = "banan";
 			}

@@ -25,7 +25,7 @@ public class FacebookHandler : Singleton<FacebookHandler>
         // _StartLoading handlers run once on the first signed-in callback and are then cleared.
         this._StartLoading += new Action(AvatarsStorage.Instance.downloadAvatarsOnFiles);
         this._StartLoading += new Action(LeaderboardStorage.Instance.downloadScoresOnFiles);
-        FB.Init(new InitDelegate(callbackLogin));
+        FB.Init(() => callbackLogin());
     }
 
     public void tryLogin()

@@ -66,7 +66,7 @@ public class LevelShopBoostButton : PopUpBaseButton
 		this._labelPrice.enabled = flag;
 		if (flag)
 		{
-			if (this._boost.getCurrency() == BoostInfo.CurrencyType.Coins)
+			if (this._boost.getCurrency() == BoostInfo.CurrencyType.Bananas)
 			{
 				this._spriteCurrency.spriteName = "Level-credits-banan";
 			}

@@ -13,4 +13,9 @@ public static class OverallUtils {
 		Array.Copy (data, index, result, 0, length);
 		return result;
 	}
+
+	/// <summary> One element picked at random; throws on an empty list. </summary>
+	public static T randomElement<T>(this System.Collections.Generic.List<T> list) {
+		return list[UnityEngine.Random.Range(0, list.Count)];
+	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BELLERONet;
 using System.Collections.Generic;
 
 public class WinBoostInfo : BaseWindow 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using BELLERONet;
 using com.daltarix.madagascar;
 using com.daltarix.madagascar.flurry;
 

@@ -1,5 +1,4 @@
 using System;
-using com.daltarix.madagascar.achievements.data;
 using System.Collections.Generic;
 using UnityEngine;
 

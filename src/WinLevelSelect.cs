@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using com.daltarix.madagascar.ads;
 using com.daltarix.madagascar.charboost;
 using com.daltarix.madagascar.flurry;
-using com.daltarix.madagascar.ratem;
 using UnityEngine;
 
 /// <summary>

@@ -29,6 +29,8 @@ namespace UnityEngine
         static string pendingScene;
         static AsyncOperation pendingLoad;
         internal static bool buildingAsset;
+        /// <summary>Runs before each frame's Update (Loom waits there for its worker threads).</summary>
+        internal static Action beforeUpdate;
 
         /// <summary>Errors the game logged since the last <see cref="Reset"/>.</summary>
         public static readonly List<string> errors = new List<string>();
@@ -112,6 +114,7 @@ namespace UnityEngine
             runStarts();
             each("FixedUpdate");
             Physics.Simulate();
+            if (beforeUpdate != null) beforeUpdate();
             each("Update");
             resumeCoroutines();
             runInvokes();

@@ -12,6 +12,8 @@ namespace UnityEngine
         /// <summary>The stand-in servers by host name: each answers the request's URL and posted body.</summary>
         public static readonly Dictionary<string, Func<WWW, byte[]>> hosts = new Dictionary<string, Func<WWW, byte[]>>();
 
+        static WWW() { Servers.Hosts.register(hosts); }
+
         readonly int sentAt;
         byte[] answer;
         string failure;

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class PopUpBoostsInfoShowEventArgs : PopUpShowEventArgs
+{
+    public List<Boost> boosts;
+}

@@ -1,0 +1,4 @@
+public class PopUpCurrencyShopShowEventArgs : PopUpShowEventArgs
+{
+    public BoostInfo.CurrencyType currencyType;
+}

@@ -1,0 +1,5 @@
+public class PopUpFeaturedGoalShowEventArgs : PopUpShowEventArgs
+{
+    public ViewCameraController viewCameraController;
+    public PlayerIconController playerIconController;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Closing a pop-up.
+/// </summary>
+public class PopUpHideEventArgs : PopUpEventArgs
+{
+}

@@ -1,0 +1,5 @@
+public class PopUpInterfaceShowEventArgs : PopUpShowEventArgs
+{
+    public ViewCameraController viewCameraController;
+    public PlayerIconController playerIconController;
+}

@@ -1,0 +1,4 @@
+public class PopUpLevelPackShowEventArgs : PopUpShowEventArgs
+{
+    public int indexLevelPack;
+}

@@ -1,0 +1,4 @@
+public class PopUpLevelShopShowEventArgs : PopUpShowEventArgs
+{
+    public int indexLevel;
+}

@@ -1,0 +1,6 @@
+public class PopUpLoseMessageShowEventArgs : PopUpShowEventArgs
+{
+    public bool isWin;
+    public int score;
+    public string message;
+}

@@ -1,0 +1,4 @@
+public class PopUpTutorialMapShowEventArgs : PopUpShowEventArgs
+{
+    public int _indexLevel;
+}

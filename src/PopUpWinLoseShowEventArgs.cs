@@ -1,0 +1,5 @@
+public class PopUpWinLoseShowEventArgs : PopUpShowEventArgs
+{
+    public bool isWin;
+    public int score;
+}

@@ -1,0 +1,124 @@
+// Stand-in for the OpenIAB (OnePF) in-app billing plugin. Billing answers unpaid: init raises
+// billingSupportedEvent on a later frame, purchaseProduct records the request (OpenIAB.requests) and never credits,
+// queryInventory answers with the purchases completed but not yet consumed, and consumeProduct removes them.
+// Owned purchases are kept by the "store", in a file under Application.persistentDataPath, so they outlive a run.
+// Only a test may complete a purchase, with OpenIAB.completePurchaseForTest; nothing in the player calls it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace OnePF
+{
+    public enum OptionsVerifyMode { VERIFY_EVERYTHING, VERIFY_SKIP, VERIFY_ONLY_KNOWN }
+    public enum SearchStrategy { INSTALLER, BEST_FIT, INSTALLER_THEN_BEST_FIT }
+
+    public class Options
+    {
+        public int checkInventoryTimeoutMs;
+        public int discoveryTimeoutMs;
+        public bool checkInventory;
+        public OptionsVerifyMode verifyMode;
+        public string[] availableStoreNames;
+        public string[] prefferedStoreNames;
+        public Dictionary<string, string> storeKeys = new Dictionary<string, string>();
+        public SearchStrategy storeSearchStrategy;
+    }
+
+    public static class OpenIAB_Android
+    {
+        public const string STORE_GOOGLE = "com.google.play";
+        public const string STORE_AMAZON = "com.amazon.apps";
+    }
+
+    public static class OpenIAB_iOS
+    {
+        public const string STORE = "appstore";
+    }
+
+    public class Purchase
+    {
+        internal Purchase(string sku, string developerPayload) { Sku = sku; DeveloperPayload = developerPayload; }
+        public string Sku { get; private set; }
+        public string DeveloperPayload { get; private set; }
+    }
+
+    public class Inventory
+    {
+        readonly List<Purchase> purchases;
+        internal Inventory(List<Purchase> purchases) { this.purchases = purchases; }
+        public List<Purchase> GetAllPurchases() { return new List<Purchase>(purchases); }
+    }
+
+    /// <summary>The plugin's hidden object: its static events carry the store's answers.</summary>
+    public class OpenIABEventManager : MonoBehaviour
+    {
+        public static event Action billingSupportedEvent;
+        public static event Action<Inventory> queryInventorySucceededEvent;
+        public static event Action<Purchase> purchaseSucceededEvent;
+
+        static OpenIABEventManager instance;
+
+        /// <summary>Runs the answer on a later frame, as the store's replies arrive.</summary>
+        internal static void later(Action a)
+        {
+            if (instance == null)
+            {
+                var go = new GameObject("OpenIABEventManager");
+                DontDestroyOnLoad(go);
+                instance = go.AddComponent<OpenIABEventManager>();
+            }
+            instance.StartCoroutine(next(a));
+        }
+
+        static IEnumerator next(Action a) { yield return null; a(); }
+
+        internal static void billingSupported() { if (billingSupportedEvent != null) billingSupportedEvent(); }
+        internal static void inventory(Inventory i) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(i); }
+        internal static void purchased(Purchase p) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(p); }
+    }
+
+    public static class OpenIAB
+    {
+        /// <summary>The SKUs the game asked to buy, in order; none of them is paid.</summary>
+        public static readonly List<string> requests = new List<string>();
+
+        static string ownedFile { get { return Path.Combine(Application.persistentDataPath, "OpenIAB-owned.txt"); } }
+
+        /// <summary>The purchases completed and not consumed, as the store keeps them.</summary>
+        public static List<string> owned
+        {
+            get { return File.Exists(ownedFile) ? File.ReadAllLines(ownedFile).Where(s => s != "").ToList() : new List<string>(); }
+        }
+
+        public static void init(Options options) { OpenIABEventManager.later(OpenIABEventManager.billingSupported); }
+
+        public static void mapSku(string sku, string storeName, string storeSku) { }
+
+        public static void queryInventory(string[] inAppSkus)
+        {
+            OpenIABEventManager.later(() => OpenIABEventManager.inventory(new Inventory(owned.Select(s => new Purchase(s, "")).ToList())));
+        }
+
+        public static void purchaseProduct(string sku, string developerPayload = "") { requests.Add(sku); }
+
+        public static void consumeProduct(Purchase purchase)
+        {
+            List<string> list = owned;
+            if (list.Remove(purchase.Sku)) File.WriteAllLines(ownedFile, list);
+        }
+
+        /// <summary>
+        /// For tests only: the store completes a purchase of the SKU at once (it stays owned until consumed) and
+        /// raises purchaseSucceededEvent.
+        /// </summary>
+        public static void completePurchaseForTest(string sku)
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.AppendAllLines(ownedFile, new[] { sku });
+            OpenIABEventManager.purchased(new Purchase(sku, ""));
+        }
+    }
+}
