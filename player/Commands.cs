@@ -72,12 +72,20 @@ public class Commands
             .OrderBy(t => t.position.z).Select(t => t.gameObject).FirstOrDefault();
     }
 
+    /// <summary>
+    /// As a finger on the object would: NGUI's camera sends the click to the frontmost collider at that point, so
+    /// an object with no enabled collider cannot be tapped, and a touch block in front takes the tap.
+    /// </summary>
     void tap(string name)
     {
         GameObject go = Find(name);
         if (go == null) { output.WriteLine("no active object " + name); return; }
-        output.WriteLine("tap " + path(go.transform));
-        UICamera.Tap(go);
+        Collider own = go.GetComponent<Collider>();
+        if (own == null || !own.enabled) { output.WriteLine(path(go.transform) + " cannot be tapped"); return; }
+        Collider front = Physics.OverlapPoint(go.transform.position);
+        GameObject target = front != null ? front.gameObject : go;
+        output.WriteLine("tap " + path(target.transform));
+        UICamera.Tap(target);
         Engine.Step();
     }
 
@@ -98,11 +106,13 @@ public class Commands
             foreach (Transform t in root.GetComponentsInChildren<Transform>())
             {
                 UILabel label = t.GetComponent<UILabel>();
-                if (label != null && label.enabled) output.WriteLine(path(t) + ": \"" + label.text.Replace("\n", "\\n") + "\"");
+                if (visible(label)) output.WriteLine(path(t) + ": \"" + label.text.Replace("\n", "\\n") + "\"");
                 UISprite sprite = t.GetComponent<UISprite>();
-                if (sprite != null && sprite.enabled && sprite.spriteName != "") output.WriteLine(path(t) + ": [" + sprite.spriteName + "]");
+                if (visible(sprite) && sprite.spriteName != "") output.WriteLine(path(t) + ": [" + sprite.spriteName + "]");
             }
     }
+
+    static bool visible(UIWidget w) { return w != null && w.enabled && w.finalAlpha > 0.01f; }
 
     /// <summary>The ids of PopUpID that PopUpManager has open, lowest layer first.</summary>
     public static List<string> OpenPopUps()

@@ -9,5 +9,7 @@ public static class Scenes
     public static void Register()
     {
         Engine.RegisterScene(OverallConsts.ScenePreloader, Boot.Build);
+        Engine.RegisterScene(OverallConsts.SceneMap, MapScene.Build);
+        Engine.RegisterScene(OverallConsts.SceneGame, GameScene.Build);
     }
 }

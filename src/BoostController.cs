@@ -13,4 +13,13 @@ public static class BoostController
         LevelInfo level = GlobalDataKeeper.runtime.selectedLevel;
         return level != null && level.buyedBoosts.Exists(boost => boost.getType() == type);
     }
+
+    /// <summary> Tells the listeners that a boost was bought during the level. </summary>
+    public static void refreshBoosts()
+    {
+        if (boostsRefreshed != null)
+        {
+            boostsRefreshed();
+        }
+    }
 }

@@ -12,7 +12,8 @@ public static class GameScreenConsts
     /// <summary> Rows of touching bubbles in a hex grid: DiameterBubble * sqrt(3) / 2. </summary>
     public const float HeightBetweenBubble = 46.77f;
     public const float ScaleBubbleGrid = 0.95f;
-    public const float WidthGameFieldPhysic = (CountBubblesInString + 0.5f) * DiameterBubble * ScaleBubbleGrid;
+    /// <summary> Shots and the aiming line turn where a bubble's centre meets the centre line of the outer columns. </summary>
+    public const float WidthGameFieldPhysic = CountBubblesInString * DiameterBubble * ScaleBubbleGrid;
     public const float BubbleColliderRadius = 0.5f;
     public const float MovingBubbleColliderRadius = 0.4f;
 

@@ -266,6 +266,7 @@ public class GlobalDataKeeper : MonoBehaviour
     {
         ParticleReferantial.fictiveCreate();
         yield return new WaitForSeconds(0.6f);
+        yield return StartCoroutine(checkLevelsUpdates());
         Load();
         PlayerPrefsCorrection();
 
@@ -479,21 +480,21 @@ public class GlobalDataKeeper : MonoBehaviour
             int indForLevel = i < countLV ? i : countLV - 1;
 
             LevelInfo curLevel = new LevelInfo();
-            curLevel.num = indForLevel + 1;
+            curLevel.num = i + 1;
             curLevel.buyedBoosts = new List<Boost>();
-            curLevel.gainedStars = PlayerPrefs.GetInt("Level_" + indForLevel + "_stars", 0);
-            curLevel.playerHighScore = PlayerPrefs.GetInt("Level_" + indForLevel + "_playerHighscore", 0);
+            curLevel.gainedStars = PlayerPrefs.GetInt("Level_" + i + "_stars", 0);
+            curLevel.playerHighScore = PlayerPrefs.GetInt("Level_" + i + "_playerHighscore", 0);
             curLevel.scoreBoard = new List<HighscoreEntry>();
-            curLevel.staticInfo = Common.getLevelInfoFromXML(curLevel.num);
+            curLevel.staticInfo = Common.getLevelInfoFromXML(indForLevel + 1);
             
             for (int j = 0; j < 10; j++)
             {
                 HighscoreEntry he = new HighscoreEntry();
                 he.playerName = "NPC " + (j + 1);
                 he.score = (int)(curLevel.staticInfo.stars[2].nedeedPoints * 1.5f * (1.0f - j / 5f));
-                he.playerName = PlayerPrefs.GetString("Level_" + indForLevel +
+                he.playerName = PlayerPrefs.GetString("Level_" + i +
                                                        "highscore_" + j + "_name", he.playerName);
-                he.score = PlayerPrefs.GetInt("Level_" + indForLevel +
+                he.score = PlayerPrefs.GetInt("Level_" + i +
                                                "highscore_" + j + "_score", he.score);
                 curLevel.scoreBoard.Add(he);
             }

@@ -61,9 +61,12 @@ public class LevelShopBoostController : MonoBehaviour
 	{
 		for (int i = 0; i < this._boosts.Length; i++)
 		{
-			if (this._boosts[i].boostBuyed && this._boosts[i]._labelPrice.text != "free")
+			if (this._boosts[i].boostBuyed)
 			{
-				Singleton<CommonController>.Instance.returningCurrencyAmountForBoost(this._boosts[i].boostInfo);
+				// Unticking takes the boost out of the level's buyedBoosts as well.
+				this._boosts[i].switchTickBuying();
+				if (this._boosts[i]._labelPrice.text != "free")
+					Singleton<CommonController>.Instance.returningCurrencyAmountForBoost(this._boosts[i].boostInfo);
 			}
 		}
 	}

@@ -250,7 +250,7 @@ public class WinGoalCompleteAnimation : MonoBehaviour {
 		go.transform.localPosition = new Vector3( shift, 0, 0);
 		GoalsListItem item = go.GetComponent<GoalsListItem>();
 		item.init( goalInfo );
-		if ( goalInfo.state == GoalsSimple.GoalState.New ) {
+		if ( goalInfo.state == GoalInfo.State.New ) {
 			item.enableNew();
 		}
 		return go;

@@ -155,7 +155,7 @@ public class WinOutOf : BaseWindow
             buyGems = OpenIABHandler.buyJewel;
             offer_count_gems = purchasesInfo.gemsValues[0];
             offer_price_gems = purchasesInfo.gemsPrices[0];
-            MenuController.runtime.OpenWindow(MenuController.Window.WinOutOf, fatherWindow: true);
+            MenuController.runtime.OpenWindow(MenuController.Window.WinOutOf, popUp: true);
         }
         else
         {

@@ -59,10 +59,11 @@ public abstract class UITweener : IgnoreTimeScale
         {
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
-            enabled = false;
             if (onFinished != null) onFinished(this);
             if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
                 eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+            // Off at its end, unless a finish handler sent it back (Reset) or the other way (Play).
+            if (mStarted && (mDirection > 0 ? mFactor >= 1f : mFactor <= 0f)) enabled = false;
         }
         else Sample(mFactor, false);
     }

@@ -1,0 +1,311 @@
+// The map scene: the islands map with its own camera, the interface bar, the pop-ups opened over the map, and the
+// scene's starters (WinMapSceneStarter and MapScenePopUpHelper) on the UI root.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class MapScene
+{
+    public static void Build()
+    {
+        GameObject camera;
+        GameObject root = Ui.Root(out camera);
+        Ui.PopUpLayers(camera);
+        MapScenePopUpHelper helper = root.AddComponent<MapScenePopUpHelper>();
+        WinMapSceneStarter starter = root.AddComponent<WinMapSceneStarter>();
+        Engine.RegisterPrefab("Prefabs/Interface/PlayerAvatar", () =>
+        {
+            var avatar = new GameObject("PlayerAvatar");
+            Ui.Sprite(avatar, "bg", "icon-user-bg");
+            Ui.Add<UITexture>(avatar, "avatar");
+            return avatar;
+        });
+        GameObject goalItemPrefab = Engine.Asset(() => goalItem(null, "GoalItem").gameObject);
+
+        starter.Map = map(root);
+        helper.Interface = interfaceBar(camera, goalItemPrefab);
+        helper.LevelPack = levelPack(camera);
+        helper.LevelShop = levelShop(camera, helper.Interface);
+        helper.BoostsInfo = boostsInfo(camera);
+
+        helper.EnergyShop = popUp<EnergyShopPopUp>(camera, "EnergyShop");
+        button(helper.EnergyShop, "btnRefill", 0, -200, "EnergyShop-refill", "Refill");
+
+        helper.CurrencyShop = popUp<CurrencyShopPopUp>(camera, "CurrencyShop");
+        helper.CurrencyShop._offers = new List<CurrencyShopOfferPlate>();
+        for (int i = 1; i <= 4; i++)
+        {
+            CurrencyShopOfferPlate plate = at(Ui.Add<CurrencyShopOfferPlate>(helper.CurrencyShop.gameObject, "offer_" + i), 0, 330 - 160 * i);
+            plate._btn = at(Ui.Button<CurrencyShopButton>(plate.gameObject, "btnBuyCurrency_" + i, "CurrencyShop-buy"), 180, 0);
+            helper.CurrencyShop._offers.Add(plate);
+        }
+
+        helper.OutOf = popUp<OutOfPopUp>(camera, "OutOf");
+        button(helper.OutOf, "btnBuy", 0, -200, "OutOf-buy", "Buy");
+
+        helper.RateIt = popUp<RateItPopUp>(camera, "RateIt");
+        Ui.Label(helper.RateIt.gameObject, "message", "Enjoying the game? Rate us!");
+        button(helper.RateIt, "btnRateUs", 0, -100, "RateIt-rate", "Rate us");
+        button(helper.RateIt, "btnLater", 0, -200, "RateIt-later", "Later");
+
+        helper.NewLink = popUp<NewLinkPopUp>(camera, "NewLink");
+        button(helper.NewLink, "btnContinue", 0, -100, "NewLink-continue", "Continue");
+        helper.NewLink.btnFBLogin = button(helper.NewLink, "btnFBLogin", 0, -200, "NewLink-facebook", "Sign in");
+
+        helper.TutorialMap = popUp<TutorialMapPopUp>(camera, "TutorialMap");
+        helper.TutorialMap.prefab_arrow = Engine.Asset(() =>
+        {
+            var arrow = new GameObject("arrow");
+            Ui.Sprite(arrow, "sprite", "Tutorial-arrow").gameObject.AddComponent<TweenPosition>().style = UITweener.Style.PingPong;
+            return arrow;
+        });
+        helper.TutorialMap.spritesPlate = new[] { Ui.Sprite(helper.TutorialMap.gameObject, "plate", "Tutorial-plate") };
+        helper.TutorialMap.labelEnergy = helper.Interface.trResources.GetComponent<ResourceController>().labelEnergy;
+        helper.TutorialMap.spritesBoost = System.Array.ConvertAll(helper.LevelShop._levelShopBoostController._boosts, b => b._spriteBoost);
+        button(helper.TutorialMap, "btnNext", 0, -300, "Tutorial-next", "Next");
+
+        helper.FeaturedGoals = popUp<FeaturedGoalsPopUp>(camera, "FeaturedGoals");
+        helper.FeaturedGoals.progressKeysPlate = keys(helper.FeaturedGoals.gameObject, 250);
+        helper.FeaturedGoals.goalItem = goalItem(helper.FeaturedGoals.gameObject, "goalItem");
+        helper.FeaturedGoals.btnFeatureTry = button(helper.FeaturedGoals, "btnFeaturedTry", 0, -200, "GoalsFeatured-try", "Try it");
+
+        helper.GoalsComplete = popUp<GoalsCompletePopUp>(camera, "GoalsComplete");
+        helper.GoalsComplete.progressKeysPlate = keys(helper.GoalsComplete.gameObject, 250);
+        // setUpScale rescales the animator's parent and the clip panel above it.
+        GameObject clip = Ui.Child(helper.GoalsComplete.gameObject, "clip");
+        clip.AddComponent<UIPanel>();
+        helper.GoalsComplete.competeAnimator = Ui.Add<WinGoalCompleteAnimation>(Ui.Child(clip, "goals"), "animator");
+        helper.GoalsComplete.competeAnimator.GoalItemPrefab = goalItemPrefab;
+        helper.GoalsComplete.competeAnimator.interfaceGoalsItems = helper.Interface.goalsList.GetComponent<InterfaceGoalsItems>();
+
+        helper.GoalsReward = popUp<GoalsRewardPopUp>(camera, "GoalsReward");
+
+        starter.Setting = popUp<SettingPopUp>(camera, "Setting");
+        starter.Setting.btnSound = button(starter.Setting, "btnSound", 0, 100, "Settings-sound");
+        starter.Setting.btnAlert = button(starter.Setting, "btnAlert", 0, 0, "Settings-alert");
+        starter.Setting.labelFb = button(starter.Setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentsInChildren<UILabel>(true)[0];
+
+        helper.Bubbling = Ui.PopUp<BubblingPopUp>(camera, "Bubbling");
+        Ui.Sprite(helper.Bubbling.gameObject, "bubble", "Bubbling-bubble");
+        Ui.Label(helper.Bubbling.gameObject, "label", "Loading...");
+
+        Engine.FillBlanks(root);
+        shadowMap(starter.Map.gameObject);
+        Ui.Child(null, "NativeBackManager").AddComponent<NativeBackManager>();
+    }
+
+    /// <summary>The map, active from the start: islands, the dots between them, clouds, the head, its camera.</summary>
+    static MapPopUp map(GameObject root)
+    {
+        MapPopUp map = Ui.PopUp<MapPopUp>(root, "Map");
+        GameObject go = map.gameObject;
+        go.SetActive(true);
+        // The map's own camera, which follows the head and zooms; the UI camera and the pop-ups stay.
+        map._viewCameraController = Ui.Add<Camera>(root, "MapCamera").gameObject.AddComponent<ViewCameraController>();
+
+        map._levelPacksController = Ui.Add<LevelPacksController>(go, "levelPacks");
+        map._dotsController = Ui.Add<DotsController>(go, "dots");
+        for (int i = 0; i < OverallConsts.CountIsland; i++)
+        {
+            LevelPackButton pack = at(Ui.Button<LevelPackButton>(map._levelPacksController.gameObject, "btnLevelPack_" + (i + 1).ToString("D2"), "open"), island(i).x, island(i).y);
+            pack._spriteButton = pack.GetComponent<UISprite>();
+            pack._labelStars = Ui.Label(Ui.Child(pack.gameObject, "stars"), "label", "");
+            pack._friendsAvatars = avatars<FriendsAvatars>(pack.gameObject);
+            if (i + 1 == OverallConsts.CountIsland) continue;
+            // A dot between two islands: the path points that the head walks through, named path<i>.
+            GameObject dot = Ui.Child(map._dotsController.gameObject, "dot_" + (i + 1).ToString("D2"));
+            dot.transform.localPosition = (island(i) + island(i + 1)) / 2;
+            Vector3 third = (island(i + 1) - island(i)) / 3;
+            for (int p = 1; p <= 2; p++) Ui.Sprite(dot, "path" + p, "Map-dot").transform.localPosition = third * (p - 1.5f);
+        }
+        // One cloud over each area past the first (WinMapAreaController).
+        map._cloudsController = Ui.Add<CloundsController>(go, "clouds");
+        int[] areaStarts = { 3, 7, 10, 14 };
+        for (int i = 0; i < areaStarts.Length; i++) at(Ui.Sprite(map._cloudsController.gameObject, "cloud_" + (i + 1), "Map-cloud"), 0, island(areaStarts[i]).y);
+
+        GameObject head = Ui.Child(go, "head");
+        head.AddComponent<HeadAnimation>();
+        PlayerIconController icon = map._playerIconController = head.AddComponent<PlayerIconController>();
+        icon.fbIcon = Ui.Add<FBIcon>(head, "fbIcon");
+        icon.fbIcon.uiTexture = Ui.Add<UITexture>(icon.fbIcon.gameObject, "avatar");
+        icon.lemurIcon = Ui.Sprite(head, "lemurIcon", "Map-lemur-head").gameObject.AddComponent<LemurIcon>();
+        return map;
+    }
+
+    static Vector3 island(int i) { return new Vector3(i % 2 == 0 ? -120 : 120, -250 + 300 * i, 0); }
+
+    /// <summary>The map's zoom shadow; made after FillBlanks, which would give its tween a blank event receiver.</summary>
+    static void shadowMap(GameObject map)
+    {
+        GameObject shadow = Ui.Child(map, "shadowMap");
+        shadow.transform.localScale = new Vector3(PopUpConsts.WidthScene, PopUpConsts.HeightScene, 1);
+        shadow.AddComponent<UIPanel>().alpha = 0f;
+        shadow.AddComponent<TweenAlpha>().enabled = false;
+        shadow.AddComponent<ShadowMap>();
+        Ui.Sprite(shadow, "sprite", "shadow");
+    }
+
+    /// <summary>The bar over the map: resources, the side buttons and the goals list of a level pack.</summary>
+    static InterfacePopUp interfaceBar(GameObject camera, GameObject goalItemPrefab)
+    {
+        InterfacePopUp bar = Ui.PopUp<InterfacePopUp>(camera, "Interface");
+        GameObject go = bar.gameObject;
+        ResourceController resources = at(Ui.Add<ResourceController>(go, "resources"), 0, 460);
+        bar.trResources = resources.transform;
+        resources.labelBananas = at(Ui.Label(resources.gameObject, "bananas", ""), -220, 0);
+        resources.labelJewels = at(Ui.Label(resources.gameObject, "pearls", ""), -80, 0);
+        resources.labelEnergy = button(resources, "btnEnergy", 120, 0, "Map-energy", "").GetComponentsInChildren<UILabel>(true)[0];
+        // The timer's parent is shown only while energy is not full.
+        resources.labelTimer = Ui.Label(at(Ui.Child(resources.gameObject, "timer"), 120, -40), "label", "");
+
+        bar.btnsParent = Ui.Child(go, "buttons").transform;
+        GameObject buttons = bar.btnsParent.gameObject;
+        bar.btnFb = at(Ui.Button<InterfaceButton>(buttons, "btnFb", "Map-facebook", "Sign in"), -230, -300);
+        bar.btnGoals = at(Ui.Button<InterfaceButton>(buttons, "btnGoals", "Map-goals", "Goals"), -230, -420);
+        bar.btnStub = at(Ui.Button<InterfaceButton>(buttons, "btnStub", "Map-stub"), -230, -180);
+        bar.btnTapJoy = at(Ui.Button<InterfaceButton>(buttons, "btnTapJoy", "Map-offers", "Free pearls"), 230, -300);
+        bar.btnSetting = at(Ui.Button<InterfaceButton>(buttons, "btnSetting", "Map-settings", "Settings"), 230, -420);
+        bar.btnZoom = at(Ui.Button<InterfaceButton>(buttons, "btnZoom", "Map-zoom", "Map"), 230, -180);
+
+        // The goals list: items and its roll button go under its first child, which rolls up and down.
+        bar.goalsList = at(Ui.Add<InterfaceGoalsList>(go, "goalsList"), 0, -330);
+        GameObject list = bar.goalsList.gameObject;
+        list.AddComponent<UIPanel>();
+        list.AddComponent<InterfaceGoalsItems>().GoalItemPrefab = goalItemPrefab;
+        list.AddComponent<InterfaceGoalsListAlpha>();
+        list.AddComponent<InterfaceGoalsListPosition>();
+        bar.goalsList.btnGoalsListClose = at(Ui.Button<PopUpBaseButton>(Ui.Child(list, "items"), "btnGoalsListClose", "Map-goals-arrow"), 0, 120);
+        return bar;
+    }
+
+    static LevelPackPopUp levelPack(GameObject camera)
+    {
+        LevelPackPopUp pack = popUp<LevelPackPopUp>(camera, "LevelPack");
+        pack._levelsController = Ui.Add<LevelsController>(pack.gameObject, "levels");
+        for (int i = 0; i < OverallConsts.CountLevelsInPack; i++)
+        {
+            LevelButton level = at(Ui.Button<LevelButton>(pack._levelsController.gameObject, "btnLevel_" + (i + 1).ToString("D2"), "lvl_locked"), -150 + 150 * (i % 3), 250 - 130 * (i / 3));
+            level._spriteButton = level.GetComponent<UISprite>();
+            level._labelLevel = Ui.Label(level.gameObject, "label", "");
+            level._starsPlate = Ui.Add<LevelPackStarsPlate>(level.gameObject, "stars");
+            level._starsPlate._stars = new UISprite[3];
+            for (int s = 0; s < 3; s++) level._starsPlate._stars[s] = at(Ui.Sprite(level._starsPlate.gameObject, "star" + (s + 1), ""), -30 + 30 * s, -40);
+            level._friendsAvatars = avatars<FriendsAvatarInLevelPack>(level.gameObject);
+        }
+        return pack;
+    }
+
+    static LevelShopPopUp levelShop(GameObject camera, InterfacePopUp bar)
+    {
+        LevelShopPopUp shop = popUp<LevelShopPopUp>(camera, "LevelShop");
+        GameObject go = shop.gameObject;
+        LevelShopHeaderController header = shop._levelShopHeaderController = at(Ui.Add<LevelShopHeaderController>(go, "header"), 0, 380);
+        header.label = at(Ui.Sprite(header.gameObject, "label", "Level-header"), -60, 0);
+        header.firstDigit = at(Ui.Sprite(header.gameObject, "firstDigit", ""), 40, 0);
+        header.secondDigit = at(Ui.Sprite(header.gameObject, "secondDigit", ""), 80, 0);
+
+        shop._levelShopStarsController = at(Ui.Add<LevelShopStarsController>(go, "stars"), 0, 290);
+        shop._levelShopStarsController._spritesStars = new UISprite[3];
+        for (int s = 0; s < 3; s++) shop._levelShopStarsController._spritesStars[s] = at(Ui.Sprite(shop._levelShopStarsController.gameObject, "star" + (s + 1), ""), -80 + 80 * s, 0);
+
+        LevelShopBoostController boosts = shop._levelShopBoostController = Ui.Add<LevelShopBoostController>(go, "boosts");
+        boosts._boostInfoButton = button(shop, "btnInfo", 230, 180, "Level-info");
+        boosts._boosts = new LevelShopBoostButton[3];
+        for (int i = 0; i < 3; i++)
+        {
+            LevelShopBoostButton slot = boosts._boosts[i] = at(Ui.Button<LevelShopBoostButton>(boosts.gameObject, "btnBoost_" + (i + 1), "Level-boost-slot"), -160 + 160 * i, 100);
+            slot._spriteBoost = Ui.Sprite(slot.gameObject, "boost", "");
+            slot._spriteCheckmark = Ui.Sprite(slot.gameObject, "checkmark", "Level-checkmark");
+            slot._spriteCurrency = at(Ui.Sprite(slot.gameObject, "currency", ""), -20, -50);
+            slot._labelPrice = at(Ui.Label(slot.gameObject, "price", ""), 20, -50);
+        }
+
+        // The scoreboard: its first collider is the swipe area, its avatars row a clipped panel.
+        LevelShopScoreboardController board = shop._levelShopScoreboardController = Ui.Add<LevelShopScoreboardController>(go, "scoreboard");
+        Ui.Child(board.gameObject, "swipe").AddComponent<BoxCollider>().size = new Vector3(PopUpConsts.WidthScene, 100, 1);
+        board.ojParentAvatars = Ui.Child(board.gameObject, "avatars");
+        board.ojParentAvatars.AddComponent<UIPanel>();
+        shop._levelShopScoreboardAlpha = board.ojParentAvatars.AddComponent<LevelShopScoreboardAlpha>();
+        shop._levelShopScoreboardAlpha.interfaceGoalsList = bar.goalsList;
+        shop._levelShopScoreboardScale = board.ojParentAvatars.AddComponent<LevelShopScoreboardScale>();
+        board.prefabBorder = Engine.Asset(() => new GameObject("border"));
+        board.prefabAvatar = Engine.Asset(() =>
+        {
+            LeaderBoard_Avatar avatar = Ui.Add<LeaderBoard_Avatar>(null, "avatar");
+            avatar.picture = Ui.Sprite(avatar.gameObject, "picture", "");
+            avatar.score = at(Ui.Label(avatar.gameObject, "score", ""), 0, -60);
+            avatar.nameLabel = at(Ui.Label(avatar.gameObject, "name", ""), 0, 60);
+            return avatar.gameObject;
+        });
+
+        PopUpBaseButton play = button(shop, "btnPlay", 0, -250, "Level-play", "Play");
+        shop._spriteEnergyOnButton = at(Ui.Sprite(play.gameObject, "energy", "Level-energy"), -60, 0);
+        // Playing flies an energy from the bar's counter to the one on the play button.
+        shop._levelShopAnimationController = Ui.Add<LevelShopAnimationController>(go, "energyAnimation");
+        shop._levelShopAnimationController._prefabEnergy = Engine.Asset(() => Ui.Sprite(null, "energy", "Level-energy").gameObject);
+        shop._levelShopAnimationController._spriteEnergyStart = bar.trResources.GetComponent<ResourceController>().labelEnergy.transform.parent;
+        shop._levelShopAnimationController._spriteEnergyEnd = shop._spriteEnergyOnButton.transform;
+        return shop;
+    }
+
+    static BoostsInfoPopUp boostsInfo(GameObject camera)
+    {
+        BoostsInfoPopUp info = popUp<BoostsInfoPopUp>(camera, "BoostsInfo");
+        info.pref_boostInfoPanel = Engine.Asset(() =>
+        {
+            BoostInfoPanel panel = Ui.Add<BoostInfoPanel>(null, "boostInfo");
+            panel.icon = at(Ui.Sprite(panel.gameObject, "icon", ""), -180, 0);
+            panel.name = at(Ui.Label(panel.gameObject, "name", ""), 0, 40);
+            panel.description = Ui.Label(panel.gameObject, "description", "");
+            return panel.gameObject;
+        });
+        return info;
+    }
+
+    /// <summary>A goal in a list (GoalsListItem): description, reward in keys, the "new" mark.</summary>
+    static GoalsListItem goalItem(GameObject parent, string name)
+    {
+        GoalsListItem item = Ui.Add<GoalsListItem>(parent, name);
+        item.labelDescription = Ui.Label(item.gameObject, "description", "");
+        item.spriteKey = at(Ui.Sprite(item.gameObject, "key", "GoalsFeatured-Key"), 200, 0);
+        item.labelReward = at(Ui.Label(item.gameObject, "reward", ""), 240, 0);
+        item.markNew = Ui.Sprite(item.gameObject, "new", "Goals-new").gameObject;
+        return item;
+    }
+
+    /// <summary>The five key slots towards the treasure chest.</summary>
+    static ProgressKeyPlate keys(GameObject parent, float y)
+    {
+        ProgressKeyPlate plate = at(Ui.Add<ProgressKeyPlate>(parent, "keys"), 0, y);
+        for (int i = 0; i < 5; i++) plate.keys.Add(at(Ui.Sprite(plate.gameObject, "key" + (i + 1), "GoalsFeatured-EmptyKey"), -160 + 80 * i, 0));
+        return plate;
+    }
+
+    /// <summary>Friends' avatars over an island or a level: slots "1".."3", each with an "avatar" texture.</summary>
+    static T avatars<T>(GameObject parent) where T : Component
+    {
+        GameObject go = Ui.Child(parent, "friends");
+        for (int i = 1; i <= 3; i++) Ui.Add<UITexture>(Ui.Child(go, i.ToString()), "avatar");
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>A pop-up with its close button.</summary>
+    static T popUp<T>(GameObject camera, string name) where T : AbstractPopUp
+    {
+        T popUp = Ui.PopUp<T>(camera, name);
+        button(popUp, "btnClose", 230, 400, "btnClose");
+        return popUp;
+    }
+
+    static PopUpBaseButton button(Component popUp, string name, float x, float y, string sprite, string text = null)
+    {
+        return at(Ui.Button<PopUpBaseButton>(popUp.gameObject, name, sprite, text), x, y);
+    }
+
+    static T at<T>(T c, float x, float y) where T : Component
+    {
+        c.transform.localPosition = new Vector3(x, y, 0);
+        return c;
+    }
+
+    static GameObject at(GameObject go, float x, float y) { return at(go.transform, x, y).gameObject; }
+}

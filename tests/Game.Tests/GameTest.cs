@@ -1,0 +1,67 @@
+// What every test starts from: a fresh data folder, a fresh engine and fresh game-wide singletons, then the
+// player's own start (its scene builders) where a test asks for it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter output = new StringWriter();
+    protected Commands player;
+
+    protected GameTest()
+    {
+        Debug.sink = (type, text) => { };
+        // The game's plain C# singletons (EventDispatcher, PopUpManager, the Facebook storages) live as long as
+        // the process, as on a device; each test is a new start of the game.
+        foreach (Type type in typeof(GlobalDataKeeper).Assembly.GetTypes())
+        {
+            FieldInfo field = type.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+            if (field != null && !type.IsGenericTypeDefinition && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
+        }
+        Facebook.LocalAccount.scores.Clear();
+        Servers.StatServer.players.Clear();
+        Servers.LevelServer.folder = null;
+        Engine.Reset(data);
+    }
+
+    /// <summary>Starts the game as the player does, on this test's data folder.</summary>
+    protected void Start(Settings settings = null)
+    {
+        settings = settings ?? new Settings();
+        settings.dataFolder = data;
+        GameHost.Start(settings);
+        player = new Commands(output);
+    }
+
+    /// <summary>Runs player commands, one a line; returns what they printed.</summary>
+    protected string Run(params string[] lines)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string line in lines) player.Run(line);
+        return output.ToString();
+    }
+
+    /// <summary>An int that PlayerPrefs saved to the data folder.</summary>
+    protected int SavedPref(string key)
+    {
+        var saved = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+        return saved[key].GetInt32();
+    }
+
+    protected static string[] OpenPopUps() { return Commands.OpenPopUps().ToArray(); }
+
+    public void Dispose()
+    {
+        Engine.Reset(data);
+        try { Directory.Delete(data, true); } catch (IOException) { }
+    }
+}
