@@ -163,10 +163,13 @@ public class FBHandlerMe
             System.Collections.Generic.Dictionary<string, int[]> playerScore;
             System.Collections.Generic.Dictionary<string, int[]> playerGoals;
             JSONParsers.ParsingPlayerInfo(jsonString, out playerScore, out playerGoals);
-            // Anything other than exactly one player entry ends here with no callback. The handler
-            // then stays in Downloads and ignores later load requests.
+            // Without exactly one entry for the player (none on a first sign-in), local progress is
+            // kept and uploaded.
             if (playerScore.Count != 1)
+            {
+                this.choiseLocalScore();
                 return;
+            }
             int[] numArray = new int[OverallConsts.CountLevels];
             string id = this._FBHandlerMe._meInfo.id;
             for (int index = 0; index < OverallConsts.CountLevels; ++index)

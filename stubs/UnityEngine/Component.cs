@@ -64,7 +64,9 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             var routine = Engine.call(this, methodName, value) as IEnumerator;
-            return routine == null ? null : StartCoroutine(routine);
+            Coroutine c = routine == null ? null : StartCoroutine(routine);
+            if (c != null) c.state.methodName = methodName;
+            return c;
         }
 
         public void StopCoroutine(IEnumerator routine) { Engine.stopCoroutines(this, c => c.routine == routine); }
