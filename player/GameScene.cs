@@ -1,136 +1,170 @@
+// The game scene: the field (grid, lemur, bird, queue) in a world of its own under its own camera, the screen's
+// buttons and labels under the UI camera, and the scene's pop-ups under its starter, which inits them.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class GameScene
 {
-    const float S = 20f / 1024f;
-    public static GameObject fieldCam;
-
-    static T comp<T>(GameObject parent, string name, Vector3 pos) where T : Component
-    {
-        GameObject go = Ui.Child(parent, name);
-        go.transform.localPosition = pos;
-        return go.AddComponent<T>();
-    }
-
-    static BoxCollider box(GameObject parent, string name, string layer, Vector3 pos, Vector3 size)
-    {
-        GameObject go = Ui.Child(parent, name);
-        go.layer = LayerMask.NameToLayer(layer);
-        go.transform.localPosition = pos;
-        BoxCollider c = go.AddComponent<BoxCollider>();
-        c.size = size;
-        return c;
-    }
-
-    static UISprite star(GameObject p, string n) { UISprite s = Ui.Sprite(p, n, ""); s.gameObject.AddComponent<TweenScale>().enabled = false; return s; }
-
     public static void Build()
     {
         GameObject camera;
         GameObject root = Ui.Root(out camera);
+        camera.tag = "Untagged";
         Ui.PopUpLayers(camera);
-        GameObject starterGo = Ui.Child(root, "GameSceneStarter");
-        GameSceneStarter starter = starterGo.AddComponent<GameSceneStarter>();
-        root.AddComponent<MenuController>();
+        GameSceneStarter starter = Ui.Add<GameSceneStarter>(root, "GameSceneStarter");
+        popUps(starter);
 
-        starter.Pause = Ui.PopUp<PausePopUp>(starterGo, "Pause");
-        starter.WinLose = Ui.PopUp<WinLosePopUp>(starterGo, "WinLose");
-        starter.WinLose.sprite_stars = new[] { star(starter.WinLose.gameObject, "s1"), star(starter.WinLose.gameObject, "s2"), star(starter.WinLose.gameObject, "s3") };
-        Ui.Button<PopUpBaseButton>(starter.WinLose.gameObject, "btnClose", "x");
-        starter.WinLose.btnNext = Ui.Button<PopUpBaseButton>(starter.WinLose.gameObject, "btnNext", "n");
-        starter.WinLose.btnRepeat = Ui.Button<PopUpBaseButton>(starter.WinLose.gameObject, "btnRepeat", "r");
-        starter.WinLose.btnRepeat.transform.localPosition = new Vector3(-200, -200, 0);
-        starter.WinLose.btnNext.transform.localPosition = new Vector3(200, -200, 0);
-        starter.OutOfBubbles = Ui.PopUp<OutOfBubblesPopUp>(starterGo, "OutOfBubbles");
-        Ui.Button<PopUpBaseButton>(starter.OutOfBubbles.gameObject, "btnBuy", "buy");
-        Ui.Button<PopUpBaseButton>(starter.OutOfBubbles.gameObject, "btnClose", "x");
-        starter.LoseMessage = Ui.PopUp<LoseMessagePopUp>(starterGo, "LoseMessage");
-        starter.Bubbling = Ui.PopUp<BubblingPopUp>(starterGo, "Bubbling");
-
-        // The game field: its own world, 20 units high, seen by its own camera.
+        // The field in UI units, 20 world units a screen high (shots fly 18 a second), away from the UI's world.
         GameObject field = Ui.Child(null, "Field");
         field.transform.position = new Vector3(100, 0, 0);
-        field.transform.localScale = new Vector3(S, S, S);
-        fieldCam = Ui.Child(null, "FieldCamera");
-        fieldCam.transform.position = new Vector3(100, 0, -10);
-        Camera fc = fieldCam.AddComponent<Camera>();
-        fc.orthographicSize = 10f;
+        field.transform.localScale = Vector3.one * (20f / 1024f);
+        Camera fieldCamera = Ui.Add<Camera>(field, "Camera");
+        fieldCamera.orthographicSize = 10f;
+        fieldCamera.tag = "MainCamera";
 
-        GameObject common = Ui.Child(field, "CommonParent");
-        GameObject grid = Ui.Child(common, "Grid");
-        BubblesGridController gridController = grid.AddComponent<BubblesGridController>();
-        gridController._collider = grid.AddComponent<BoxCollider>();
-        gridController._collider.size = new Vector3(1000, 2000, 1);
-        gridController._collider.enabled = false;
-        box(grid, "Roof", "Roof", new Vector3(0, 84, 0), new Vector3(700, 60, 1));
-        GameObject bottom = Ui.Child(common, "BottomObjects");
-        GridScroller scroller = field.AddComponent<GridScroller>();
-        scroller.CommonParent = common; scroller.GridObject = grid; scroller.BottomObjects = bottom;
+        GridScroller scroller = starter.gridScroller = field.AddComponent<GridScroller>();
+        scroller.CommonParent = Ui.Child(field, "CommonParent");
+        BubblesGridController grid = starter.gridController = Ui.Add<BubblesGridController>(scroller.CommonParent, "Grid");
+        scroller.GridObject = grid.gameObject;
+        scroller.BottomObjects = Ui.Child(scroller.CommonParent, "BottomObjects");
+        // Blocks the field while a level ends; on the grid's own (Default) layer.
+        grid._collider = grid.gameObject.AddComponent<BoxCollider>();
+        grid._collider.size = new Vector3(PopUpConsts.WidthScene, PopUpConsts.HeightScene, 1);
+        grid._collider.enabled = false;
+        box(grid.gameObject, "Roof", "Roof", 0, 104, 1000, 100);
 
-        LemurController lemur = comp<LemurController>(bottom, "Lemur", Vector3.zero);
-        IdleVisual idle = comp<IdleVisual>(lemur.gameObject, "Idle", Vector3.zero);
-        lemur.idleVisual = idle;
-        idle.lemureSprite = Ui.Sprite(idle.gameObject, "lemur", "lemur_idle");
+        // The lemur at the aiming point once the grid has scrolled down; shots leave from 60 above its centre.
+        LemurController lemur = starter.lemurController = Ui.Add<LemurController>(scroller.BottomObjects, "Lemur");
+        IdleVisual idle = lemur.idleVisual = Ui.Add<IdleVisual>(lemur.gameObject, "idle");
         idle.gameObject.AddComponent<UIPanel>();
-        idle.hands = Ui.Child(idle.gameObject, "hands");
-        idle.hands.AddComponent<TweenPosition>().enabled = false;
-        lemur.winVisual = Ui.Sprite(lemur.gameObject, "win", "lemur_win").gameObject;
-        lemur.loseVisual = Ui.Sprite(lemur.gameObject, "lose", "lemur_lose").gameObject;
-        AimingController aiming = comp<AimingController>(lemur.gameObject, "Aiming", Vector3.zero);
-        aiming.camera = fc;
-        GameObject shotStart = Ui.Child(lemur.gameObject, "ShotStart");
-        shotStart.transform.localPosition = new Vector3(0, 60, 0);
+        idle.lemureSprite = Ui.Sprite(idle.gameObject, "lemur", "Game-lemur");
+        idle.hands = Ui.Add<TweenPosition>(idle.gameObject, "hands").gameObject;
+        lemur.winVisual = Ui.Sprite(lemur.gameObject, "win", "Game-lemur-win").gameObject;
+        lemur.winVisual.SetActive(false);
+        lemur.loseVisual = Ui.Sprite(lemur.gameObject, "lose", "Game-lemur-lose").gameObject;
+        lemur.loseVisual.SetActive(false);
+        TouchController touch = starter.touchController = starter.gameObject.AddComponent<TouchController>();
+        touch.aimingController = Ui.Add<AimingController>(lemur.gameObject, "aiming");
+        touch.aimingController.camera = fieldCamera;
+        touch.shotStart = at(Ui.Child(lemur.gameObject, "shotStart").transform, 0, 60);
+        starter.queueBubbles = Ui.Add<QueueBubbles>(lemur.gameObject, "queue");
+        BirdController bird = starter.birdController = at(Ui.Add<BirdController>(scroller.BottomObjects, "Bird"), -200, 0);
 
-        BirdController bird = comp<BirdController>(bottom, "Bird", new Vector3(-200, 0, 0));
-        bird.labelCount = Ui.Label(bird.gameObject, "count", "");
-        bird.labelDelta = Ui.Label(bird.gameObject, "delta", "");
-        QueueBubbles queue = comp<QueueBubbles>(bottom, "Queue", Vector3.zero);
-        queue.current = Ui.Sprite(queue.gameObject, "current", "");
-        queue.next = Ui.Sprite(queue.gameObject, "next", "");
+        Transform falling = field.AddComponent<GameObjectStorages>().FallingBubblesParent = Ui.Child(field, "FallingBubbles").transform;
+        box(falling.gameObject, "leftWallsCollider", "Walls", -320, 0, 40, 3000);
+        box(falling.gameObject, "rightWallsCollider", "Walls", 320, 0, 40, 3000);
+        box(falling.gameObject, "FallingDestroyer", "FallingDestroyer", 0, -700, 2000, 100);
+        field.AddComponent<PrefabsStorage>().AimDot = Engine.Asset(() => Ui.Sprite(null, "AimDot", "").gameObject);
 
-        GameObject falling = Ui.Child(field, "FallingBubbles");
-        GameObjectStorages storages = field.AddComponent<GameObjectStorages>();
-        storages.FallingBubblesParent = falling.transform;
-        box(falling, "leftWallsCollider", "Walls", new Vector3(-320, 0, 0), new Vector3(40, 3000, 1));
-        box(falling, "rightWallsCollider", "Walls", new Vector3(320, 0, 0), new Vector3(40, 3000, 1));
-        box(falling, "FallingDestroyer", "FallingDestroyer", new Vector3(0, -700, 0), new Vector3(2000, 100, 1));
-        PrefabsStorage prefabs = field.AddComponent<PrefabsStorage>();
-        prefabs.AimDot = Engine.Asset(() => { var d = new GameObject("AimDot"); d.AddComponent<UISprite>(); return d; });
-
-        ScoreController score = root.AddComponent<ScoreController>();
-        score.labelScore = Ui.Label(root, "score", "");
-        root.AddComponent<GoalsController>();
-        GoalsReminderController reminder = root.AddComponent<GoalsReminderController>();
-        reminder.reminder = comp<GoalsReminder>(root, "GoalsReminder", Vector3.zero);
-        reminder.reminder.labelGoal = Ui.Label(reminder.reminder.gameObject, "goal", "");
-        reminder.reminder.labelProgress = Ui.Label(reminder.reminder.gameObject, "progress", "");
-        starter.Pause.goalsReminder = reminder.reminder;
-        ScoreStriker striker = root.AddComponent<ScoreStriker>();
-        striker.label = Ui.Label(root, "strike", "");
-        UndoController undo = root.AddComponent<UndoController>();
-        TouchController touch = root.AddComponent<TouchController>();
-        touch.aimingController = aiming; touch.shotStart = shotStart.transform;
-
-        Wheel wheel = Ui.Button<Wheel>(root, "btnWheel", "wheel");
-        wheel.transform.localPosition = new Vector3(250, -450, 0);
+        // The screen over the field: score, strike, goal reminder, the pause button and the boost wheel.
+        GameObject hud = Ui.Child(camera, "Hud");
+        at(Ui.Add<ScoreController>(hud, "score"), 0, 470);
+        starter.scoreStriker = Ui.Add<ScoreStriker>(hud, "strike");
+        starter.goalsReminderController = Ui.Add<GoalsReminderController>(hud, "goals");
+        GoalsReminder reminder = starter.goalsReminderController.reminder = starter.Pause.goalsReminder = at(Ui.Add<GoalsReminder>(hud, "GoalsReminder"), 0, 300);
+        reminder.gameObject.AddComponent<UIPanel>();
+        reminder.gameObject.SetActive(false);
+        GameObject pause = at(Ui.Button<pauseButton>(hud, "btnPause", "Game-pause"), 230, 460).gameObject;
+        Wheel wheel = starter.wheel = at(Ui.Button<Wheel>(hud, "btnWheel", "Game-wheel"), 230, -440);
+        bird.buttons = new[] { pause, wheel.gameObject };
         wheel.touchController = touch;
-        wheel.slots = new GameObject[3];
-        for (int i = 0; i < 3; i++) { wheel.slots[i] = Ui.Button<Transform>(wheel.gameObject, "slot" + i, "").gameObject; wheel.slots[i].transform.localPosition = new Vector3(0, 80 * (i + 1), 0); }
-        IngameBoostPopup popup = comp<IngameBoostPopup>(root, "IngameBoostPopup", Vector3.zero);
-        popup.gameObject.SetActive(false);
-        wheel.boostPopup = popup;
-        GameObject pause = Ui.Button<pauseButton>(root, "btnPause", "pause").gameObject;
-        pause.transform.localPosition = new Vector3(300, 480, 0);
-        bird.buttons = new[] { wheel.gameObject, pause };
+        wheel.slots = new GameObject[10];
+        for (int i = 0; i < wheel.slots.Length; i++) wheel.slots[i] = at(Ui.Button<Transform>(wheel.gameObject, "slot_" + (i + 1), ""), 0, 80 * (i + 1)).gameObject;
+        wheel.boostPopup = boostPopup(hud);
 
-        starter.gridController = gridController; starter.gridScroller = scroller; starter.lemurController = lemur;
-        starter.birdController = bird; starter.queueBubbles = queue; starter.scoreStriker = striker; starter.undoController = undo;
-        starter.goalsReminderController = reminder; starter.touchController = touch; starter.wheel = wheel;
-        starter.OutOfBubbles.labelTimer = Ui.Label(starter.OutOfBubbles.gameObject, "timer", "");
-        starter.LoseMessage.labelMessage = Ui.Label(starter.LoseMessage.gameObject, "message", "");
-        starter.WinLose.animationScore = Ui.Label(starter.WinLose.gameObject, "score", "").gameObject.AddComponent<WinLoseLabelAnimation>();
-        starter.WinLose.animationBananas = Ui.Label(starter.WinLose.gameObject, "bananas", "").gameObject.AddComponent<WinLoseLabelAnimation>();
-        Engine.FillBlanks(starter.WinLose.gameObject);
-        Engine.FillBlanks(popup.gameObject);
+        starter.undoController = starter.gameObject.AddComponent<UndoController>();
+        starter.gameObject.AddComponent<GoalsController>();
+        starter.gameObject.AddComponent<MenuController>();
+        Engine.FillBlanks(field);
+        Engine.FillBlanks(hud);
+        foreach (AbstractPopUp popUp in starter.GetComponentsInChildren<AbstractPopUp>(true)) Engine.FillBlanks(popUp.gameObject);
+        Ui.Child(null, "NativeBackManager").AddComponent<NativeBackManager>();
+    }
+
+    /// <summary>The pop-ups the game scene opens (no EnergyShop: nothing here opens it).</summary>
+    static void popUps(GameSceneStarter starter)
+    {
+        GameObject go = starter.gameObject;
+        starter.Pause = popUp<PausePopUp>(go, "Pause");
+        button(starter.Pause, "btnReplay", 0, 100, "Pause-replay", "Replay");
+        button(starter.Pause, "btnMap", 0, 0, "Pause-map", "Map");
+        button(starter.Pause, "btnSetting", 0, -100, "Pause-settings", "Settings");
+
+        WinLosePopUp winLose = starter.WinLose = popUp<WinLosePopUp>(go, "WinLose");
+        winLose.sprite_stars = new UISprite[3];
+        for (int s = 0; s < 3; s++)
+        {
+            winLose.sprite_stars[s] = at(Ui.Sprite(winLose.gameObject, "star" + (s + 1), ""), -120 + 120 * s, 250);
+            winLose.sprite_stars[s].gameObject.AddComponent<TweenScale>().enabled = false;
+        }
+        winLose.animationScore = at(Ui.Label(winLose.gameObject, "score", ""), 0, 100).gameObject.AddComponent<WinLoseLabelAnimation>();
+        winLose.animationBananas = at(Ui.Label(winLose.gameObject, "bananas", ""), 0, 0).gameObject.AddComponent<WinLoseLabelAnimation>();
+        winLose.btnRepeat = button(winLose, "btnRepeat", -150, -250, "WinLose-repeat", "Repeat");
+        winLose.btnNext = button(winLose, "btnNext", 150, -250, "WinLose-next", "Next");
+
+        starter.OutOfBubbles = popUp<OutOfBubblesPopUp>(go, "OutOfBubbles");
+        button(starter.OutOfBubbles, "btnBuy", 0, -200, "OutOfBubbles-buy", "+" + GameScreenConsts.CountExtraBubble);
+        starter.LoseMessage = popUp<LoseMessagePopUp>(go, "LoseMessage");
+
+        starter.CurrencyShop = popUp<CurrencyShopPopUp>(go, "CurrencyShop");
+        starter.CurrencyShop._offers = new List<CurrencyShopOfferPlate>();
+        for (int i = 1; i <= 4; i++)
+        {
+            CurrencyShopOfferPlate plate = at(Ui.Add<CurrencyShopOfferPlate>(starter.CurrencyShop.gameObject, "offer_" + i), 0, 330 - 160 * i);
+            plate._btn = at(Ui.Button<CurrencyShopButton>(plate.gameObject, "btnBuyCurrency_" + i, "CurrencyShop-buy"), 180, 0);
+            starter.CurrencyShop._offers.Add(plate);
+        }
+        starter.OutOf = popUp<OutOfPopUp>(go, "OutOf");
+        button(starter.OutOf, "btnBuy", 0, -200, "OutOf-buy", "Buy");
+
+        SettingPopUp setting = starter.Setting = popUp<SettingPopUp>(go, "Setting");
+        setting.btnSound = button(setting, "btnSound", 0, 100, "Settings-sound");
+        setting.btnAlert = button(setting, "btnAlert", 0, 0, "Settings-alert");
+        setting.labelFb = button(setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentInChildren<UILabel>();
+
+        starter.Bubbling = Ui.PopUp<BubblingPopUp>(go, "Bubbling");
+        Ui.Sprite(starter.Bubbling.gameObject, "bubble", "Bubbling-bubble");
+        Ui.Label(starter.Bubbling.gameObject, "label", "Loading...");
+    }
+
+    /// <summary>The wheel's offer of one boost, inactive until a slot is chosen; its buttons message it.</summary>
+    static IngameBoostPopup boostPopup(GameObject hud)
+    {
+        IngameBoostPopup popup = Ui.Add<IngameBoostPopup>(hud, "IngameBoostPopup");
+        popup.gameObject.SetActive(false);
+        string[,] buttons = { { "btnBuy", "BuyButtonClicked", "Buy" }, { "btnAdd", "btnAddClick", "+" }, { "btnClose", "ClosePopUp", null } };
+        for (int i = 0; i < 3; i++)
+        {
+            UIButtonMessage message = at(Ui.Button<UIButtonMessage>(popup.gameObject, buttons[i, 0], "Ingame-" + buttons[i, 0], buttons[i, 2]), -150 + 150 * i, -150);
+            message.target = popup.gameObject;
+            message.functionName = buttons[i, 1];
+        }
+        return popup;
+    }
+
+    /// <summary>A pop-up with its close button.</summary>
+    static T popUp<T>(GameObject parent, string name) where T : AbstractPopUp
+    {
+        T popUp = Ui.PopUp<T>(parent, name);
+        button(popUp, "btnClose", 230, 400, "btnClose");
+        return popUp;
+    }
+
+    static PopUpBaseButton button(Component popUp, string name, float x, float y, string sprite, string text = null)
+    {
+        return at(Ui.Button<PopUpBaseButton>(popUp.gameObject, name, sprite, text), x, y);
+    }
+
+    static void box(GameObject parent, string name, string layer, float x, float y, float width, float height)
+    {
+        BoxCollider box = at(Ui.Add<BoxCollider>(parent, name), x, y);
+        box.gameObject.layer = LayerMask.NameToLayer(layer);
+        box.size = new Vector3(width, height, 1);
+    }
+
+    static T at<T>(T c, float x, float y) where T : Component
+    {
+        c.transform.localPosition = new Vector3(x, y, 0);
+        return c;
     }
 }

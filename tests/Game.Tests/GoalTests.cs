@@ -24,4 +24,37 @@ public class GoalTests : GameTest
         Assert.Equal(new[] { 3 }, reloaded.getAllCompletedGoals().Select(g => g.level));
         Assert.Contains(reloaded.getOnPackOpen(0), g => g.level == 4);
     }
+
+    [Fact]
+    public void AGoalMetInALevelIsAcceptedOnTheMapForItsKeysAndOpensTheNextGoal()
+    {
+        PlayerPrefs.SetInt("levelToPlay", 6);
+        PlayerPrefs.SetInt("GoalsProgress_Pack0_Chain0", 1);
+        PlayerPrefs.Save();
+        Start();
+        Run("wait 3");
+        Assert.Contains("GoalsComplete", OpenPopUps());
+
+        Run("tap btnClose", "wait 3");
+        Assert.Equal(1, GlobalDataKeeper.runtime.availableKeys);
+        Assert.Contains(GlobalDataKeeper.runtime.globalGoalsController.getOnPackOpen(0), g => g.level == 3);
+    }
+
+    [Fact]
+    public void TheFifthKeyOpensTheChestWhoseRewardAddsBananasGemsAndEnergy()
+    {
+        PlayerPrefs.SetInt("levelToPlay", 6);
+        PlayerPrefs.SetInt("GoalsProgress_Pack0_Chain0", 1);
+        PlayerPrefs.SetInt("availableKeys", 4);
+        PlayerPrefs.SetInt("energy", 2);
+        PlayerPrefs.Save();
+        Start();
+        Run("wait 3", "tap btnClose", "wait 8");
+
+        Assert.Contains("GoalsReward", OpenPopUps());
+        Assert.Equal(0, GlobalDataKeeper.runtime.availableKeys);
+        Assert.Equal(1000, GlobalDataKeeper.runtime.bananas);
+        Assert.Equal(30, GlobalDataKeeper.runtime.gems);
+        Assert.Equal(5, GlobalDataKeeper.runtime.energy);
+    }
 }
