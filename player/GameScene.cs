@@ -9,8 +9,9 @@ public static class GameScene
     {
         GameObject camera;
         GameObject root = Ui.Root(out camera);
-        camera.tag = "Untagged";
+        camera.tag = "Untagged"; // Camera.main is the field's: score labels keep inside it
         Ui.PopUpLayers(camera);
+        // The starter's object holds the pop-ups (it inits its children) and the controllers with no place on screen.
         GameSceneStarter starter = Ui.Add<GameSceneStarter>(root, "GameSceneStarter");
         popUps(starter);
 
@@ -51,13 +52,15 @@ public static class GameScene
         BirdController bird = starter.birdController = at(Ui.Add<BirdController>(scroller.BottomObjects, "Bird"), -200, 0);
 
         Transform falling = field.AddComponent<GameObjectStorages>().FallingBubblesParent = Ui.Child(field, "FallingBubbles").transform;
-        box(falling.gameObject, "leftWallsCollider", "Walls", -320, 0, 40, 3000);
-        box(falling.gameObject, "rightWallsCollider", "Walls", 320, 0, 40, 3000);
+        box(falling.gameObject, "leftWallsCollider", "Walls", -308, 0, 40, 3000);
+        box(falling.gameObject, "rightWallsCollider", "Walls", 308, 0, 40, 3000);
         box(falling.gameObject, "FallingDestroyer", "FallingDestroyer", 0, -700, 2000, 100);
         field.AddComponent<PrefabsStorage>().AimDot = Engine.Asset(() => Ui.Sprite(null, "AimDot", "").gameObject);
 
         // The screen over the field: score, strike, goal reminder, the pause button and the boost wheel.
+        // Behind the first pop-up layer's touch block (z 20), as the pop-ups open over it.
         GameObject hud = Ui.Child(camera, "Hud");
+        hud.transform.localPosition = new Vector3(0, 0, 30);
         at(Ui.Add<ScoreController>(hud, "score"), 0, 470);
         starter.scoreStriker = Ui.Add<ScoreStriker>(hud, "strike");
         starter.goalsReminderController = Ui.Add<GoalsReminderController>(hud, "goals");
@@ -75,6 +78,7 @@ public static class GameScene
         starter.undoController = starter.gameObject.AddComponent<UndoController>();
         starter.gameObject.AddComponent<GoalsController>();
         starter.gameObject.AddComponent<MenuController>();
+        // Not on the starter, which would get blank pop-ups for its null fields.
         Engine.FillBlanks(field);
         Engine.FillBlanks(hud);
         foreach (AbstractPopUp popUp in starter.GetComponentsInChildren<AbstractPopUp>(true)) Engine.FillBlanks(popUp.gameObject);

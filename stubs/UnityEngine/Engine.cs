@@ -159,6 +159,8 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour c in root.GetComponentsInChildren<MonoBehaviour>(true))
             {
+                // The stand-ins' own optional references (a tween's eventReceiver…) stay unset, as in a scene.
+                if (c.GetType().Assembly == typeof(Engine).Assembly) continue;
                 foreach (FieldInfo f in serializedFields(c.GetType()))
                 {
                     Type t = f.FieldType;
