@@ -1,4 +1,5 @@
 // Goals, keys and the treasure chest (J13).
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -56,5 +57,25 @@ public class GoalTests : GameTest
         Assert.Equal(1000, GlobalDataKeeper.runtime.bananas);
         Assert.Equal(30, GlobalDataKeeper.runtime.gems);
         Assert.Equal(5, GlobalDataKeeper.runtime.energy);
+    }
+
+    [Fact]
+    public void InALevelOnlyPoppedBubblesOfTheGoalsKindCountTowardIt()
+    {
+        PlayerPrefs.SetInt("levelToPlay", 2);
+        PlayerPrefs.Save();
+        Start();
+        Run("wait 4");
+        Assert.Equal(OverallConsts.SceneGame, Application.loadedLevelName);
+        LevelGoal goal = GoalsController.runtime.getGoal();
+        Assert.Equal("Plus", goal.info.kind);
+
+        var bubbles = Object.FindObjectsOfType(typeof(Bubble)).Cast<Bubble>().ToList();
+        var plus = bubbles.Where(b => b.getType() >= BubbleTypes.PlusCyan && b.getType() <= BubbleTypes.PlusPink).ToList();
+        var plain = bubbles.Where(b => b.getType() == BubbleTypes.Cyan).ToList();
+        goal.destroyBubblesEvent(plain, plus.Take(1).ToList(), new List<BubbleTypes>(), null);
+        Assert.False(GoalsController.runtime.goalIsComplete());
+        goal.destroyBubblesEvent(new List<Bubble>(), new List<Bubble>(), new List<BubbleTypes> { BubbleTypes.PlusRed }, null);
+        Assert.True(GoalsController.runtime.goalIsComplete());
     }
 }
