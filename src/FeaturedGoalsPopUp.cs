@@ -92,13 +92,14 @@ public class FeaturedGoalsPopUp : AbstractPopUp
                 firstReward = goal.reward;
             }
 
-            // A lower reward restarts the candidate list; equal rewards are added to it. With
-            // rewards 5, 3, 3 the list ends as the two goals of 3.
+            // A lower reward restarts the candidate list; equal rewards are added to it, higher ones
+            // skipped. With rewards 5, 3, 3 the list ends as the two goals of 3.
             if (goal.reward < firstReward)
             {
                 firstReward = goal.reward;
                 firstGoals.Clear();
             }
+            else if (goal.reward > firstReward) continue;
 
             firstGoals.Add(goal);
         }

@@ -78,4 +78,17 @@ public class GoalTests : GameTest
         goal.destroyBubblesEvent(new List<Bubble>(), new List<Bubble>(), new List<BubbleTypes> { BubbleTypes.PlusRed }, null);
         Assert.True(GoalsController.runtime.goalIsComplete());
     }
+
+    [Fact]
+    public void TheFeaturedGoalIsAnOpenGoalWithTheLowestReward()
+    {
+        PlayerPrefs.SetInt("levelToPlay", 12);
+        PlayerPrefs.SetInt("RateItShower", 0);
+        PlayerPrefs.SetInt("GoalsProgress_Pack0_Chain0", 2);
+        PlayerPrefs.SetInt("GoalsProgress_Pack0_Chain1", 4);
+        PlayerPrefs.Save();
+        Start();
+        Random.InitState(4);
+        Assert.Contains("Pop 3 Ice bubbles on level 3", Run("wait 3", "tap btnGoals", "wait 2", "show FeaturedGoals"));
+    }
 }
