@@ -25,14 +25,16 @@ public static class Boot
         Ui.Sprite(starter.Bubbling.gameObject, "bubble", "Bubbling-bubble");
         Ui.Label(starter.Bubbling.gameObject, "label", "Loading...");
 
-        Ui.Child(null, "GlobalDataKeeper").AddComponent<GlobalDataKeeper>();
+        // The billing handler lives on the kept GlobalDataKeeper object: it never keeps itself.
+        GameObject keeper = Ui.Child(null, "GlobalDataKeeper");
+        keeper.AddComponent<GlobalDataKeeper>();
+        keeper.AddComponent<OpenIABHandler>();
         SoundController sound = Ui.Child(null, "SoundController").AddComponent<SoundController>();
         sound.music = clips(musics);
         sound.sound = clips(sounds);
         GameObject notifications = Ui.Child(null, "LocalNotificationHandler");
         notifications.AddComponent<PushNotificationsAndroid>();
         notifications.AddComponent<LocalNotificationHandler>();
-        Ui.Child(null, "OpenIABHandler").AddComponent<OpenIABHandler>();
         Ui.Child(null, "NativeBackManager").AddComponent<NativeBackManager>();
         particles(Ui.Child(null, "ParticleStorage").AddComponent<ParticleStorage>());
     }

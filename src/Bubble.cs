@@ -180,9 +180,10 @@ public class Bubble : MonoBehaviour
         startDestroy(ScorePop, gameObject.layer, delay, true, true, false, true);
     }
 
+    /// <summary> A removal that scores as a falling bubble does, unless quiet (an undone move). </summary>
     public void simpleDestroy(float delay, bool withEffect, bool withScoreLabel, bool quiet)
     {
-        simpleDestroy(ScorePop, gameObject.layer, delay, withEffect, withScoreLabel, quiet);
+        startDestroy(OverallConsts.ScoreSimpleDestroy, gameObject.layer, delay, withEffect, withScoreLabel, quiet, !quiet);
     }
 
     /// <summary>

@@ -88,5 +88,7 @@ public class GameSceneStarter : MonoBehaviour
             EventDispatcher.Instance.RemoveEventHandler("HidePopUp" + popUp.Key, popUp.Value.hide);
         }
         FlurryHandler.Instance.endGameScene();
+        // Boosts are bought for one play; the next play buys its own.
+        GlobalDataKeeper.runtime.selectedLevel.buyedBoosts.Clear();
     }
 }

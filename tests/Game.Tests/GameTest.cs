@@ -17,16 +17,23 @@ public abstract class GameTest : IDisposable
     protected readonly StringWriter output = new StringWriter();
     protected Commands player;
 
+    /// <summary>
+    /// The game's static fields as a new process has them: values, and null for objects and for the plain C#
+    /// singletons (EventDispatcher, PopUpManager, the Facebook storages), which live as long as the process as on a
+    /// device. Types with a static constructor of their own are left alone: reading them would run it.
+    /// </summary>
+    static readonly List<KeyValuePair<FieldInfo, object>> firstStatics = typeof(GlobalDataKeeper).Assembly.GetTypes()
+        .Where(t => !t.IsGenericTypeDefinition && (t.TypeInitializer == null || t.Attributes.HasFlag(TypeAttributes.BeforeFieldInit)))
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string) || f.Name == "_instance" || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)))
+        .Select(f => new KeyValuePair<FieldInfo, object>(f, f.FieldType.IsValueType || f.FieldType == typeof(string) ? f.GetValue(null) : null))
+        .ToList();
+
     protected GameTest()
     {
         Debug.sink = (type, text) => { };
-        // The game's plain C# singletons (EventDispatcher, PopUpManager, the Facebook storages) live as long as
-        // the process, as on a device; each test is a new start of the game.
-        foreach (Type type in typeof(GlobalDataKeeper).Assembly.GetTypes())
-        {
-            FieldInfo field = type.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
-            if (field != null && !type.IsGenericTypeDefinition && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
-        }
+        // Each test is a new start of the game.
+        foreach (var first in firstStatics) first.Key.SetValue(null, first.Value);
         Facebook.LocalAccount.scores.Clear();
         Servers.StatServer.players.Clear();
         Servers.LevelServer.folder = null;

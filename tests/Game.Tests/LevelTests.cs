@@ -1,4 +1,6 @@
 // Levels, boosts and currency: GlobalDataKeeper.Load over the shipped level files, and paying for boosts.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -64,5 +66,30 @@ public class LevelTests : GameTest
         Assert.Equal(BoostInfo.CurrencyType.Gems, offer.currencyType);
         Assert.Equal(46, offer.offerCount);
         Assert.Equal(1, offer.offerIndex);
+    }
+
+    [Fact]
+    public void EveryShippedLevelHangsFromTheTopHasBabiesToFreeAndAFirstStarAnyWinReaches()
+    {
+        int[] prisons = { 8, 10, 13, 16, 17, 18, 19, 20, 21, 22 };
+        for (int num = 1; num <= Common.getXMLLevelsCount(); num++)
+        {
+            LevelStaticInfo level = Common.getLevelInfoFromXML(num);
+            var held = new HashSet<Vector2>();
+            var reach = new Queue<Vector2>();
+            for (int j = 0; j < level.width; j++) if (level.bubblesField[0][j] != -1) reach.Enqueue(new Vector2(0, j));
+            while (reach.Count > 0)
+            {
+                Vector2 cell = reach.Dequeue();
+                if (cell.x >= level.height || level.bubblesField[(int)cell.x][(int)cell.y] == -1 || !held.Add(cell)) continue;
+                foreach (Vector2 next in BubbleUtils.getNeighborsCoordinates((int)cell.x, (int)cell.y)) reach.Enqueue(next);
+            }
+            var cells = level.bubblesField.SelectMany(row => row).Where(type => type != -1).ToList();
+            Assert.Equal(cells.Count, held.Count);
+            int babies = cells.Count(type => prisons.Contains(type));
+            Assert.True(babies > 0, "level " + num);
+            // A win pops every caged baby at least, 10 points each.
+            Assert.True(level.stars[0].nedeedPoints <= 10 * babies, "level " + num);
+        }
     }
 }

@@ -164,7 +164,7 @@ namespace com.daltarix.madagascar.inapps
                         PlayerPrefs.SetInt("bananas",GlobalDataKeeper.runtime.bananas);
                         PlayerPrefs.Save();
                         OpenIAB.consumeProduct(purchase);
-                        return;
+                        break;
                     }
                     else if (purchase.Sku == sku2)
                     {
@@ -173,7 +173,7 @@ namespace com.daltarix.madagascar.inapps
                         PlayerPrefs.SetInt("gems",GlobalDataKeeper.runtime.gems);
                         PlayerPrefs.Save();
                         OpenIAB.consumeProduct(purchase);
-                        return;
+                        break;
                     }
                 }
 
