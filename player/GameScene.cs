@@ -30,9 +30,10 @@ public static class GameScene
         scroller.BottomObjects = Ui.Child(scroller.CommonParent, "BottomObjects");
         // Blocks the field while a level ends; on the grid's own (Default) layer.
         grid._collider = grid.gameObject.AddComponent<BoxCollider>();
-        grid._collider.size = new Vector3(PopUpConsts.WidthScene, PopUpConsts.HeightScene, 1);
+        grid._collider.size = new Vector3(PopUpConsts.WidthScene, PopUpConsts.HeightScene, 1) / GameScreenConsts.ScaleBubbleGrid;
         grid._collider.enabled = false;
-        box(grid.gameObject, "Roof", "Roof", 0, 104, 1000, 100);
+        // In grid units: from the top of row 0's bubbles up, wider than the grid.
+        box(grid.gameObject, "Roof", "Roof", 0, GameScreenConsts.DiameterBubble / 2 + 50, 2000, 100);
 
         // The lemur at the aiming point once the grid has scrolled down; shots leave from 60 above its centre.
         LemurController lemur = starter.lemurController = Ui.Add<LemurController>(scroller.BottomObjects, "Lemur");

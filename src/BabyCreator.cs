@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class BabyCreator : MonoBehaviour
 {
-    private const float Size = 54f;
+    /// <summary> A grid bubble's size on screen. </summary>
+    private const float Size = GameScreenConsts.DiameterBubble * GameScreenConsts.ScaleBubbleGrid;
     private const float FallTime = 1.2f;
 
     private static BabyCreator _runtime;

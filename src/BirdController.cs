@@ -106,7 +106,7 @@ public class BirdController : MonoBehaviour
         {
             Bubble bubble = _bubbleCreator.createBubble(GlobalDataKeeper.runtime.selectedLevel.staticInfo.colors.randomElement());
             bubble.transform.parent = parent;
-            bubble.transform.localScale = new Vector3(scale, scale, 1f);
+            bubble.transform.localScale = new Vector3(scale, scale, 1f) * GameScreenConsts.ScaleBubbleGrid;
             Vector3 start = parent.InverseTransformPoint(transform.position);
             bubble.transform.localPosition = new Vector3(start.x, start.y, 0f);
             bubble.changeLayer("Falling");

@@ -7,13 +7,14 @@ public static class GameScreenConsts
 {
     /// <summary> Bubbles in a grid row; BubblePosition centres column 5. </summary>
     public const int CountBubblesInString = 11;
-    /// <summary> Rows are offset by half a bubble (27), so a bubble is 54 wide. </summary>
-    public const float DiameterBubble = 54f;
+    /// <summary> Column spacing: BubblePosition offsets rows by 54 (±27), which BubbleUtils' neighbours make half a bubble. </summary>
+    public const float DiameterBubble = 108f;
     /// <summary> Rows of touching bubbles in a hex grid: DiameterBubble * sqrt(3) / 2. </summary>
-    public const float HeightBetweenBubble = 46.77f;
-    public const float ScaleBubbleGrid = 0.95f;
-    /// <summary> Shots and the aiming line turn where a bubble's centre meets the centre line of the outer columns. </summary>
-    public const float WidthGameFieldPhysic = CountBubblesInString * DiameterBubble * ScaleBubbleGrid;
+    public const float HeightBetweenBubble = DiameterBubble * 0.8660254f;
+    /// <summary> A row and its half-bubble offset (11.5 bubbles) fit the narrowest scene, 576 wide. </summary>
+    public const float ScaleBubbleGrid = 0.46f;
+    /// <summary> Shots and the aiming line turn where a bubble's centre meets the centre line of the outer columns (±5.25 bubbles). </summary>
+    public const float WidthGameFieldPhysic = (CountBubblesInString - 0.5f) * DiameterBubble * ScaleBubbleGrid;
     public const float BubbleColliderRadius = 0.5f;
     public const float MovingBubbleColliderRadius = 0.4f;
 
