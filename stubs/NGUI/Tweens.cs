@@ -21,9 +21,6 @@ public abstract class UITweener : IgnoreTimeScale
     bool mStarted;
     float mStartTime, mFactor, mDirection = 1f;
 
-    /// <summary>Progress from 0 (from) to 1 (to), before easing.</summary>
-    public float tweenFactor { get { return mFactor; } }
-
     public void Play(bool forward)
     {
         mDirection = forward ? 1f : -1f;
@@ -37,8 +34,6 @@ public abstract class UITweener : IgnoreTimeScale
         mFactor = mDirection < 0 ? 1f : 0f;
         Sample(mFactor, false);
     }
-
-    public void Toggle() { Play(mDirection < 0); }
 
     void Update()
     {

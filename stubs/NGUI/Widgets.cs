@@ -86,13 +86,11 @@ public class UIPanel : MonoBehaviour
 
 public class UIRoot : MonoBehaviour
 {
-    public int manualHeight = 1024;
 }
 
 /// <summary>Base of the tweens and the draggable panel: time that ignores the time scale.</summary>
 public class IgnoreTimeScale : MonoBehaviour
 {
-    public float UpdateRealTimeDelta() { return Time.deltaTime; }
 }
 
 public class UIAnchor : MonoBehaviour

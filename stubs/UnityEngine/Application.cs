@@ -20,7 +20,6 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
 
         public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.loadAsync(levelName); }
-        public static void LoadLevel(string levelName) { Engine.loadAsync(levelName); }
 
         public static void OpenURL(string url)
         {
@@ -36,8 +35,6 @@ namespace UnityEngine
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.FrameTime; } }
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float realtimeSinceStartup { get { return Engine.time; } }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return Engine.frameCount; } }
     }
 
@@ -47,41 +44,22 @@ namespace UnityEngine
         public static int height { get { return 1280; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
-    }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     /// <summary>Fed by the console player: the pointer (one finger), its button, and key presses.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static bool pressed, pressedThisFrame, releasedThisFrame;
-        static bool moved;
 
         public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get; private set; }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
-        public static bool anyKeyDown { get { return down.Count > 0 || pressedThisFrame; } }
 
         public static bool GetMouseButton(int button) { return button == 0 && pressed; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && pressedThisFrame; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && releasedThisFrame; }
-
-        public static int touchCount { get { return pressed || releasedThisFrame ? 1 : 0; } }
-        public static Touch GetTouch(int index)
-        {
-            TouchPhase phase = pressedThisFrame ? TouchPhase.Began : releasedThisFrame ? TouchPhase.Ended : moved ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch { fingerId = 0, position = mousePosition, phase = phase };
-        }
 
         /// <summary>A key goes down for the next frame.</summary>
         public static void SimulateKey(KeyCode key) { down.Add(key); }
@@ -89,7 +67,6 @@ namespace UnityEngine
         /// <summary>Puts the pointer at screen pixels, pressed or not, for the next frame.</summary>
         public static void SimulatePointer(Vector2 position, bool isPressed)
         {
-            moved = (Vector2)mousePosition != position;
             mousePosition = new Vector3(position.x, position.y, 0);
             if (isPressed && !pressed) pressedThisFrame = true;
             if (!isPressed && pressed) releasedThisFrame = true;
@@ -99,7 +76,7 @@ namespace UnityEngine
         internal static void endFrame()
         {
             down.Clear();
-            pressedThisFrame = releasedThisFrame = moved = false;
+            pressedThisFrame = releasedThisFrame = false;
         }
 
         internal static void reset()
@@ -169,18 +146,12 @@ namespace UnityEngine
             object v;
             return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
         public static string GetString(string key, string defaultValue = "")
         {
             object v;
             return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value ?? ""; }
     }
 

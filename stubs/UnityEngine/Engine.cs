@@ -59,7 +59,6 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
         /// <summary>Registers a prefab that Resources.Load finds by path; it is built on first use.</summary>
         public static void RegisterPrefab(string path, Func<GameObject> build) { prefabBuilders[path] = build; }
@@ -407,11 +406,6 @@ namespace UnityEngine
         {
             foreach (InvokeEntry e in invokes)
                 if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
-        }
-
-        internal static bool isInvoking(MonoBehaviour owner, string name)
-        {
-            return invokes.Any(e => !e.cancelled && e.owner == (object)owner && e.name == name);
         }
 
         static void runInvokes()

@@ -63,8 +63,6 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return _transform;
-            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(req.type) == null) AddComponent(req.type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
@@ -111,20 +109,10 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>()) Engine.send(m, methodName, value);
-        }
-
         public Animation animation { get { return GetComponent<Animation>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-
-        public static GameObject Find(string name)
-        {
-            return Engine.liveObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-        }
     }
 }

@@ -89,12 +89,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type type;
-        public RequireComponent(Type type) { this.type = type; }
-    }
-
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -102,7 +102,6 @@ namespace UnityEngine
     {
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
         public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
