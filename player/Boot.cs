@@ -18,8 +18,8 @@ public static class Boot
         starter.SplashMenu = Ui.PopUp<SplashMenuPopUp>(camera, "SplashMenu");
         GameObject splash = starter.SplashMenu.gameObject;
         Ui.Add<UITexture>(splash, "background").gameObject.AddComponent<SplashTexture>();
-        Ui.Button<PopUpBaseButton>(splash, "btnPlay", "Splash-play", "Play").transform.localPosition = new Vector3(0, -200, 0);
-        Ui.Button<PopUpBaseButton>(splash, "btnSignIn", "Splash-facebook", "Sign in").transform.localPosition = new Vector3(0, -300, 0);
+        Ui.Button(starter.SplashMenu, "btnPlay", 0, -200, "Splash-play", "Play");
+        Ui.Button(starter.SplashMenu, "btnSignIn", 0, -300, "Splash-facebook", "Sign in");
 
         starter.Bubbling = Ui.PopUp<BubblingPopUp>(camera, "Bubbling");
         Ui.Sprite(starter.Bubbling.gameObject, "bubble", "Bubbling-bubble");

@@ -48,9 +48,9 @@ public static class GameScene
         TouchController touch = starter.touchController = starter.gameObject.AddComponent<TouchController>();
         touch.aimingController = Ui.Add<AimingController>(lemur.gameObject, "aiming");
         touch.aimingController.camera = fieldCamera;
-        touch.shotStart = at(Ui.Child(lemur.gameObject, "shotStart").transform, 0, 60);
+        touch.shotStart = Ui.At(Ui.Child(lemur.gameObject, "shotStart").transform, 0, 60);
         starter.queueBubbles = Ui.Add<QueueBubbles>(lemur.gameObject, "queue");
-        BirdController bird = starter.birdController = at(Ui.Add<BirdController>(scroller.BottomObjects, "Bird"), -200, 0);
+        BirdController bird = starter.birdController = Ui.At(Ui.Add<BirdController>(scroller.BottomObjects, "Bird"), -200, 0);
 
         Transform falling = field.AddComponent<GameObjectStorages>().FallingBubblesParent = Ui.Child(field, "FallingBubbles").transform;
         box(falling.gameObject, "leftWallsCollider", "Walls", -308, 0, 40, 3000);
@@ -62,18 +62,18 @@ public static class GameScene
         // Behind the first pop-up layer's touch block (z 20), as the pop-ups open over it.
         GameObject hud = Ui.Child(camera, "Hud");
         hud.transform.localPosition = new Vector3(0, 0, 30);
-        at(Ui.Add<ScoreController>(hud, "score"), 0, 470);
+        Ui.At(Ui.Add<ScoreController>(hud, "score"), 0, 470);
         starter.scoreStriker = Ui.Add<ScoreStriker>(hud, "strike");
         starter.goalsReminderController = Ui.Add<GoalsReminderController>(hud, "goals");
-        GoalsReminder reminder = starter.goalsReminderController.reminder = starter.Pause.goalsReminder = at(Ui.Add<GoalsReminder>(hud, "GoalsReminder"), 0, 300);
+        GoalsReminder reminder = starter.goalsReminderController.reminder = starter.Pause.goalsReminder = Ui.At(Ui.Add<GoalsReminder>(hud, "GoalsReminder"), 0, 300);
         reminder.gameObject.AddComponent<UIPanel>();
         reminder.gameObject.SetActive(false);
-        GameObject pause = at(Ui.Button<pauseButton>(hud, "btnPause", "Game-pause"), 230, 460).gameObject;
-        Wheel wheel = starter.wheel = at(Ui.Button<Wheel>(hud, "btnWheel", "Game-wheel"), 230, -440);
+        GameObject pause = Ui.At(Ui.Button<pauseButton>(hud, "btnPause", "Game-pause"), 230, 460).gameObject;
+        Wheel wheel = starter.wheel = Ui.At(Ui.Button<Wheel>(hud, "btnWheel", "Game-wheel"), 230, -440);
         bird.buttons = new[] { pause, wheel.gameObject };
         wheel.touchController = touch;
         wheel.slots = new GameObject[10];
-        for (int i = 0; i < wheel.slots.Length; i++) wheel.slots[i] = at(Ui.Button<Transform>(wheel.gameObject, "slot_" + (i + 1), ""), 0, 80 * (i + 1)).gameObject;
+        for (int i = 0; i < wheel.slots.Length; i++) wheel.slots[i] = Ui.At(Ui.Button<Transform>(wheel.gameObject, "slot_" + (i + 1), ""), 0, 80 * (i + 1)).gameObject;
         wheel.boostPopup = boostPopup(hud);
 
         starter.undoController = starter.gameObject.AddComponent<UndoController>();
@@ -90,42 +90,34 @@ public static class GameScene
     static void popUps(GameSceneStarter starter)
     {
         GameObject go = starter.gameObject;
-        starter.Pause = popUp<PausePopUp>(go, "Pause");
-        button(starter.Pause, "btnReplay", 0, 100, "Pause-replay", "Replay");
-        button(starter.Pause, "btnMap", 0, 0, "Pause-map", "Map");
-        button(starter.Pause, "btnSetting", 0, -100, "Pause-settings", "Settings");
+        starter.Pause = Ui.ClosablePopUp<PausePopUp>(go, "Pause");
+        Ui.Button(starter.Pause, "btnReplay", 0, 100, "Pause-replay", "Replay");
+        Ui.Button(starter.Pause, "btnMap", 0, 0, "Pause-map", "Map");
+        Ui.Button(starter.Pause, "btnSetting", 0, -100, "Pause-settings", "Settings");
 
-        WinLosePopUp winLose = starter.WinLose = popUp<WinLosePopUp>(go, "WinLose");
+        WinLosePopUp winLose = starter.WinLose = Ui.ClosablePopUp<WinLosePopUp>(go, "WinLose");
         winLose.sprite_stars = new UISprite[3];
         for (int s = 0; s < 3; s++)
         {
-            winLose.sprite_stars[s] = at(Ui.Sprite(winLose.gameObject, "star" + (s + 1), ""), -120 + 120 * s, 250);
+            winLose.sprite_stars[s] = Ui.At(Ui.Sprite(winLose.gameObject, "star" + (s + 1), ""), -120 + 120 * s, 250);
             winLose.sprite_stars[s].gameObject.AddComponent<TweenScale>().enabled = false;
         }
-        winLose.animationScore = at(Ui.Label(winLose.gameObject, "score", ""), 0, 100).gameObject.AddComponent<WinLoseLabelAnimation>();
-        winLose.animationBananas = at(Ui.Label(winLose.gameObject, "bananas", ""), 0, 0).gameObject.AddComponent<WinLoseLabelAnimation>();
-        winLose.btnRepeat = button(winLose, "btnRepeat", -150, -250, "WinLose-repeat", "Repeat");
-        winLose.btnNext = button(winLose, "btnNext", 150, -250, "WinLose-next", "Next");
+        winLose.animationScore = Ui.At(Ui.Label(winLose.gameObject, "score", ""), 0, 100).gameObject.AddComponent<WinLoseLabelAnimation>();
+        winLose.animationBananas = Ui.At(Ui.Label(winLose.gameObject, "bananas", ""), 0, 0).gameObject.AddComponent<WinLoseLabelAnimation>();
+        winLose.btnRepeat = Ui.Button(winLose, "btnRepeat", -150, -250, "WinLose-repeat", "Repeat");
+        winLose.btnNext = Ui.Button(winLose, "btnNext", 150, -250, "WinLose-next", "Next");
 
-        starter.OutOfBubbles = popUp<OutOfBubblesPopUp>(go, "OutOfBubbles");
-        button(starter.OutOfBubbles, "btnBuy", 0, -200, "OutOfBubbles-buy", "+" + GameScreenConsts.CountExtraBubble);
-        starter.LoseMessage = popUp<LoseMessagePopUp>(go, "LoseMessage");
+        starter.OutOfBubbles = Ui.ClosablePopUp<OutOfBubblesPopUp>(go, "OutOfBubbles");
+        Ui.Button(starter.OutOfBubbles, "btnBuy", 0, -200, "OutOfBubbles-buy", "+" + GameScreenConsts.CountExtraBubble);
+        starter.LoseMessage = Ui.ClosablePopUp<LoseMessagePopUp>(go, "LoseMessage");
 
-        starter.CurrencyShop = popUp<CurrencyShopPopUp>(go, "CurrencyShop");
-        starter.CurrencyShop._offers = new List<CurrencyShopOfferPlate>();
-        for (int i = 1; i <= 4; i++)
-        {
-            CurrencyShopOfferPlate plate = at(Ui.Add<CurrencyShopOfferPlate>(starter.CurrencyShop.gameObject, "offer_" + i), 0, 330 - 160 * i);
-            plate._btn = at(Ui.Button<CurrencyShopButton>(plate.gameObject, "btnBuyCurrency_" + i, "CurrencyShop-buy"), 180, 0);
-            starter.CurrencyShop._offers.Add(plate);
-        }
-        starter.OutOf = popUp<OutOfPopUp>(go, "OutOf");
-        button(starter.OutOf, "btnBuy", 0, -200, "OutOf-buy", "Buy");
+        starter.CurrencyShop = Ui.CurrencyShop(go);
+        starter.OutOf = Ui.OutOf(go);
 
-        SettingPopUp setting = starter.Setting = popUp<SettingPopUp>(go, "Setting");
-        setting.btnSound = button(setting, "btnSound", 0, 100, "Settings-sound");
-        setting.btnAlert = button(setting, "btnAlert", 0, 0, "Settings-alert");
-        setting.labelFb = button(setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentInChildren<UILabel>();
+        SettingPopUp setting = starter.Setting = Ui.ClosablePopUp<SettingPopUp>(go, "Setting");
+        setting.btnSound = Ui.Button(setting, "btnSound", 0, 100, "Settings-sound");
+        setting.btnAlert = Ui.Button(setting, "btnAlert", 0, 0, "Settings-alert");
+        setting.labelFb = Ui.Button(setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentInChildren<UILabel>();
 
         starter.Bubbling = Ui.PopUp<BubblingPopUp>(go, "Bubbling");
         Ui.Sprite(starter.Bubbling.gameObject, "bubble", "Bubbling-bubble");
@@ -140,7 +132,7 @@ public static class GameScene
         string[,] buttons = { { "btnBuy", "BuyButtonClicked", "Buy" }, { "btnAdd", "btnAddClick", "+" }, { "btnClose", "ClosePopUp", null } };
         for (int i = 0; i < 3; i++)
         {
-            UIButtonMessage message = at(Ui.Button<UIButtonMessage>(popup.gameObject, buttons[i, 0], "Ingame-" + buttons[i, 0], buttons[i, 2]), -150 + 150 * i, -150);
+            UIButtonMessage message = Ui.At(Ui.Button<UIButtonMessage>(popup.gameObject, buttons[i, 0], "Ingame-" + buttons[i, 0], buttons[i, 2]), -150 + 150 * i, -150);
             message.target = popup.gameObject;
             message.functionName = buttons[i, 1];
         }
@@ -148,28 +140,11 @@ public static class GameScene
     }
 
     /// <summary>A pop-up with its close button.</summary>
-    static T popUp<T>(GameObject parent, string name) where T : AbstractPopUp
-    {
-        T popUp = Ui.PopUp<T>(parent, name);
-        button(popUp, "btnClose", 230, 400, "btnClose");
-        return popUp;
-    }
-
-    static PopUpBaseButton button(Component popUp, string name, float x, float y, string sprite, string text = null)
-    {
-        return at(Ui.Button<PopUpBaseButton>(popUp.gameObject, name, sprite, text), x, y);
-    }
 
     static void box(GameObject parent, string name, string layer, float x, float y, float width, float height)
     {
-        BoxCollider box = at(Ui.Add<BoxCollider>(parent, name), x, y);
+        BoxCollider box = Ui.At(Ui.Add<BoxCollider>(parent, name), x, y);
         box.gameObject.layer = LayerMask.NameToLayer(layer);
         box.size = new Vector3(width, height, 1);
-    }
-
-    static T at<T>(T c, float x, float y) where T : Component
-    {
-        c.transform.localPosition = new Vector3(x, y, 0);
-        return c;
     }
 }

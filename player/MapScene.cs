@@ -27,31 +27,23 @@ public static class MapScene
         helper.LevelShop = levelShop(camera, helper.Interface);
         helper.BoostsInfo = boostsInfo(camera);
 
-        helper.EnergyShop = popUp<EnergyShopPopUp>(camera, "EnergyShop");
-        button(helper.EnergyShop, "btnRefill", 0, -200, "EnergyShop-refill", "Refill");
+        helper.EnergyShop = Ui.ClosablePopUp<EnergyShopPopUp>(camera, "EnergyShop");
+        Ui.Button(helper.EnergyShop, "btnRefill", 0, -200, "EnergyShop-refill", "Refill");
 
-        helper.CurrencyShop = popUp<CurrencyShopPopUp>(camera, "CurrencyShop");
-        helper.CurrencyShop._offers = new List<CurrencyShopOfferPlate>();
-        for (int i = 1; i <= 4; i++)
-        {
-            CurrencyShopOfferPlate plate = at(Ui.Add<CurrencyShopOfferPlate>(helper.CurrencyShop.gameObject, "offer_" + i), 0, 330 - 160 * i);
-            plate._btn = at(Ui.Button<CurrencyShopButton>(plate.gameObject, "btnBuyCurrency_" + i, "CurrencyShop-buy"), 180, 0);
-            helper.CurrencyShop._offers.Add(plate);
-        }
+        helper.CurrencyShop = Ui.CurrencyShop(camera);
 
-        helper.OutOf = popUp<OutOfPopUp>(camera, "OutOf");
-        button(helper.OutOf, "btnBuy", 0, -200, "OutOf-buy", "Buy");
+        helper.OutOf = Ui.OutOf(camera);
 
-        helper.RateIt = popUp<RateItPopUp>(camera, "RateIt");
+        helper.RateIt = Ui.ClosablePopUp<RateItPopUp>(camera, "RateIt");
         Ui.Label(helper.RateIt.gameObject, "message", "Enjoying the game? Rate us!");
-        button(helper.RateIt, "btnRateUs", 0, -100, "RateIt-rate", "Rate us");
-        button(helper.RateIt, "btnLater", 0, -200, "RateIt-later", "Later");
+        Ui.Button(helper.RateIt, "btnRateUs", 0, -100, "RateIt-rate", "Rate us");
+        Ui.Button(helper.RateIt, "btnLater", 0, -200, "RateIt-later", "Later");
 
-        helper.NewLink = popUp<NewLinkPopUp>(camera, "NewLink");
-        button(helper.NewLink, "btnContinue", 0, -100, "NewLink-continue", "Continue");
-        helper.NewLink.btnFBLogin = button(helper.NewLink, "btnFBLogin", 0, -200, "NewLink-facebook", "Sign in");
+        helper.NewLink = Ui.ClosablePopUp<NewLinkPopUp>(camera, "NewLink");
+        Ui.Button(helper.NewLink, "btnContinue", 0, -100, "NewLink-continue", "Continue");
+        helper.NewLink.btnFBLogin = Ui.Button(helper.NewLink, "btnFBLogin", 0, -200, "NewLink-facebook", "Sign in");
 
-        helper.TutorialMap = popUp<TutorialMapPopUp>(camera, "TutorialMap");
+        helper.TutorialMap = Ui.ClosablePopUp<TutorialMapPopUp>(camera, "TutorialMap");
         helper.TutorialMap.prefab_arrow = Engine.Asset(() =>
         {
             var arrow = new GameObject("arrow");
@@ -61,14 +53,14 @@ public static class MapScene
         helper.TutorialMap.spritesPlate = new[] { Ui.Sprite(helper.TutorialMap.gameObject, "plate", "Tutorial-plate") };
         helper.TutorialMap.labelEnergy = helper.Interface.trResources.GetComponent<ResourceController>().labelEnergy;
         helper.TutorialMap.spritesBoost = System.Array.ConvertAll(helper.LevelShop._levelShopBoostController._boosts, b => b._spriteBoost);
-        button(helper.TutorialMap, "btnNext", 0, -300, "Tutorial-next", "Next");
+        Ui.Button(helper.TutorialMap, "btnNext", 0, -300, "Tutorial-next", "Next");
 
-        helper.FeaturedGoals = popUp<FeaturedGoalsPopUp>(camera, "FeaturedGoals");
+        helper.FeaturedGoals = Ui.ClosablePopUp<FeaturedGoalsPopUp>(camera, "FeaturedGoals");
         helper.FeaturedGoals.progressKeysPlate = keys(helper.FeaturedGoals.gameObject, 250);
         helper.FeaturedGoals.goalItem = goalItem(helper.FeaturedGoals.gameObject, "goalItem");
-        helper.FeaturedGoals.btnFeatureTry = button(helper.FeaturedGoals, "btnFeaturedTry", 0, -200, "GoalsFeatured-try", "Try it");
+        helper.FeaturedGoals.btnFeatureTry = Ui.Button(helper.FeaturedGoals, "btnFeaturedTry", 0, -200, "GoalsFeatured-try", "Try it");
 
-        helper.GoalsComplete = popUp<GoalsCompletePopUp>(camera, "GoalsComplete");
+        helper.GoalsComplete = Ui.ClosablePopUp<GoalsCompletePopUp>(camera, "GoalsComplete");
         helper.GoalsComplete.progressKeysPlate = keys(helper.GoalsComplete.gameObject, 250);
         // setUpScale rescales the animator's parent and the clip panel above it.
         GameObject clip = Ui.Child(helper.GoalsComplete.gameObject, "clip");
@@ -77,12 +69,12 @@ public static class MapScene
         helper.GoalsComplete.competeAnimator.GoalItemPrefab = goalItemPrefab;
         helper.GoalsComplete.competeAnimator.interfaceGoalsItems = helper.Interface.goalsList.GetComponent<InterfaceGoalsItems>();
 
-        helper.GoalsReward = popUp<GoalsRewardPopUp>(camera, "GoalsReward");
+        helper.GoalsReward = Ui.ClosablePopUp<GoalsRewardPopUp>(camera, "GoalsReward");
 
-        starter.Setting = popUp<SettingPopUp>(camera, "Setting");
-        starter.Setting.btnSound = button(starter.Setting, "btnSound", 0, 100, "Settings-sound");
-        starter.Setting.btnAlert = button(starter.Setting, "btnAlert", 0, 0, "Settings-alert");
-        starter.Setting.labelFb = button(starter.Setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentsInChildren<UILabel>(true)[0];
+        starter.Setting = Ui.ClosablePopUp<SettingPopUp>(camera, "Setting");
+        starter.Setting.btnSound = Ui.Button(starter.Setting, "btnSound", 0, 100, "Settings-sound");
+        starter.Setting.btnAlert = Ui.Button(starter.Setting, "btnAlert", 0, 0, "Settings-alert");
+        starter.Setting.labelFb = Ui.Button(starter.Setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentsInChildren<UILabel>(true)[0];
 
         helper.Bubbling = Ui.PopUp<BubblingPopUp>(camera, "Bubbling");
         Ui.Sprite(helper.Bubbling.gameObject, "bubble", "Bubbling-bubble");
@@ -106,7 +98,7 @@ public static class MapScene
         map._dotsController = Ui.Add<DotsController>(go, "dots");
         for (int i = 0; i < OverallConsts.CountIsland; i++)
         {
-            LevelPackButton pack = at(Ui.Button<LevelPackButton>(map._levelPacksController.gameObject, "btnLevelPack_" + (i + 1).ToString("D2"), "open"), island(i).x, island(i).y);
+            LevelPackButton pack = Ui.At(Ui.Button<LevelPackButton>(map._levelPacksController.gameObject, "btnLevelPack_" + (i + 1).ToString("D2"), "open"), island(i).x, island(i).y);
             pack._spriteButton = pack.GetComponent<UISprite>();
             pack._labelStars = Ui.Label(Ui.Child(pack.gameObject, "stars"), "label", "");
             pack._friendsAvatars = avatars<FriendsAvatars>(pack.gameObject);
@@ -120,7 +112,7 @@ public static class MapScene
         // One cloud over each area past the first (WinMapAreaController).
         map._cloudsController = Ui.Add<CloundsController>(go, "clouds");
         int[] areaStarts = { 3, 7, 10, 14 };
-        for (int i = 0; i < areaStarts.Length; i++) at(Ui.Sprite(map._cloudsController.gameObject, "cloud_" + (i + 1), "Map-cloud"), 0, island(areaStarts[i]).y);
+        for (int i = 0; i < areaStarts.Length; i++) Ui.At(Ui.Sprite(map._cloudsController.gameObject, "cloud_" + (i + 1), "Map-cloud"), 0, island(areaStarts[i]).y);
 
         GameObject head = Ui.Child(go, "head");
         head.AddComponent<HeadAnimation>();
@@ -149,46 +141,46 @@ public static class MapScene
     {
         InterfacePopUp bar = Ui.PopUp<InterfacePopUp>(camera, "Interface");
         GameObject go = bar.gameObject;
-        ResourceController resources = at(Ui.Add<ResourceController>(go, "resources"), 0, 460);
+        ResourceController resources = Ui.At(Ui.Add<ResourceController>(go, "resources"), 0, 460);
         bar.trResources = resources.transform;
-        resources.labelBananas = at(Ui.Label(resources.gameObject, "bananas", ""), -220, 0);
-        resources.labelJewels = at(Ui.Label(resources.gameObject, "pearls", ""), -80, 0);
-        resources.labelEnergy = button(resources, "btnEnergy", 120, 0, "Map-energy", "").GetComponentsInChildren<UILabel>(true)[0];
+        resources.labelBananas = Ui.At(Ui.Label(resources.gameObject, "bananas", ""), -220, 0);
+        resources.labelJewels = Ui.At(Ui.Label(resources.gameObject, "pearls", ""), -80, 0);
+        resources.labelEnergy = Ui.Button(resources, "btnEnergy", 120, 0, "Map-energy", "").GetComponentsInChildren<UILabel>(true)[0];
         // The timer's parent is shown only while energy is not full.
-        resources.labelTimer = Ui.Label(at(Ui.Child(resources.gameObject, "timer"), 120, -40), "label", "");
+        resources.labelTimer = Ui.Label(Ui.At(Ui.Child(resources.gameObject, "timer"), 120, -40), "label", "");
 
         bar.btnsParent = Ui.Child(go, "buttons").transform;
         GameObject buttons = bar.btnsParent.gameObject;
-        bar.btnFb = at(Ui.Button<InterfaceButton>(buttons, "btnFb", "Map-facebook", "Sign in"), -230, -300);
-        bar.btnGoals = at(Ui.Button<InterfaceButton>(buttons, "btnGoals", "Map-goals", "Goals"), -230, -420);
-        bar.btnStub = at(Ui.Button<InterfaceButton>(buttons, "btnStub", "Map-stub"), -230, -180);
-        bar.btnTapJoy = at(Ui.Button<InterfaceButton>(buttons, "btnTapJoy", "Map-offers", "Free pearls"), 230, -300);
-        bar.btnSetting = at(Ui.Button<InterfaceButton>(buttons, "btnSetting", "Map-settings", "Settings"), 230, -420);
-        bar.btnZoom = at(Ui.Button<InterfaceButton>(buttons, "btnZoom", "Map-zoom", "Map"), 230, -180);
+        bar.btnFb = Ui.At(Ui.Button<InterfaceButton>(buttons, "btnFb", "Map-facebook", "Sign in"), -230, -300);
+        bar.btnGoals = Ui.At(Ui.Button<InterfaceButton>(buttons, "btnGoals", "Map-goals", "Goals"), -230, -420);
+        bar.btnStub = Ui.At(Ui.Button<InterfaceButton>(buttons, "btnStub", "Map-stub"), -230, -180);
+        bar.btnTapJoy = Ui.At(Ui.Button<InterfaceButton>(buttons, "btnTapJoy", "Map-offers", "Free pearls"), 230, -300);
+        bar.btnSetting = Ui.At(Ui.Button<InterfaceButton>(buttons, "btnSetting", "Map-settings", "Settings"), 230, -420);
+        bar.btnZoom = Ui.At(Ui.Button<InterfaceButton>(buttons, "btnZoom", "Map-zoom", "Map"), 230, -180);
 
         // The goals list: items and its roll button go under its first child, which rolls up and down.
-        bar.goalsList = at(Ui.Add<InterfaceGoalsList>(go, "goalsList"), 0, -330);
+        bar.goalsList = Ui.At(Ui.Add<InterfaceGoalsList>(go, "goalsList"), 0, -330);
         GameObject list = bar.goalsList.gameObject;
         list.AddComponent<UIPanel>();
         list.AddComponent<InterfaceGoalsItems>().GoalItemPrefab = goalItemPrefab;
         list.AddComponent<InterfaceGoalsListAlpha>();
         list.AddComponent<InterfaceGoalsListPosition>();
-        bar.goalsList.btnGoalsListClose = at(Ui.Button<PopUpBaseButton>(Ui.Child(list, "items"), "btnGoalsListClose", "Map-goals-arrow"), 0, 120);
+        bar.goalsList.btnGoalsListClose = Ui.At(Ui.Button<PopUpBaseButton>(Ui.Child(list, "items"), "btnGoalsListClose", "Map-goals-arrow"), 0, 120);
         return bar;
     }
 
     static LevelPackPopUp levelPack(GameObject camera)
     {
-        LevelPackPopUp pack = popUp<LevelPackPopUp>(camera, "LevelPack");
+        LevelPackPopUp pack = Ui.ClosablePopUp<LevelPackPopUp>(camera, "LevelPack");
         pack._levelsController = Ui.Add<LevelsController>(pack.gameObject, "levels");
         for (int i = 0; i < OverallConsts.CountLevelsInPack; i++)
         {
-            LevelButton level = at(Ui.Button<LevelButton>(pack._levelsController.gameObject, "btnLevel_" + (i + 1).ToString("D2"), "lvl_locked"), -150 + 150 * (i % 3), 250 - 130 * (i / 3));
+            LevelButton level = Ui.At(Ui.Button<LevelButton>(pack._levelsController.gameObject, "btnLevel_" + (i + 1).ToString("D2"), "lvl_locked"), -150 + 150 * (i % 3), 250 - 130 * (i / 3));
             level._spriteButton = level.GetComponent<UISprite>();
             level._labelLevel = Ui.Label(level.gameObject, "label", "");
             level._starsPlate = Ui.Add<LevelPackStarsPlate>(level.gameObject, "stars");
             level._starsPlate._stars = new UISprite[3];
-            for (int s = 0; s < 3; s++) level._starsPlate._stars[s] = at(Ui.Sprite(level._starsPlate.gameObject, "star" + (s + 1), ""), -30 + 30 * s, -40);
+            for (int s = 0; s < 3; s++) level._starsPlate._stars[s] = Ui.At(Ui.Sprite(level._starsPlate.gameObject, "star" + (s + 1), ""), -30 + 30 * s, -40);
             level._friendsAvatars = avatars<FriendsAvatarInLevelPack>(level.gameObject);
         }
         return pack;
@@ -196,27 +188,27 @@ public static class MapScene
 
     static LevelShopPopUp levelShop(GameObject camera, InterfacePopUp bar)
     {
-        LevelShopPopUp shop = popUp<LevelShopPopUp>(camera, "LevelShop");
+        LevelShopPopUp shop = Ui.ClosablePopUp<LevelShopPopUp>(camera, "LevelShop");
         GameObject go = shop.gameObject;
-        LevelShopHeaderController header = shop._levelShopHeaderController = at(Ui.Add<LevelShopHeaderController>(go, "header"), 0, 380);
-        header.label = at(Ui.Sprite(header.gameObject, "label", "Level-header"), -60, 0);
-        header.firstDigit = at(Ui.Sprite(header.gameObject, "firstDigit", ""), 40, 0);
-        header.secondDigit = at(Ui.Sprite(header.gameObject, "secondDigit", ""), 80, 0);
+        LevelShopHeaderController header = shop._levelShopHeaderController = Ui.At(Ui.Add<LevelShopHeaderController>(go, "header"), 0, 380);
+        header.label = Ui.At(Ui.Sprite(header.gameObject, "label", "Level-header"), -60, 0);
+        header.firstDigit = Ui.At(Ui.Sprite(header.gameObject, "firstDigit", ""), 40, 0);
+        header.secondDigit = Ui.At(Ui.Sprite(header.gameObject, "secondDigit", ""), 80, 0);
 
-        shop._levelShopStarsController = at(Ui.Add<LevelShopStarsController>(go, "stars"), 0, 290);
+        shop._levelShopStarsController = Ui.At(Ui.Add<LevelShopStarsController>(go, "stars"), 0, 290);
         shop._levelShopStarsController._spritesStars = new UISprite[3];
-        for (int s = 0; s < 3; s++) shop._levelShopStarsController._spritesStars[s] = at(Ui.Sprite(shop._levelShopStarsController.gameObject, "star" + (s + 1), ""), -80 + 80 * s, 0);
+        for (int s = 0; s < 3; s++) shop._levelShopStarsController._spritesStars[s] = Ui.At(Ui.Sprite(shop._levelShopStarsController.gameObject, "star" + (s + 1), ""), -80 + 80 * s, 0);
 
         LevelShopBoostController boosts = shop._levelShopBoostController = Ui.Add<LevelShopBoostController>(go, "boosts");
-        boosts._boostInfoButton = button(shop, "btnInfo", 230, 180, "Level-info");
+        boosts._boostInfoButton = Ui.Button(shop, "btnInfo", 230, 180, "Level-info");
         boosts._boosts = new LevelShopBoostButton[3];
         for (int i = 0; i < 3; i++)
         {
-            LevelShopBoostButton slot = boosts._boosts[i] = at(Ui.Button<LevelShopBoostButton>(boosts.gameObject, "btnBoost_" + (i + 1), "Level-boost-slot"), -160 + 160 * i, 100);
+            LevelShopBoostButton slot = boosts._boosts[i] = Ui.At(Ui.Button<LevelShopBoostButton>(boosts.gameObject, "btnBoost_" + (i + 1), "Level-boost-slot"), -160 + 160 * i, 100);
             slot._spriteBoost = Ui.Sprite(slot.gameObject, "boost", "");
             slot._spriteCheckmark = Ui.Sprite(slot.gameObject, "checkmark", "Level-checkmark");
-            slot._spriteCurrency = at(Ui.Sprite(slot.gameObject, "currency", ""), -20, -50);
-            slot._labelPrice = at(Ui.Label(slot.gameObject, "price", ""), 20, -50);
+            slot._spriteCurrency = Ui.At(Ui.Sprite(slot.gameObject, "currency", ""), -20, -50);
+            slot._labelPrice = Ui.At(Ui.Label(slot.gameObject, "price", ""), 20, -50);
         }
 
         // The scoreboard: its first collider is the swipe area, its avatars row a clipped panel.
@@ -232,13 +224,13 @@ public static class MapScene
         {
             LeaderBoard_Avatar avatar = Ui.Add<LeaderBoard_Avatar>(null, "avatar");
             avatar.picture = Ui.Sprite(avatar.gameObject, "picture", "");
-            avatar.score = at(Ui.Label(avatar.gameObject, "score", ""), 0, -60);
-            avatar.nameLabel = at(Ui.Label(avatar.gameObject, "name", ""), 0, 60);
+            avatar.score = Ui.At(Ui.Label(avatar.gameObject, "score", ""), 0, -60);
+            avatar.nameLabel = Ui.At(Ui.Label(avatar.gameObject, "name", ""), 0, 60);
             return avatar.gameObject;
         });
 
-        PopUpBaseButton play = button(shop, "btnPlay", 0, -250, "Level-play", "Play");
-        shop._spriteEnergyOnButton = at(Ui.Sprite(play.gameObject, "energy", "Level-energy"), -60, 0);
+        PopUpBaseButton play = Ui.Button(shop, "btnPlay", 0, -250, "Level-play", "Play");
+        shop._spriteEnergyOnButton = Ui.At(Ui.Sprite(play.gameObject, "energy", "Level-energy"), -60, 0);
         // Playing flies an energy from the bar's counter to the one on the play button.
         shop._levelShopAnimationController = Ui.Add<LevelShopAnimationController>(go, "energyAnimation");
         shop._levelShopAnimationController._prefabEnergy = Engine.Asset(() => Ui.Sprite(null, "energy", "Level-energy").gameObject);
@@ -249,12 +241,12 @@ public static class MapScene
 
     static BoostsInfoPopUp boostsInfo(GameObject camera)
     {
-        BoostsInfoPopUp info = popUp<BoostsInfoPopUp>(camera, "BoostsInfo");
+        BoostsInfoPopUp info = Ui.ClosablePopUp<BoostsInfoPopUp>(camera, "BoostsInfo");
         info.pref_boostInfoPanel = Engine.Asset(() =>
         {
             BoostInfoPanel panel = Ui.Add<BoostInfoPanel>(null, "boostInfo");
-            panel.icon = at(Ui.Sprite(panel.gameObject, "icon", ""), -180, 0);
-            panel.name = at(Ui.Label(panel.gameObject, "name", ""), 0, 40);
+            panel.icon = Ui.At(Ui.Sprite(panel.gameObject, "icon", ""), -180, 0);
+            panel.name = Ui.At(Ui.Label(panel.gameObject, "name", ""), 0, 40);
             panel.description = Ui.Label(panel.gameObject, "description", "");
             return panel.gameObject;
         });
@@ -266,8 +258,8 @@ public static class MapScene
     {
         GoalsListItem item = Ui.Add<GoalsListItem>(parent, name);
         item.labelDescription = Ui.Label(item.gameObject, "description", "");
-        item.spriteKey = at(Ui.Sprite(item.gameObject, "key", "GoalsFeatured-Key"), 200, 0);
-        item.labelReward = at(Ui.Label(item.gameObject, "reward", ""), 240, 0);
+        item.spriteKey = Ui.At(Ui.Sprite(item.gameObject, "key", "GoalsFeatured-Key"), 200, 0);
+        item.labelReward = Ui.At(Ui.Label(item.gameObject, "reward", ""), 240, 0);
         item.markNew = Ui.Sprite(item.gameObject, "new", "Goals-new").gameObject;
         return item;
     }
@@ -275,8 +267,8 @@ public static class MapScene
     /// <summary>The five key slots towards the treasure chest.</summary>
     static ProgressKeyPlate keys(GameObject parent, float y)
     {
-        ProgressKeyPlate plate = at(Ui.Add<ProgressKeyPlate>(parent, "keys"), 0, y);
-        for (int i = 0; i < 5; i++) plate.keys.Add(at(Ui.Sprite(plate.gameObject, "key" + (i + 1), "GoalsFeatured-EmptyKey"), -160 + 80 * i, 0));
+        ProgressKeyPlate plate = Ui.At(Ui.Add<ProgressKeyPlate>(parent, "keys"), 0, y);
+        for (int i = 0; i < 5; i++) plate.keys.Add(Ui.At(Ui.Sprite(plate.gameObject, "key" + (i + 1), "GoalsFeatured-EmptyKey"), -160 + 80 * i, 0));
         return plate;
     }
 
@@ -289,23 +281,4 @@ public static class MapScene
     }
 
     /// <summary>A pop-up with its close button.</summary>
-    static T popUp<T>(GameObject camera, string name) where T : AbstractPopUp
-    {
-        T popUp = Ui.PopUp<T>(camera, name);
-        button(popUp, "btnClose", 230, 400, "btnClose");
-        return popUp;
-    }
-
-    static PopUpBaseButton button(Component popUp, string name, float x, float y, string sprite, string text = null)
-    {
-        return at(Ui.Button<PopUpBaseButton>(popUp.gameObject, name, sprite, text), x, y);
-    }
-
-    static T at<T>(T c, float x, float y) where T : Component
-    {
-        c.transform.localPosition = new Vector3(x, y, 0);
-        return c;
-    }
-
-    static GameObject at(GameObject go, float x, float y) { return at(go.transform, x, y).gameObject; }
 }

@@ -1,5 +1,6 @@
 // Small helpers for the scene builders: objects, widgets, buttons, pop-ups and prefabs as a scene file would
 // hold them.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Ui
@@ -93,5 +94,49 @@ public static class Ui
             Sprite(shadow, "sprite", "shadow");
             return shadow;
         });
+    }
+
+    public static T At<T>(T c, float x, float y) where T : Component
+    {
+        c.transform.localPosition = new Vector3(x, y, 0);
+        return c;
+    }
+
+    public static GameObject At(GameObject go, float x, float y) { return At(go.transform, x, y).gameObject; }
+
+    /// <summary>A pop-up button at (x, y).</summary>
+    public static PopUpBaseButton Button(Component popUp, string name, float x, float y, string sprite, string text = null)
+    {
+        return At(Button<PopUpBaseButton>(popUp.gameObject, name, sprite, text), x, y);
+    }
+
+    /// <summary>A pop-up with its close button.</summary>
+    public static T ClosablePopUp<T>(GameObject parent, string name) where T : AbstractPopUp
+    {
+        T popUp = PopUp<T>(parent, name);
+        Button(popUp, "btnClose", 230, 400, "btnClose");
+        return popUp;
+    }
+
+    /// <summary>The currency shop: four offer plates, each with its buy button.</summary>
+    public static CurrencyShopPopUp CurrencyShop(GameObject parent)
+    {
+        CurrencyShopPopUp shop = ClosablePopUp<CurrencyShopPopUp>(parent, "CurrencyShop");
+        shop._offers = new List<CurrencyShopOfferPlate>();
+        for (int i = 1; i <= 4; i++)
+        {
+            CurrencyShopOfferPlate plate = At(Add<CurrencyShopOfferPlate>(shop.gameObject, "offer_" + i), 0, 330 - 160 * i);
+            plate._btn = At(Button<CurrencyShopButton>(plate.gameObject, "btnBuyCurrency_" + i, "CurrencyShop-buy"), 180, 0);
+            shop._offers.Add(plate);
+        }
+        return shop;
+    }
+
+    /// <summary>The "not enough" offer.</summary>
+    public static OutOfPopUp OutOf(GameObject parent)
+    {
+        OutOfPopUp outOf = ClosablePopUp<OutOfPopUp>(parent, "OutOf");
+        Button(outOf, "btnBuy", 0, -200, "OutOf-buy", "Buy");
+        return outOf;
     }
 }

@@ -49,6 +49,22 @@ public abstract class GameTest : IDisposable
         player = new Commands(output);
     }
 
+    /// <summary>
+    /// Boots into level 1 laid out as rows of bubble type codes (-1 empty), as the level server's download leaves
+    /// it; stars at 100, 900 and 5000 points.
+    /// </summary>
+    protected void Play(int shots, string colors, params string[] rows)
+    {
+        Directory.CreateDirectory(Path.Combine(data, "LevelsXml"));
+        File.WriteAllText(Path.Combine(data, "LevelsXml", "Level_1.xml"), "<level><grid width=\"11\"><row>" + string.Join("</row><row>", rows)
+            + "</row></grid><star points=\"100\" bananas=\"40\"/><star points=\"900\" bananas=\"80\"/><star points=\"5000\" bananas=\"120\"/><shots>"
+            + shots + "</shots><colors>" + colors + "</colors></level>");
+        PlayerPrefs.SetInt("levelToPlay", 1);
+        PlayerPrefs.Save();
+        Start();
+        Run("wait 5");
+    }
+
     /// <summary>Runs player commands, one a line; returns what they printed.</summary>
     protected string Run(params string[] lines)
     {

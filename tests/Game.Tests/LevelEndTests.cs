@@ -1,23 +1,9 @@
 // The end of a level: winning (J7), losing and buying more shots (J8), on test level files.
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class LevelEndTests : GameTest
 {
-    /// <summary>Boots into level 1 laid out as rows of bubble type codes (-1 empty); stars at 100, 900 and 5000 points.</summary>
-    void Play(int shots, string colors, params string[] rows)
-    {
-        Directory.CreateDirectory(Path.Combine(data, "LevelsXml"));
-        File.WriteAllText(Path.Combine(data, "LevelsXml", "Level_1.xml"), "<level><grid width=\"11\"><row>" + string.Join("</row><row>", rows)
-            + "</row></grid><star points=\"100\" bananas=\"40\"/><star points=\"900\" bananas=\"80\"/><star points=\"5000\" bananas=\"120\"/><shots>"
-            + shots + "</shots><colors>" + colors + "</colors></level>");
-        if (!PlayerPrefs.HasKey("levelToPlay")) PlayerPrefs.SetInt("levelToPlay", 1);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 5");
-    }
-
     const string Row = " 1  1  1  1  1  1  1  1  1  1  1";
     const string Caged = " 1  1  1  1  1  1  1  1  1  1 21";
     const string Red = "-1 -1 -1 -1 -1  2 -1 -1 -1 -1 -1";

@@ -1,23 +1,9 @@
 // Playing a level (J6), special bubbles, the in-game boost wheel (J10) and undo (J22), on test level files.
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class PlayTests : GameTest
 {
-    /// <summary>Boots into level 1 laid out as rows of bubble type codes (-1 empty), shots of the given colours.</summary>
-    void Play(int shots, string colors, params string[] rows)
-    {
-        Directory.CreateDirectory(Path.Combine(data, "LevelsXml"));
-        File.WriteAllText(Path.Combine(data, "LevelsXml", "Level_1.xml"), "<level><grid width=\"11\"><row>" + string.Join("</row><row>", rows)
-            + "</row></grid><star points=\"100\" bananas=\"40\"/><star points=\"900\" bananas=\"80\"/><star points=\"5000\" bananas=\"120\"/><shots>"
-            + shots + "</shots><colors>" + colors + "</colors></level>");
-        PlayerPrefs.SetInt("levelToPlay", 1);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 5");
-    }
-
     [Fact]
     public void AShotAttachesMatchesThreePopsThemAndDropsWhatHungFromThem()
     {
