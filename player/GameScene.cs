@@ -117,7 +117,7 @@ public static class GameScene
         SettingPopUp setting = starter.Setting = Ui.ClosablePopUp<SettingPopUp>(go, "Setting");
         setting.btnSound = Ui.Button(setting, "btnSound", 0, 100, "Settings-sound");
         setting.btnAlert = Ui.Button(setting, "btnAlert", 0, 0, "Settings-alert");
-        setting.labelFb = Ui.Button(setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentInChildren<UILabel>();
+        setting.labelFb = Ui.Button(setting, "btnFb", 0, -100, "Settings-facebook", "SIGN IN").GetComponentsInChildren<UILabel>(true)[0];
 
         starter.Bubbling = Ui.PopUp<BubblingPopUp>(go, "Bubbling");
         Ui.Sprite(starter.Bubbling.gameObject, "bubble", "Bubbling-bubble");

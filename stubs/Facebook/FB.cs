@@ -3,7 +3,8 @@
 // runs in a session file under Application.persistentDataPath, as the SDK keeps its saved session, so IsLoggedIn
 // is true after Init on a later start; Logout forgets it. Graph API queries "me", "me/friends" and "{id}/scores"
 // (GET, and POST of the player's own score) are answered from that table. As in the SDK, Init, Login, Feed and
-// API answer on a later frame, from a hidden object kept across scene loads.
+// API answer on a later frame (Login, as a real sign-in dialog, after about a second of game time), from a hidden
+// object kept across scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,8 +36,8 @@ public static class FB
     class Session : MonoBehaviour
     {
         public string userId;
-        public void later(Action a) { StartCoroutine(next(a)); }
-        static IEnumerator next(Action a) { yield return null; a(); }
+        public void later(Action a, float seconds = 0) { StartCoroutine(next(a, seconds)); }
+        static IEnumerator next(Action a, float seconds) { yield return seconds > 0 ? new WaitForSeconds(seconds) : null; a(); }
     }
 
     static Session session;
@@ -76,7 +77,7 @@ public static class FB
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(sessionFile, s.userId);
             answer(callback, JsonSerializer.Serialize(new { is_logged_in = true, user_id = s.userId, access_token = "local" }), null);
-        });
+        }, 1);
     }
 
     public static void Logout()

@@ -1,22 +1,27 @@
-// Stand-in for the Facebook account the game signs in to: one local player, a few friends and the scores the Graph
-// API keeps for the app. FB answers from here, and so does the profile-picture server in stubs/Servers; tests read
-// and change it.
+// Stand-in for the Facebook accounts the game signs in to: a small local table of users, one of whom signs in
+// (the player's setting `facebookAccount`); his friends who play are the table's other users. FB answers from
+// here, and so does the profile-picture server in stubs/Servers; tests read and change it.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Facebook
 {
     public static class LocalAccount
     {
-        public static string id = "100001";
-        public static string name = "Local Player";
-
-        /// <summary>The player's friends who also play, as id and name.</summary>
-        public static readonly List<KeyValuePair<string, string>> friends = new List<KeyValuePair<string, string>>
+        /// <summary>Every user of the table, as id and name.</summary>
+        static readonly List<KeyValuePair<string, string>> users = new List<KeyValuePair<string, string>>
         {
+            new KeyValuePair<string, string>("100001", "Local Player"),
             new KeyValuePair<string, string>("100002", "Ann Friend"),
             new KeyValuePair<string, string>("100003", "Bob Friend"),
             new KeyValuePair<string, string>("100004", "Cid Friend"),
         };
+
+        /// <summary>The user who signs in.</summary>
+        public static string id = "100001";
+
+        /// <summary>The signed-in user's friends who also play, as id and name.</summary>
+        public static IEnumerable<KeyValuePair<string, string>> friends { get { return users.Where(u => u.Key != id); } }
 
         /// <summary>Graph API scores by user id (FB.API "{id}/scores").</summary>
         public static readonly Dictionary<string, int> scores = new Dictionary<string, int>();
@@ -27,8 +32,7 @@ namespace Facebook
         /// <summary>The name of a user of the table, or null.</summary>
         public static string nameOf(string userId)
         {
-            if (userId == id) return name;
-            foreach (var f in friends) if (f.Key == userId) return f.Value;
+            foreach (var u in users) if (u.Key == userId) return u.Value;
             return null;
         }
     }

@@ -26,6 +26,20 @@ public class FacebookTests : GameTest
     }
 
     [Fact]
+    public void SigningInFromTheMapSettingsClosesTheLoadingPanel()
+    {
+        PlayerPrefs.SetInt("levelToPlay", 8);
+        PlayerPrefs.Save();
+        Start();
+        Run("wait 3", "tap btnSetting", "wait 1", "tap Setting/btnFb", "wait 3");
+
+        Assert.True(GlobalDataKeeper.runtime.isSignedIn);
+        Assert.Equal("SIGN OUT", Commands.Find("Setting/btnFb/label").GetComponent<UILabel>().text);
+        Assert.Equal(new[] { "Interface", "Setting" }, OpenPopUps());
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void ACloudRecordAheadOfTheDeviceReplacesLocalProgress()
     {
         Servers.StatServer.players[Facebook.LocalAccount.id] = scores(900, 800, 700, 600, 500, 400, 300);
