@@ -1,5 +1,5 @@
 // The player's commands, one a line: tap NAME, touch X Y, move X Y, release, key escape, wait S, show [NAME],
-// scene, quit. After each command it prints what the game logged as an error.
+// scene, pause, resume, quit. After each command it prints what the game logged as an error.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,6 +39,8 @@ public class Commands
                 break;
             case "show": show(rest); break;
             case "scene": output.WriteLine("scene " + Application.loadedLevelName); break;
+            case "pause": application(true); break;
+            case "resume": application(false); break;
             case "quit": Application.Quit(); printErrors(); return false;
             default: output.WriteLine("unknown command: " + words[0]); break;
         }
@@ -49,6 +51,14 @@ public class Commands
     public void printErrors()
     {
         for (; errorsShown < Engine.errors.Count; errorsShown++) output.WriteLine("error: " + Engine.errors[errorsShown]);
+    }
+
+    /// <summary>The app goes to the background or comes back, as on the device.</summary>
+    static void application(bool background)
+    {
+        Engine.Broadcast("OnApplicationPause", background);
+        Engine.Broadcast("OnApplicationFocus", !background);
+        Engine.Step();
     }
 
     void pointer(string[] words, bool pressed)

@@ -1,15 +1,14 @@
-// Stand-in for the AppLovin Unity plugin, as on a device that reaches no ad network: it shows nothing, never has an
-// interstitial loaded, and records each call by name (AppLovin.calls).
-using System.Collections.Generic;
+// Stand-in for the AppLovin Unity plugin, as on a device that reaches no ad network: it shows nothing and logs each
+// call by name. PreloadInterstitial leaves one interstitial loaded, which ShowInterstitial uses up.
+using UnityEngine;
 
 public static class AppLovin
 {
-    /// <summary>The plugin's methods the game called, by name, in order.</summary>
-    public static readonly List<string> calls = new List<string>();
+    static bool preloaded;
 
-    public static void SetSdkKey(string sdkKey) { calls.Add("SetSdkKey"); }
-    public static void InitializeSdk() { calls.Add("InitializeSdk"); }
-    public static bool HasPreloadedInterstitial() { calls.Add("HasPreloadedInterstitial"); return false; }
-    public static void PreloadInterstitial() { calls.Add("PreloadInterstitial"); }
-    public static void ShowInterstitial() { calls.Add("ShowInterstitial"); }
+    public static void SetSdkKey(string sdkKey) { Debug.Log("AppLovin.SetSdkKey"); }
+    public static void InitializeSdk() { Debug.Log("AppLovin.InitializeSdk"); }
+    public static bool HasPreloadedInterstitial() { Debug.Log("AppLovin.HasPreloadedInterstitial"); return preloaded; }
+    public static void PreloadInterstitial() { Debug.Log("AppLovin.PreloadInterstitial"); preloaded = true; }
+    public static void ShowInterstitial() { Debug.Log("AppLovin.ShowInterstitial"); preloaded = false; }
 }

@@ -1,12 +1,11 @@
 // Stand-in for the OpenIAB (OnePF) in-app billing plugin. Billing answers unpaid: init raises
-// billingSupportedEvent on a later frame, purchaseProduct records the request (OpenIAB.requests) and never credits,
-// queryInventory answers with the purchases completed but not yet consumed, and consumeProduct removes them.
-// Owned purchases are kept by the "store", in a file under Application.persistentDataPath, so they outlive a run.
-// Only a test may complete a purchase, with OpenIAB.completePurchaseForTest; nothing in the player calls it.
+// billingSupportedEvent on a later frame, purchaseProduct records and logs the request (OpenIAB.requests) and never
+// credits, queryInventory answers with the purchases completed but not yet consumed, and consumeProduct removes
+// them. Owned purchases are held in memory only. Only a test may complete a purchase, with
+// OpenIAB.completePurchaseForTest, visible to the tests alone.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -85,13 +84,8 @@ namespace OnePF
         /// <summary>The SKUs the game asked to buy, in order; none of them is paid.</summary>
         public static readonly List<string> requests = new List<string>();
 
-        static string ownedFile { get { return Path.Combine(Application.persistentDataPath, "OpenIAB-owned.txt"); } }
-
         /// <summary>The purchases completed and not consumed, as the store keeps them.</summary>
-        public static List<string> owned
-        {
-            get { return File.Exists(ownedFile) ? File.ReadAllLines(ownedFile).Where(s => s != "").ToList() : new List<string>(); }
-        }
+        public static readonly List<string> owned = new List<string>();
 
         public static void init(Options options) { OpenIABEventManager.later(OpenIABEventManager.billingSupported); }
 
@@ -102,22 +96,21 @@ namespace OnePF
             OpenIABEventManager.later(() => OpenIABEventManager.inventory(new Inventory(owned.Select(s => new Purchase(s, "")).ToList())));
         }
 
-        public static void purchaseProduct(string sku, string developerPayload = "") { requests.Add(sku); }
-
-        public static void consumeProduct(Purchase purchase)
+        public static void purchaseProduct(string sku, string developerPayload = "")
         {
-            List<string> list = owned;
-            if (list.Remove(purchase.Sku)) File.WriteAllLines(ownedFile, list);
+            requests.Add(sku);
+            Debug.Log("OpenIAB.purchaseProduct " + sku + ": unpaid");
         }
+
+        public static void consumeProduct(Purchase purchase) { owned.Remove(purchase.Sku); }
 
         /// <summary>
         /// For tests only: the store completes a purchase of the SKU at once (it stays owned until consumed) and
         /// raises purchaseSucceededEvent.
         /// </summary>
-        public static void completePurchaseForTest(string sku)
+        internal static void completePurchaseForTest(string sku)
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.AppendAllLines(ownedFile, new[] { sku });
+            owned.Add(sku);
             OpenIABEventManager.purchased(new Purchase(sku, ""));
         }
     }

@@ -1,21 +1,17 @@
 // Stand-in for the Tapjoy Unity plugin (TapjoyPlugin, TapjoyViewType), as on a device that reaches no ad network:
-// it shows nothing and records each call by name (TapjoyPlugin.calls); RequestTapjoyConnect answers
+// it shows nothing and logs each call by name; RequestTapjoyConnect answers
 // connectCallFailed, GetTapPoints getTapPointsFailed and ShowOffers showOffersFailed, each on a later frame from
 // the TapjoyPlugin component the game added (no component, no answer). The balance stays 0. Earned points arrive
 // only through a test's own call, TapjoyPlugin.EarnTapPointsForTest.
 #pragma warning disable CS0067 // events the stand-in never raises, as with no ad network
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public enum TapjoyViewType { OFFERWALL, DAILY_REWARD, VIDEO }
 
 public class TapjoyPlugin : MonoBehaviour
 {
-    /// <summary>The plugin's methods the game called, by name, in order.</summary>
-    public static readonly List<string> calls = new List<string>();
-
     public static event Action connectCallSucceeded, connectCallFailed;
     public static event Action<int> getTapPointsSucceeded;
     public static event Action getTapPointsFailed;
@@ -28,15 +24,15 @@ public class TapjoyPlugin : MonoBehaviour
     public static void RequestTapjoyConnect(string appID, string secretKey) { answer("RequestTapjoyConnect", () => connectCallFailed); }
     public static void GetTapPoints() { answer("GetTapPoints", () => getTapPointsFailed); }
     public static void ShowOffers() { answer("ShowOffers", () => showOffersFailed); }
-    public static int QueryTapPoints() { calls.Add("QueryTapPoints"); return 0; }
-    public static void ShowDefaultEarnedCurrencyAlert() { calls.Add("ShowDefaultEarnedCurrencyAlert"); }
+    public static int QueryTapPoints() { Debug.Log("TapjoyPlugin.QueryTapPoints"); return 0; }
+    public static void ShowDefaultEarnedCurrencyAlert() { Debug.Log("TapjoyPlugin.ShowDefaultEarnedCurrencyAlert"); }
 
     /// <summary>For tests only: the ad network reports points the player earned.</summary>
-    public static void EarnTapPointsForTest(int points) { if (tapPointsEarned != null) tapPointsEarned(points); }
+    internal static void EarnTapPointsForTest(int points) { if (tapPointsEarned != null) tapPointsEarned(points); }
 
     static void answer(string call, Func<Action> handler)
     {
-        calls.Add(call);
+        Debug.Log("TapjoyPlugin." + call);
         TapjoyPlugin plugin = FindObjectOfType<TapjoyPlugin>();
         if (plugin != null) plugin.StartCoroutine(next(handler));
     }

@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
         foreach (var first in firstStatics) first.Key.SetValue(null, first.Value);
         Facebook.LocalAccount.scores.Clear();
         Servers.StatServer.players.Clear();
+        OnePF.OpenIAB.owned.Clear();
         Servers.LevelServer.folder = null;
         Engine.Reset(data);
     }

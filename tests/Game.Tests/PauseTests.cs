@@ -69,8 +69,7 @@ public class PauseTests : GameTest
         PlayerPrefs.SetInt("isAlertOn", alerts);
         PlayerPrefs.Save();
         Start();
-        Run("wait 3");
-        Engine.Broadcast("OnApplicationPause", true);
+        Run("wait 3", "pause");
         Assert.Equal(notices, PushNotificationsAndroid.scheduled.Count);
         if (notices == 2)
         {
@@ -78,7 +77,7 @@ public class PauseTests : GameTest
             Assert.StartsWith("Your energy is full!", PushNotificationsAndroid.scheduled[1].Key);
             Assert.InRange(PushNotificationsAndroid.scheduled[1].Value, 7100, 7200);
         }
-        Engine.Broadcast("OnApplicationPause", false);
+        Run("resume");
         Assert.Empty(PushNotificationsAndroid.scheduled);
     }
 }

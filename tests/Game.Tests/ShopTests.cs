@@ -122,11 +122,14 @@ public class ShopTests : GameTest
     [Fact]
     public void EveryPurchaseLeftUnconsumedIsCreditedAtTheNextStart()
     {
+        PlayerPrefs.SetInt("firstGemsBonus", 0);
+        PlayerPrefs.SetInt("gems", 12);
+        PlayerPrefs.Save();
         OnePF.OpenIAB.completePurchaseForTest(GlobalConstants.BundleName + ".pearls22");
         OnePF.OpenIAB.completePurchaseForTest(GlobalConstants.BundleName + ".pearls46");
         Start();
         Run("wait 1");
-        Assert.Equal(20 + 22 + 46, GlobalDataKeeper.runtime.gems);
+        Assert.Equal(12 + 22 + 46, GlobalDataKeeper.runtime.gems);
         Assert.Empty(OnePF.OpenIAB.owned);
     }
 

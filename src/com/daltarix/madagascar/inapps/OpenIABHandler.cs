@@ -1,5 +1,6 @@
 using UnityEngine;
 using OnePF;
+using System.Collections;
 using System.Collections.Generic;
 using com.daltarix.madagascar.flurry;
 namespace com.daltarix.madagascar.inapps
@@ -123,6 +124,13 @@ namespace com.daltarix.madagascar.inapps
             Debug.Log(SKUS);
 
 
+            StartCoroutine(queryInventoryWhenLoaded());
+        }
+
+        // Restored purchases add to the saved balance, so the query waits until the game's data is loaded.
+        IEnumerator queryInventoryWhenLoaded()
+        {
+            while (GlobalDataKeeper.runtime.levels == null) yield return null;
             OpenIAB.queryInventory(SKUS);
         }
 
