@@ -58,7 +58,7 @@ public static class GameScene
         box(falling.gameObject, "FallingDestroyer", "FallingDestroyer", 0, -700, 2000, 100);
         field.AddComponent<PrefabsStorage>().AimDot = Engine.Asset(() => Ui.Sprite(null, "AimDot", "").gameObject);
 
-        // The screen over the field: score, strike, goal reminder, the pause button and the boost wheel.
+        // The screen over the field: score, strike, goal reminder, the pause and undo buttons and the boost wheel.
         // Behind the first pop-up layer's touch block (z 20), as the pop-ups open over it.
         GameObject hud = Ui.Child(camera, "Hud");
         hud.transform.localPosition = new Vector3(0, 0, 30);
@@ -77,6 +77,9 @@ public static class GameScene
         wheel.boostPopup = boostPopup(hud);
 
         starter.undoController = starter.gameObject.AddComponent<UndoController>();
+        UIButtonMessage undo = Ui.At(Ui.Button<UIButtonMessage>(hud, "btnUndo", "Game-undo"), 110, 460);
+        undo.target = starter.gameObject;
+        undo.functionName = "undo";
         starter.gameObject.AddComponent<GoalsController>();
         starter.gameObject.AddComponent<MenuController>();
         // Not on the starter, which would get blank pop-ups for its null fields.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Undo of shots: the grid's state is saved before every shot, and undo() brings back the state
-/// before the last one. Only the grid goes back; nothing in the game offers undo yet.
+/// before the last one. Only the grid goes back.
 /// </summary>
 public class UndoController : MonoBehaviour
 {

@@ -74,8 +74,7 @@ public class PlayTests : GameTest
         UndoController undo = Commands.Find("GameSceneStarter").GetComponent<GameSceneStarter>().undoController;
         Assert.True(undo.canUndo());
 
-        undo.undo();
-        Run("wait 1");
+        Run("tap btnUndo", "wait 1");
         Assert.False(undo.canUndo());
         foreach (string cell in new[] { "Bubble_01_05", "Bubble_02_06", "Bubble_03_06" })
             Assert.Equal(LayerMask.NameToLayer("Bubble"), Commands.Find(cell).layer);
