@@ -73,7 +73,7 @@ public static class GameScene
         bird.buttons = new[] { pause, wheel.gameObject };
         wheel.touchController = touch;
         wheel.slots = new GameObject[10];
-        for (int i = 0; i < wheel.slots.Length; i++) wheel.slots[i] = Ui.At(Ui.Button<Transform>(wheel.gameObject, "slot_" + (i + 1), ""), 0, 80 * (i + 1)).gameObject;
+        for (int i = 0; i < wheel.slots.Length; i++) wheel.slots[i] = Ui.At(Ui.Button<UIButtonMessage>(wheel.gameObject, "slot_" + (i + 1), ""), 0, 80 * (i + 1)).gameObject;
         wheel.boostPopup = boostPopup(hud);
 
         starter.undoController = starter.gameObject.AddComponent<UndoController>();
@@ -141,8 +141,6 @@ public static class GameScene
         }
         return popup;
     }
-
-    /// <summary>A pop-up with its close button.</summary>
 
     static void box(GameObject parent, string name, string layer, float x, float y, float width, float height)
     {

@@ -30,7 +30,6 @@ public static class MapScene
         helper.EnergyShop = Ui.ClosablePopUp<EnergyShopPopUp>(camera, "EnergyShop");
         Ui.Button(helper.EnergyShop, "btnRefill", 0, -200, "EnergyShop-refill", "Refill");
 
-        helper.CurrencyShop = Ui.CurrencyShop(camera);
 
         helper.OutOf = Ui.OutOf(camera);
 
@@ -279,6 +278,4 @@ public static class MapScene
         for (int i = 1; i <= 3; i++) Ui.Add<UITexture>(Ui.Child(go, i.ToString()), "avatar");
         return go.AddComponent<T>();
     }
-
-    /// <summary>A pop-up with its close button.</summary>
 }

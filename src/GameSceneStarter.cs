@@ -17,8 +17,6 @@ public class GameSceneStarter : MonoBehaviour
     public OutOfPopUp OutOf;
     public SettingPopUp Setting;
     public BubblingPopUp Bubbling;
-    /// <summary> May be left out of the scene. </summary>
-    public EnergyShopPopUp EnergyShop;
 
     public BubblesGridController gridController;
     public GridScroller gridScroller;
@@ -44,7 +42,6 @@ public class GameSceneStarter : MonoBehaviour
         addPopUp("OutOf", OutOf);
         addPopUp("Setting", Setting);
         addPopUp("Bubbling", Bubbling);
-        addPopUp("EnergyShop", EnergyShop);
 
         // Inactive pop-ups are included: hidden ones need init too.
         foreach (AbstractPopUp popUp in GetComponentsInChildren<AbstractPopUp>(true))
@@ -55,12 +52,9 @@ public class GameSceneStarter : MonoBehaviour
 
     private void addPopUp(string id, AbstractPopUp popUp)
     {
-        if (popUp != null)
-        {
-            _popUps[id] = popUp;
-            EventDispatcher.Instance.AddEventHandler("ShowPopUp" + id, popUp.show);
-            EventDispatcher.Instance.AddEventHandler("HidePopUp" + id, popUp.hide);
-        }
+        _popUps[id] = popUp;
+        EventDispatcher.Instance.AddEventHandler("ShowPopUp" + id, popUp.show);
+        EventDispatcher.Instance.AddEventHandler("HidePopUp" + id, popUp.hide);
     }
 
     void Start()

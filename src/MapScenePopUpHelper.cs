@@ -16,7 +16,6 @@ public class MapScenePopUpHelper : MonoBehaviour
 	public LevelShopPopUp LevelShop;
 	public BoostsInfoPopUp BoostsInfo;
 	public EnergyShopPopUp EnergyShop;
-	public CurrencyShopPopUp CurrencyShop;
 	public OutOfPopUp OutOf;
 	public RateItPopUp RateIt;
 	public NewLinkPopUp NewLink;
@@ -39,7 +38,6 @@ public class MapScenePopUpHelper : MonoBehaviour
 		register("LevelShop", LevelShop);
 		register("BoostsInfo", BoostsInfo);
 		register("EnergyShop", EnergyShop);
-		register("CurrencyShop", CurrencyShop);
 		register("OutOf", OutOf);
 		register("RateIt", RateIt);
 		register("NewLink", NewLink);
@@ -52,8 +50,6 @@ public class MapScenePopUpHelper : MonoBehaviour
 
 	void register(string id, AbstractPopUp popUp)
 	{
-		if (popUp == null)
-			return;
 		addHandler("ShowPopUp" + id, popUp.show);
 		addHandler("HidePopUp" + id, popUp.hide);
 	}

@@ -35,7 +35,7 @@ public class TouchController : MonoBehaviour
 
     void Update()
     {
-        if (_lemurController == null || !canShoot())
+        if (!canShoot())
         {
             stopAiming();
             return;
@@ -77,10 +77,6 @@ public class TouchController : MonoBehaviour
     private bool isOnField(Vector3 pointer)
     {
         Camera uiCamera = UICamera.mainCamera;
-        if (uiCamera == null)
-        {
-            return true;
-        }
         int fieldMask = 0;
         foreach (string layer in FieldLayers)
         {

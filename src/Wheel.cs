@@ -38,10 +38,6 @@ public class Wheel : MonoBehaviour
         {
             slots[i].GetComponent<UISprite>().spriteName = Offers[i].getSpriteNameOnShop();
             UIButtonMessage message = slots[i].GetComponent<UIButtonMessage>();
-            if (message == null)
-            {
-                message = slots[i].AddComponent<UIButtonMessage>();
-            }
             message.target = gameObject;
             message.functionName = "slotClick";
         }

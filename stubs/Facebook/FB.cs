@@ -1,8 +1,8 @@
 // Stand-in for the Facebook Unity SDK: FB and FBResult (global namespace) and the delegates and HttpMethod of
 // namespace Facebook. Sign-in goes to the local stand-in account (Facebook.LocalAccount) and is remembered across
 // runs in a session file under Application.persistentDataPath, as the SDK keeps its saved session, so IsLoggedIn
-// is true after Init on a later start; Logout forgets it. Graph API queries "me", "me/friends" and "{id}/scores"
-// (GET, and POST of the player's own score) are answered from that table. As in the SDK, Init, Login, Feed and
+// is true after Init on a later start; Logout forgets it. The Graph API query "me/friends" (GET) is answered from
+// that table. As in the SDK, Init, Login, Feed and
 // API answer on a later frame (Login, as a real sign-in dialog, after about a second of game time), from a hidden
 // object kept across scene loads.
 using System;
@@ -106,37 +106,16 @@ public static class FB
         s.later(() =>
         {
             if (s.userId == null) { answer(callback, "", "An active access token must be used to query information about the current user."); return; }
-            string text = graph(s.userId, query, method, formData);
+            string text = graph(query, method);
             answer(callback, text ?? "", text == null ? "Unsupported " + method + " request: " + query : null);
         });
     }
 
     /// <summary>The Graph API's answer from the local table, or null for a query it does not serve.</summary>
-    static string graph(string me, string query, HttpMethod method, Dictionary<string, string> form)
+    static string graph(string query, HttpMethod method)
     {
-        string[] parts = query.Split('?')[0].Trim('/').Split('/');
-        string user = parts[0] == "me" ? me : parts[0], edge = parts.Length > 1 ? parts[1] : "";
-        string name = LocalAccount.nameOf(user);
-        if (name == null || parts.Length > 2) return null;
-        int score;
-        if (method == HttpMethod.GET && edge == "")
-            return JsonSerializer.Serialize(new { id = user, name });
-        if (method == HttpMethod.GET && edge == "friends" && user == me)
-            return JsonSerializer.Serialize(new { data = LocalAccount.friends.Select(f => new { id = f.Key, name = f.Value }) });
-        if (method == HttpMethod.GET && edge == "scores")
-            return JsonSerializer.Serialize(new
-            {
-                data = LocalAccount.scores.TryGetValue(user, out score)
-                    ? new object[] { new { user = new { id = user, name }, score } } : new object[0]
-            });
-        string posted;
-        if (method == HttpMethod.POST && edge == "scores" && user == me && form != null &&
-            form.TryGetValue("score", out posted) && int.TryParse(posted, out score))
-        {
-            LocalAccount.scores[user] = score;
-            return "true";
-        }
-        return null;
+        if (method != HttpMethod.GET || query != "me/friends") return null;
+        return JsonSerializer.Serialize(new { data = LocalAccount.friends.Select(f => new { id = f.Key, name = f.Value }) });
     }
 
     static void answer(FacebookDelegate callback, string text, string error)

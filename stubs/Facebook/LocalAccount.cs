@@ -23,9 +23,6 @@ namespace Facebook
         /// <summary>The signed-in user's friends who also play, as id and name.</summary>
         public static IEnumerable<KeyValuePair<string, string>> friends { get { return users.Where(u => u.Key != id); } }
 
-        /// <summary>Graph API scores by user id (FB.API "{id}/scores").</summary>
-        public static readonly Dictionary<string, int> scores = new Dictionary<string, int>();
-
         /// <summary>Links of the feed posts the game made (FB.Feed).</summary>
         public static readonly List<string> feed = new List<string>();
 

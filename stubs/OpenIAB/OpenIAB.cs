@@ -39,9 +39,8 @@ namespace OnePF
 
     public class Purchase
     {
-        internal Purchase(string sku, string developerPayload) { Sku = sku; DeveloperPayload = developerPayload; }
+        internal Purchase(string sku) { Sku = sku; }
         public string Sku { get; private set; }
-        public string DeveloperPayload { get; private set; }
     }
 
     public class Inventory
@@ -93,7 +92,7 @@ namespace OnePF
 
         public static void queryInventory(string[] inAppSkus)
         {
-            OpenIABEventManager.later(() => OpenIABEventManager.inventory(new Inventory(owned.Select(s => new Purchase(s, "")).ToList())));
+            OpenIABEventManager.later(() => OpenIABEventManager.inventory(new Inventory(owned.Select(s => new Purchase(s)).ToList())));
         }
 
         public static void purchaseProduct(string sku, string developerPayload = "")
@@ -111,7 +110,7 @@ namespace OnePF
         internal static void completePurchaseForTest(string sku)
         {
             owned.Add(sku);
-            OpenIABEventManager.purchased(new Purchase(sku, ""));
+            OpenIABEventManager.purchased(new Purchase(sku));
         }
     }
 }

@@ -58,19 +58,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var routine = Engine.call(this, methodName, value) as IEnumerator;
-            Coroutine c = routine == null ? null : StartCoroutine(routine);
-            if (c != null) c.state.methodName = methodName;
-            return c;
-        }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.stopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.stopCoroutines(this, c => c.handle == routine); }
-        public void StopCoroutine(string methodName) { Engine.stopCoroutines(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { Engine.stopCoroutines(this, c => true); }
-
         public void Invoke(string methodName, float time) { Engine.invoke(this, methodName, time, -1f); }
         public void CancelInvoke() { Engine.cancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.cancelInvoke(this, methodName); }

@@ -311,8 +311,6 @@ namespace UnityEngine
         internal class CoroutineState
         {
             public MonoBehaviour owner;
-            public IEnumerator routine;
-            public string methodName;
             public Coroutine handle;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public Func<bool> ready;
@@ -322,8 +320,7 @@ namespace UnityEngine
         {
             if (routine == null) return null;
             var handle = new Coroutine();
-            var state = new CoroutineState { owner = owner, routine = routine, handle = handle };
-            handle.state = state;
+            var state = new CoroutineState { owner = owner, handle = handle };
             state.stack.Push(routine);
             step(state);
             if (!handle.done) coroutines.Add(state);
@@ -379,12 +376,6 @@ namespace UnityEngine
                 if (s.ready()) step(s);
             }
             coroutines.RemoveAll(s => s.handle.done);
-        }
-
-        internal static void stopCoroutines(MonoBehaviour owner, Func<CoroutineState, bool> which)
-        {
-            foreach (CoroutineState s in coroutines)
-                if (s.owner == owner && which(s)) s.handle.done = true;
         }
 
         // ---- Invoke ----
@@ -563,7 +554,6 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal Engine.CoroutineState state;
         internal bool done;
     }
 

@@ -29,11 +29,6 @@ namespace UnityEngine
             Engine.register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeFlag; } }

@@ -23,10 +23,7 @@ public class BootTests : GameTest
     [Fact]
     public void SavedProgressPastLevelFourSkipsTheSplashAndOpensTheMap()
     {
-        PlayerPrefs.SetInt("levelToPlay", 6);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 2");
+        BootOnLevel(6, 2);
         Assert.Equal(OverallConsts.SceneMap, Application.loadedLevelName);
         Assert.Equal(6, GlobalDataKeeper.runtime.levelToPlay.num);
     }

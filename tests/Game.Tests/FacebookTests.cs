@@ -28,10 +28,8 @@ public class FacebookTests : GameTest
     [Fact]
     public void SigningInFromTheMapSettingsClosesTheLoadingPanel()
     {
-        PlayerPrefs.SetInt("levelToPlay", 8);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3", "tap btnSetting", "wait 1", "tap Setting/btnFb", "wait 3");
+        BootOnLevel(8);
+        Run("tap btnSetting", "wait 1", "tap Setting/btnFb", "wait 3");
 
         Assert.True(GlobalDataKeeper.runtime.isSignedIn);
         Assert.Equal("SIGN OUT", Commands.Find("Setting/btnFb/label").GetComponent<UILabel>().text);

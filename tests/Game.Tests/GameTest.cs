@@ -34,10 +34,13 @@ public abstract class GameTest : IDisposable
         Debug.sink = (type, text) => { };
         // Each test is a new start of the game.
         foreach (var first in firstStatics) first.Key.SetValue(null, first.Value);
-        Facebook.LocalAccount.scores.Clear();
         Servers.StatServer.players.Clear();
         OnePF.OpenIAB.owned.Clear();
+        OnePF.OpenIAB.requests.Clear();
         Servers.LevelServer.folder = null;
+        Servers.LevelServer.version = 1;
+        Servers.PackageServer.gplay = "com.jalrario.as";
+        Servers.PackageServer.amazon = "com.dorsafen.madagaskar";
         Engine.Reset(data);
     }
 
@@ -50,6 +53,15 @@ public abstract class GameTest : IDisposable
         player = new Commands(output);
     }
 
+    /// <summary>Starts the game with the player's progress at levelToPlay (and the prefs set before), then waits.</summary>
+    protected void BootOnLevel(int levelToPlay, int seconds = 3)
+    {
+        PlayerPrefs.SetInt("levelToPlay", levelToPlay);
+        PlayerPrefs.Save();
+        Start();
+        Run("wait " + seconds);
+    }
+
     /// <summary>
     /// Boots into level 1 laid out as rows of bubble type codes (-1 empty), as the level server's download leaves
     /// it; stars at 100, 900 and 5000 points.
@@ -60,10 +72,7 @@ public abstract class GameTest : IDisposable
         File.WriteAllText(Path.Combine(data, "LevelsXml", "Level_1.xml"), "<level><grid width=\"11\"><row>" + string.Join("</row><row>", rows)
             + "</row></grid><star points=\"100\" bananas=\"40\"/><star points=\"900\" bananas=\"80\"/><star points=\"5000\" bananas=\"120\"/><shots>"
             + shots + "</shots><colors>" + colors + "</colors></level>");
-        PlayerPrefs.SetInt("levelToPlay", 1);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 5");
+        BootOnLevel(1, 5);
     }
 
     /// <summary>Runs player commands, one a line; returns what they printed.</summary>

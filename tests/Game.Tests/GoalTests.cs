@@ -29,11 +29,8 @@ public class GoalTests : GameTest
     [Fact]
     public void AGoalMetInALevelIsAcceptedOnTheMapForItsKeysAndOpensTheNextGoal()
     {
-        PlayerPrefs.SetInt("levelToPlay", 6);
         PlayerPrefs.SetInt("GoalsProgress_Pack0_Chain0", 1);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3");
+        BootOnLevel(6);
         Assert.Contains("GoalsComplete", OpenPopUps());
 
         Run("tap btnClose", "wait 3");
@@ -44,13 +41,11 @@ public class GoalTests : GameTest
     [Fact]
     public void TheFifthKeyOpensTheChestWhoseRewardAddsBananasGemsAndEnergy()
     {
-        PlayerPrefs.SetInt("levelToPlay", 6);
         PlayerPrefs.SetInt("GoalsProgress_Pack0_Chain0", 1);
         PlayerPrefs.SetInt("availableKeys", 4);
         PlayerPrefs.SetInt("energy", 2);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3", "tap btnClose", "wait 8");
+        BootOnLevel(6);
+        Run("tap btnClose", "wait 8");
 
         Assert.Contains("GoalsReward", OpenPopUps());
         Assert.Equal(0, GlobalDataKeeper.runtime.availableKeys);
@@ -62,10 +57,7 @@ public class GoalTests : GameTest
     [Fact]
     public void InALevelOnlyPoppedBubblesOfTheGoalsKindCountTowardIt()
     {
-        PlayerPrefs.SetInt("levelToPlay", 2);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 4");
+        BootOnLevel(2, 4);
         Assert.Equal(OverallConsts.SceneGame, Application.loadedLevelName);
         LevelGoal goal = GoalsController.runtime.getGoal();
         Assert.Equal("Plus", goal.info.kind);

@@ -5,19 +5,11 @@ using Xunit;
 
 public class MapTests : GameTest
 {
-    void bootOnLevel(int levelToPlay)
-    {
-        PlayerPrefs.SetInt("levelToPlay", levelToPlay);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3");
-    }
-
     [Fact]
     public void TheIslandsUpToThePlayersAreOpenAndAnIslandOpensItsLevelPack()
     {
         PlayerPrefs.SetInt("RateItShower", 0);
-        bootOnLevel(13);
+        BootOnLevel(13);
         Assert.Equal(OverallConsts.SceneMap, Application.loadedLevelName);
         Assert.Equal("open", Commands.Find("btnLevelPack_02").GetComponent<UISprite>().spriteName);
         Assert.Equal("lvl_locked", Commands.Find("btnLevelPack_03").GetComponent<UISprite>().spriteName);
@@ -33,7 +25,7 @@ public class MapTests : GameTest
     [Fact]
     public void ALevelOfAnOpenPackOpensItsShopAndALockedLevelCannotBeTapped()
     {
-        bootOnLevel(8);
+        BootOnLevel(8);
         Run("tap btnLevelPack_01", "wait 4");
         Assert.Contains("cannot be tapped", Run("tap btnLevel_09"));
         Assert.Equal(new[] { "Interface", "LevelPack" }, OpenPopUps());
@@ -49,7 +41,7 @@ public class MapTests : GameTest
     [Fact]
     public void SoundAndAlertsSwitchAndAreSavedAsInts()
     {
-        bootOnLevel(8);
+        BootOnLevel(8);
         AudioSource music = Commands.Find("menu_music_0").GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
         Run("tap btnSetting", "wait 1", "tap btnSound", "tap btnAlert");
@@ -67,7 +59,7 @@ public class MapTests : GameTest
     [Fact]
     public void TheRatePromptAppearsFromLevelTenAndRateUsOpensTheStoreAndStopsIt()
     {
-        bootOnLevel(10);
+        BootOnLevel(10);
         Assert.Equal(new[] { "Interface", "RateIt" }, OpenPopUps());
         Run("tap btnRateUs", "wait 1");
         Assert.Equal(new[] { "market://details?id=" + GlobalConstants.BundleName }, Engine.openedUrls);
@@ -81,7 +73,7 @@ public class MapTests : GameTest
     [Fact]
     public void LaterPutsTheRatePromptOffTwoIslandsPastTheCurrentLevel()
     {
-        bootOnLevel(10);
+        BootOnLevel(10);
         Run("tap btnLater", "wait 1");
         Assert.Equal(10 + 2 * OverallConsts.CountLevelsInPack, SavedPref("RateItShower"));
 
@@ -98,38 +90,28 @@ public class MapTests : GameTest
     [Fact]
     public void ANewPackageFromTheServerOpensNewLinkAndContinueOpensItsStorePage()
     {
-        string own = Servers.PackageServer.gplay;
         Servers.PackageServer.gplay = "com.example.sequel";
-        try
-        {
-            bootOnLevel(8);
-            Assert.Equal(new[] { "Interface", "NewLink" }, OpenPopUps());
-            Run("tap btnContinue");
-            Assert.Equal(new[] { "market://details?id=com.example.sequel" }, Engine.openedUrls);
-            Run("tap btnClose", "wait 1");
-            Assert.Equal(new[] { "Interface" }, OpenPopUps());
-        }
-        finally { Servers.PackageServer.gplay = own; }
+        BootOnLevel(8);
+        Assert.Equal(new[] { "Interface", "NewLink" }, OpenPopUps());
+        Run("tap btnContinue");
+        Assert.Equal(new[] { "market://details?id=com.example.sequel" }, Engine.openedUrls);
+        Run("tap btnClose", "wait 1");
+        Assert.Equal(new[] { "Interface" }, OpenPopUps());
     }
 
     [Fact]
     public void ThePackageServerIsAskedOnlyOnceADay()
     {
-        string own = Servers.PackageServer.gplay;
         Servers.PackageServer.gplay = "com.example.sequel";
         PlayerPrefs.SetString("CheckGameLink:Date", DateTime.Now.ToShortDateString());
-        try
-        {
-            bootOnLevel(8);
-            Assert.Equal(new[] { "Interface" }, OpenPopUps());
-        }
-        finally { Servers.PackageServer.gplay = own; }
+        BootOnLevel(8);
+        Assert.Equal(new[] { "Interface" }, OpenPopUps());
     }
 
     [Fact]
     public void TheLevelSevenShopOpensTheMapTutorialAndNextClosesIt()
     {
-        bootOnLevel(8);
+        BootOnLevel(8);
         Run("tap btnLevelPack_01", "wait 4", "tap btnLevel_07", "wait 2");
         Assert.Equal(new[] { "Interface", "LevelPack", "LevelShop", "TutorialMap" }, OpenPopUps());
         Assert.Equal("Buy boosts to help you beat hard levels. Try this one!", Commands.Find("TutorialMap/labelMessage").GetComponent<UILabel>().text);
@@ -143,7 +125,7 @@ public class MapTests : GameTest
     [Fact]
     public void LevelFiveHasATwoStepEnergyTutorialAndLevelSixNone()
     {
-        bootOnLevel(8);
+        BootOnLevel(8);
         Run("tap btnLevelPack_01", "wait 4", "tap btnLevel_06", "wait 2");
         Assert.Equal(new[] { "Interface", "LevelPack", "LevelShop" }, OpenPopUps());
         Run("tap btnClose", "wait 1", "tap btnLevel_05", "wait 2");

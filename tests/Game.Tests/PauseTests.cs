@@ -5,18 +5,10 @@ using Xunit;
 
 public class PauseTests : GameTest
 {
-    void PlayLevelOne()
-    {
-        PlayerPrefs.SetInt("levelToPlay", 1);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 5");
-    }
-
     [Fact]
     public void ThePauseButtonOpensPauseAndCloseGoesBackToPlay()
     {
-        PlayLevelOne();
+        BootOnLevel(1, 5);
         Run("tap btnPause", "wait 1");
         Assert.Equal(new[] { "Pause" }, OpenPopUps());
         Run("touch 456 914", "release", "wait 1");
@@ -31,7 +23,7 @@ public class PauseTests : GameTest
     [Fact]
     public void TheBackKeyOpensPauseClosesTheTopPopUpAndWaitsForAFlyingShot()
     {
-        PlayLevelOne();
+        BootOnLevel(1, 5);
         Run("key escape", "wait 1", "tap btnSetting", "wait 1");
         Assert.Equal(new[] { "Pause", "Setting" }, OpenPopUps());
         Run("key escape", "wait 1");
@@ -50,7 +42,7 @@ public class PauseTests : GameTest
     [InlineData("btnMap", false)]
     public void ReplayAndMapLeaveTheLevelForTheMap(string button, bool levelShop)
     {
-        PlayLevelOne();
+        BootOnLevel(1, 5);
         Run("tap btnPause", "wait 1", "tap " + button, "wait 6");
         Assert.Equal(OverallConsts.SceneMap, Application.loadedLevelName);
         Assert.Equal(levelShop, OpenPopUps().Contains("LevelShop"));
@@ -64,12 +56,10 @@ public class PauseTests : GameTest
     [InlineData(3, 0, 0)]
     public void PausingTheAppSchedulesTheEnergyFullNoticeAndResumingClearsIt(int energy, int alerts, int notices)
     {
-        PlayerPrefs.SetInt("levelToPlay", 6);
         PlayerPrefs.SetInt("energy", energy);
         PlayerPrefs.SetInt("isAlertOn", alerts);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3", "pause");
+        BootOnLevel(6);
+        Run("pause");
         Assert.Equal(notices, PushNotificationsAndroid.scheduled.Count);
         if (notices == 2)
         {

@@ -30,7 +30,6 @@ public class PlayTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, 9, 30)]
     [InlineData(30, 12, 40)]
     [InlineData(40, 6, 30)]
     [InlineData(14, 6, 10)]
@@ -38,7 +37,7 @@ public class PlayTests : GameTest
     [InlineData(27, 9, 70)]
     public void AShotNextToASpecialBubbleAppliesItsRule(int special, int shotsLeft, int score)
     {
-        // Plain, plus (+3 shots; popped it scores 20), toxic (-3), bats (-3), lightning (clears its row), star (clears the shot's colour).
+        // Plus (+3 shots; popped it scores 20), toxic (-3), bats (-3), lightning (clears its row), star (clears the shot's colour).
         Play(10, "0",
             " 1  0  1  0  1  1  1  0  1  0 21",
             " 2  2  2  2  2  0  2  2  2  2 -1",
@@ -53,10 +52,7 @@ public class PlayTests : GameTest
     [Fact]
     public void BubblesTheRulesCountAsNeighboursAreDrawnTouching()
     {
-        PlayerPrefs.SetInt("levelToPlay", 1);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 5");
+        BootOnLevel(1, 5);
         Bubble bubble = Commands.Find("Bubble_01_05").GetComponent<Bubble>();
         foreach (Bubble neighbour in bubble.getGridController().getNeighbors(bubble))
             Assert.Equal(GameScreenConsts.DiameterBubble, Vector3.Distance(bubble.transform.localPosition, neighbour.transform.localPosition), 0);

@@ -9,10 +9,8 @@ public class ShopTests : GameTest
     /// <summary>Boots on the map with the saved prefs and opens the level shop of a level of the first island.</summary>
     void openLevelShop(int level)
     {
-        PlayerPrefs.SetInt("levelToPlay", 8);
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3", "tap btnLevelPack_01", "wait 4", "tap btnLevel_" + level.ToString("D2"), "wait 2");
+        BootOnLevel(8);
+        Run("tap btnLevelPack_01", "wait 4", "tap btnLevel_" + level.ToString("D2"), "wait 2");
     }
 
     [Fact]
@@ -87,7 +85,6 @@ public class ShopTests : GameTest
     [Fact]
     public void NotEnoughBananasOffersAPackThatBillingSellsAndOnlyAPaidPurchaseCredits()
     {
-        OnePF.OpenIAB.requests.Clear();
         openLevelShop(8);
         Run("tap btnBoost_1", "wait 1");
         Assert.Equal("OutOf", OpenPopUps().Last());
@@ -106,11 +103,8 @@ public class ShopTests : GameTest
     [Fact]
     public void TheInGameAddButtonOpensTheCurrencyShopWhichAsksBillingForThePack()
     {
-        PlayerPrefs.SetInt("levelToPlay", 2);
-        PlayerPrefs.Save();
-        OnePF.OpenIAB.requests.Clear();
-        Start();
-        Run("wait 4", "tap btnWheel", "tap slot_1", "tap btnAdd", "wait 1");
+        BootOnLevel(2, 4);
+        Run("tap btnWheel", "tap slot_1", "tap btnAdd", "wait 1");
         Assert.Equal(new[] { "CurrencyShop" }, OpenPopUps());
         Assert.Equal("46", Commands.Find("offer_2/_labelNewOffer").GetComponent<UILabel>().text);
 
@@ -168,12 +162,9 @@ public class ShopTests : GameTest
     [Fact]
     public void EnergyComesBackOneAnHourFromTheSavedTimeUpToFive()
     {
-        PlayerPrefs.SetInt("levelToPlay", 8);
         PlayerPrefs.SetInt("energy", 1);
         PlayerPrefs.SetString("time_lastEnergyGain", DateTime.Now.AddMinutes(-150).ToString());
-        PlayerPrefs.Save();
-        Start();
-        Run("wait 3");
+        BootOnLevel(8);
         Assert.Equal(3, GlobalDataKeeper.runtime.energy);
         Assert.Equal("3", Commands.Find("btnEnergy/label").GetComponent<UILabel>().text);
         Assert.InRange((DateTime.Now - GlobalDataKeeper.runtime.time_lastEnergyGain).TotalMinutes, 29, 31);
