@@ -18,11 +18,13 @@ public abstract class GameTest : IDisposable
     protected Commands player;
 
     /// <summary>
-    /// The game's static fields as a new process has them: values, and null for objects and for the plain C#
+    /// The game's static fields, and the level and package servers' settings, as a new process has them: values,
+    /// and null for objects and for the plain C#
     /// singletons (EventDispatcher, PopUpManager, the Facebook storages), which live as long as the process as on a
     /// device. Types with a static constructor of their own are left alone: reading them would run it.
     /// </summary>
     static readonly List<KeyValuePair<FieldInfo, object>> firstStatics = typeof(GlobalDataKeeper).Assembly.GetTypes()
+        .Concat(new[] { typeof(Servers.LevelServer), typeof(Servers.PackageServer) })
         .Where(t => !t.IsGenericTypeDefinition && (t.TypeInitializer == null || t.Attributes.HasFlag(TypeAttributes.BeforeFieldInit)))
         .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
         .Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string) || f.Name == "_instance" || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)))
@@ -37,10 +39,6 @@ public abstract class GameTest : IDisposable
         Servers.StatServer.players.Clear();
         OnePF.OpenIAB.owned.Clear();
         OnePF.OpenIAB.requests.Clear();
-        Servers.LevelServer.folder = null;
-        Servers.LevelServer.version = 1;
-        Servers.PackageServer.gplay = "com.jalrario.as";
-        Servers.PackageServer.amazon = "com.dorsafen.madagaskar";
         Engine.Reset(data);
     }
 
