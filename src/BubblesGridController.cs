@@ -249,6 +249,8 @@ public class BubblesGridController : MonoBehaviour, IUndo
                     bubble.simpleDestroy(0f, false, false, true);
                 }
             }
+            // Destroy takes effect at the end of the frame, so the row drops its bubbles now.
+            _bubbles[i].Clear();
         }
 
         // Trailing empty rows are trimmed so height matches the restored grid.

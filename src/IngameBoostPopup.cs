@@ -35,7 +35,7 @@ public class IngameBoostPopup : MonoBehaviour
 		_wheel = wheel;
 
 		_boost = boost;
-		touchController = _touchController;
+		_touchController = touchController;
 
 		// Sets properties for each sprite and labels according to incoming Boost info
 		sprite_boost.spriteName = spriteName;

@@ -60,8 +60,10 @@ public class ParticlePool : MonoBehaviour {
         instance.transform.localPosition = Vector3.zero;
         instance.transform.localScale = scale;
 
-        // Throws if the kind was never added by init; a kind made only through Pop has no list
-        // until then.
+        // A kind made only through Pop gets its list on its first return.
+        if (!freeParticles.ContainsKey(type)) {
+            freeParticles.Add(type, new List<GameObject>());
+        }
         freeParticles[type].Add(instance);
     }
 

@@ -32,6 +32,7 @@ public class Rotation360 : MonoBehaviour {
 		else if (Mathf.Abs(mCirkle)>360 && !Loop)
 		{
 			mDelay = Delay;
+			mCirkle = 0;
 			transform.localRotation = Quaternion.identity;
 		}
 		else

@@ -102,14 +102,12 @@ public class SoundController : BaseObject
         
         if (!soundDict.ContainsKey(sName.ToLower())) return false;
         
-        // Refuses to start if any source's object name equals sName; source names carry an
-        // "_index" suffix, so this only matches names in that form.
+        // Refuses to start if a source of this sound is already playing.
         if (withoutEqual)
-            foreach (List<AudioSource> list in soundDict.Values)
-                foreach (AudioSource clip in list)
-                    if (clip != null)
-                        if (clip.name == sName)
-                            return false;
+            foreach (AudioSource clip in soundDict[sName.ToLower()])
+                if (clip != null)
+                    if (clip.isPlaying)
+                        return false;
 
         // Takes the first idle source; when all eight are busy the call returns false.
         foreach (AudioSource clip in soundDict[sName.ToLower()])
@@ -174,11 +172,13 @@ public class SoundController : BaseObject
             return;
         }
         
-        // Without stopping the previous track the clip plays once at half volume over it.
+        // Without stopping the previous track the clip plays once at half volume over it; a later
+        // normal play sets full volume again.
         if (mustStopPrev)
         {
             curMusicName = mName.ToLower();
             musicDict[mName.ToLower()][0].loop = true;            
+            musicDict[mName.ToLower()][0].volume = 1.0f;
         }
         
         if (!mustStopPrev)

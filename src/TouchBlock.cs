@@ -68,12 +68,13 @@ public class TouchBlockManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only one animation block is held; a second start before an end replaces the reference, and
-	/// the earlier object is never destroyed.
+	/// Only one animation block is held; a second start before an end destroys the earlier one
+	/// before it is replaced.
 	/// </summary>
 	private void addAnimationTouchBlock(System.EventArgs eventArgs) {
 		PopUpEventArgs showEventArgs = eventArgs as PopUpEventArgs;
 		int layer = showEventArgs.layer;
+		Destroy(_animationTouchBlock);
 		_animationTouchBlock = touchBlockFactory.createTouchBlock();
 		locate(_animationTouchBlock,layer,PopUpConsts.LayerAnimationTouchBlockShift);
 	}

@@ -65,13 +65,13 @@ public class WinFeaturedGoals : BaseWindow
 				{
 					minReward = info.reward;
 				}
-				// A lower reward discards earlier candidates; the goal itself is still added on
-				// the next line.
+				// A lower reward discards earlier candidates; a higher one is skipped.
 				if (info.reward < minReward)
 				{
 					minReward = info.reward;
 					candidates.Clear();
 				}
+				else if (info.reward > minReward) continue;
 				candidates.Add(info);
 			}
 		}

@@ -58,7 +58,7 @@ public class WinGoalsList : BaseWindow
 
 	/// <summary>
 	/// Reuses existing item objects and only creates new ones when the list grew; items beyond the
-	/// new count are left as they are. An empty list destroys the window.
+	/// new count are destroyed. An empty list destroys the window.
 	/// </summary>
 	public void refreshGoals()
 	{
@@ -78,6 +78,10 @@ public class WinGoalsList : BaseWindow
 			}
 			// Items are laid out downward from 147 in steps of 83: 147, 64, -19 and so on.
 			_currentPositionY -= _deltaPositionY;
+		}
+		for (int i = _GO_ListItem.Count - 1; i >= goalInfos.Count; i--) {
+			UnityEngine.Object.Destroy(_GO_ListItem[i].gameObject);
+			_GO_ListItem.RemoveAt(i);
 		}
 	}
 
@@ -139,8 +143,10 @@ public class WinGoalsList : BaseWindow
 		UnityEngine.Object.Destroy(this.gameObject);
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
-		runtime = null;
+		// A second instance destroys itself, and the first one stays registered.
+		if (runtime == this)
+			runtime = null;
 	}
 }

@@ -161,7 +161,7 @@ public class WinMap : BaseWindow {
 		}
 		Destroy(tmp);
 
-		touchBlock.SetActive(true);
+		touchBlock.SetActive(false);
 		clicked = false;
 
 		// The marker position is saved as the first level of the island, not as the island number.

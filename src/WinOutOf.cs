@@ -44,8 +44,12 @@ public class WinOutOf : BaseWindow
     /// </summary>
     public static List<WinOutOf> runtime = new List<WinOutOf>();
 
+    /// <summary> The type this window opened with; outOfType may change while it is open. </summary>
+    private OutOfType _outOfType;
+
     void Awake()
     {
+        _outOfType = outOfType;
         // Only the panel for the current type is activated; the other panels keep their prefab
         // state.
         if (outOfType == OutOfType.bananas)
@@ -202,7 +206,7 @@ public class WinOutOf : BaseWindow
 
     void Update()
     {
-        if (outOfType == OutOfType.energy)
+        if (_outOfType == OutOfType.energy)
         {
             // Time left is recharge time minus time since the last gain; at exactly one hour left
             // this reads 00:00 with 1 hour.

@@ -125,7 +125,7 @@ public class WinWin : BaseWindow {
 			if(curLvl.playerHighScore < _score) {
 				highscore.SetActive(false);
 				newHighscore.SetActive(true);
-				SoundController.SoundPlay("new_high_score");
+				SoundController.SoundPlay("new_high_score", false, true);
 				GlobalDataKeeper.runtime.addPlayerHighscore(curLvl, _score);
 				LeaderboardHandler.Instance.uploadMeScore();
 			} else {

@@ -80,6 +80,18 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void UndoOfAShotThatAddedARowTakesTheRowAway()
+    {
+        Play(10, "0", " 1  1  1  1  1  1  1  1  1  1 21");
+        Run("touch 392 1137", "release", "wait 4");
+        BubblesGridController grid = Commands.Find("Bubble_01_05").GetComponent<Bubble>().getGridController();
+        Assert.Equal(2, grid.height);
+
+        Run("tap btnUndo");
+        Assert.Equal(1, grid.height);
+    }
+
+    [Fact]
     public void ABoostBoughtOnTheWheelIsPaidAndPutInTheHand()
     {
         Play(10, "0",
