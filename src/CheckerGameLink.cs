@@ -77,9 +77,11 @@ public class CheckerGameLink : Singleton<CheckerGameLink>
         yield return downloader;
         if (!string.IsNullOrEmpty(downloader.error))
         {
+            downloader.Dispose();
             yield break;
         }
 
         _newGamePackageName = downloader.text;
+        downloader.Dispose();
     }
 }

@@ -86,7 +86,6 @@ public class FacebookHandler : Singleton<FacebookHandler>
         else
         {
             this.endLoadingMe();
-            this._StartLoading = (Action) null;
         }
     }
 

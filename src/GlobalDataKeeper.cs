@@ -417,6 +417,7 @@ public class GlobalDataKeeper : MonoBehaviour
                 }
             }
         }
+        s.Close();
     }
 
     public void loadLevel(string levelName, bool showPanel = true)

@@ -44,6 +44,7 @@ public class JSONControll : MonoBehaviour
         {
             error();
         }
+        www.Dispose();
     }
 
 }

@@ -14,9 +14,12 @@ public class JSONParsers
     {
         scores = new Dictionary<string, int[]>();
         goals = new Dictionary<string, int[]>();
-        // Text before the first bracket is dropped; with no bracket the whole string is removed.
+        // Text before the first bracket is dropped; with no bracket the whole string is removed,
+        // and both dictionaries stay empty.
         jsonString = FindJson(jsonString);
         var deserializedDic = Json.Deserialize(jsonString) as List<object>;
+        if (deserializedDic == null)
+            return;
         for (int i = 0; i < deserializedDic.Count; i++)
         {
             int[] scoreArray = new int[OverallConsts.CountLevels];

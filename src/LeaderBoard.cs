@@ -97,9 +97,9 @@ public class LeaderBoard : MonoBehaviour
 			if (myScore > score)
 			{
 				avatar.score.color = Color.yellow;
+				avatar.score.text = myScore.ToString();
 				if (WinMap.runtime.playerAvatar != null)
 				{
-					avatar.score.text = myScore.ToString();
 					avatar.picture.spriteName = "icon-user";
 					avatar.picture.MakePixelPerfect();
 					GameObject go = WinMap.runtime.createPlayerAvatarGO(avatar.transform, WinMap.runtime.playerAvatar);
@@ -138,9 +138,9 @@ public class LeaderBoard : MonoBehaviour
 			addAvatar();
 			LeaderBoard_Avatar avatar = _avatars[_avatars.Count - 1];
 			avatar.score.color = Color.yellow;
+			avatar.score.text = myScore.ToString();
 			if (WinMap.runtime.playerAvatar != null)
 			{
-				avatar.score.text = myScore.ToString();
 				avatar.picture.spriteName = "icon-user";
 				avatar.picture.MakePixelPerfect();
 				GameObject go = WinMap.runtime.createPlayerAvatarGO(avatar.transform, WinMap.runtime.playerAvatar);

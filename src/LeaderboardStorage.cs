@@ -95,7 +95,9 @@ public class LeaderboardStorage {
             if (score != 0)
             {
                 UserInformation userInfo = AvatarsStorage.Instance.friends.Find((UserInformation ui) => ui.id == pair.Key);
-                first.Add(userInfo, score);
+                // A cached id that is not among the loaded friends is left out.
+                if (userInfo != null)
+                    first.Add(userInfo, score);
             }
 		}
 		return first;

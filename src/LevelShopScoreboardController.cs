@@ -140,9 +140,9 @@ public class LevelShopScoreboardController : MonoBehaviour
 			if (num > num2)
 			{
 				leaderBoard_Avatar.score.color = Color.yellow;
+				leaderBoard_Avatar.score.text = num.ToString();
 				if (this._avatar != null)
 				{
-					leaderBoard_Avatar.score.text = num.ToString();
 					leaderBoard_Avatar.picture.spriteName = "icon-user";
 					leaderBoard_Avatar.picture.MakePixelPerfect();
 					GameObject gameObject = this.createPlayerAvatarGO(leaderBoard_Avatar.transform, this._avatar);
@@ -184,10 +184,9 @@ public class LevelShopScoreboardController : MonoBehaviour
 			this.addAvatar();
 			LeaderBoard_Avatar leaderBoard_Avatar2 = this._avatars[this._avatars.Count - 1];
 			leaderBoard_Avatar2.score.color = Color.yellow;
-			// Without an own avatar the row keeps the prefab's score text and only turns yellow.
+			leaderBoard_Avatar2.score.text = num.ToString();
 			if (this._avatar != null)
 			{
-				leaderBoard_Avatar2.score.text = num.ToString();
 				leaderBoard_Avatar2.picture.spriteName = "icon-user";
 				leaderBoard_Avatar2.picture.MakePixelPerfect();
 				GameObject gameObject3 = this.createPlayerAvatarGO(leaderBoard_Avatar2.transform, this._avatar);

@@ -30,8 +30,7 @@ public class SplashMenuPopUp : AbstractPopUp {
 	}
 	
 	public void signin() {
-		// A new handler is added on every tap and none is ever removed, so repeated taps leave
-		// several handlers that each load the game scene.
+		// FacebookHandler runs the end handlers once, when the sign-in ends, and then drops them.
 		FacebookHandler.Instance._EndLoading += () => {
 			if(GlobalDataKeeper.runtime.isSignedIn) {
 				_loadingGameSceen ();

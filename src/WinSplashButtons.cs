@@ -36,7 +36,7 @@ public class WinSplashButtons : BaseWindow
 
     void btnFBLoginClick(BaseButton btn)
     {
-        // The handler is added on every tap and never removed, so repeated taps add it again.
+        // FacebookHandler runs the end handlers once, when the sign-in ends, and then drops them.
         FacebookHandler.Instance._EndLoading += _onFacebook;
         FacebookHandler.Instance.tryLogin();
     }

@@ -61,6 +61,46 @@ public class FacebookTests : GameTest
         Assert.Contains("\"5000\"", shop);
     }
 
+    [Theory]
+    [InlineData(500)]
+    [InlineData(5000)]
+    public void WithoutItsPictureThePlayersRowStillShowsItsScore(int friendScore)
+    {
+        Servers.StatServer.players[Facebook.LocalAccount.id] = scores(900, 800, 700, 600, 500, 400, 300);
+        Servers.StatServer.players["100002"] = scores(friendScore);
+        Start();
+        Run("wait 2", "tap btnSignIn", "wait 5");
+        AvatarsStorage.Instance.me.avatar = null;
+        Run("tap btnLevelPack_01", "wait 3", "tap btnLevel_01", "wait 2");
+
+        var rows = Commands.Find("LevelShop/scoreboard/avatars").GetComponentsInChildren<LeaderBoard_Avatar>();
+        Assert.Equal(new[] { "900", friendScore.ToString() }.OrderByDescending(int.Parse), rows.Select(r => r.score.text));
+    }
+
+    [Fact]
+    public void ACachedScoreOfSomeoneNotAmongTheFriendsIsLeftOffTheScoreboard()
+    {
+        Servers.StatServer.players[Facebook.LocalAccount.id] = scores(900, 800, 700, 600, 500, 400, 300);
+        Servers.StatServer.players["100002"] = scores(5000);
+        Start();
+        Run("wait 2", "tap btnSignIn", "wait 5");
+        AvatarsStorage.Instance.friends.RemoveAll(f => f.id == "100002");
+        Engine.errors.Clear();
+        Run("tap btnLevelPack_01", "wait 3", "tap btnLevel_01", "wait 2");
+
+        Assert.Equal(new[] { "Interface", "LevelPack", "LevelShop" }, OpenPopUps());
+        Assert.DoesNotContain("\"5000\"", Run("show LevelShop"));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void SigningInAfterAStartWithNoSessionPreparesTheScoreCache()
+    {
+        Start();
+        Run("wait 2", "tap btnSignIn", "wait 3");
+        Assert.Equal(SaveConsts.CurrentLevelVersion, PlayerPrefs.GetInt(SaveConsts.StringSaveVersion, 0));
+    }
+
     [Fact]
     public void SigningOutInTheSettingsForgetsTheSessionAndTheFriends()
     {
