@@ -1,4 +1,4 @@
-// Stand-in for the easing enum of the outside Spline/easing helper package (Spline.InterpConstantSpeed takes it); moved here unchanged from src/.
+// Stand-in for the easing enum of the outside Spline/easing helper package (Spline.InterpConstantSpeed takes it).
 using UnityEngine;
 
 /// <summary>
