@@ -120,14 +120,14 @@ public class UICenterOnChild : MonoBehaviour
 
     public void Recenter()
     {
-        mPanel = GetComponentsInParent();
+        mPanel = draggablePanelAbove();
         if (mPanel == null) return;
         Vector3 offset = mPanel.transform.InverseTransformPoint(transform.position);
         mTarget = mPanel.transform.localPosition - Vector3.Scale(offset, mPanel.transform.localScale);
         mMoving = true;
     }
 
-    UIDraggablePanel GetComponentsInParent()
+    UIDraggablePanel draggablePanelAbove()
     {
         for (Transform t = transform.parent; t != null; t = t.parent)
         {
