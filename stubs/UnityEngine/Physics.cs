@@ -157,7 +157,7 @@ namespace UnityEngine
                     now.Add(pair);
                     if (touching.Contains(pair)) continue;
                     moving.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
-                    if (other.live && moving.live) other.gameObject.SendMessage("OnTriggerEnter", (Collider)moving, SendMessageOptions.DontRequireReceiver);
+                    if (other.live && moving.live) other.gameObject.SendMessage("OnTriggerEnter", moving, SendMessageOptions.DontRequireReceiver);
                     if (!moving.live) break;
                 }
             }
