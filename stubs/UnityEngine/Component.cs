@@ -132,8 +132,8 @@ namespace UnityEngine
             {
                 position = pos;
                 rotation = rot;
-                Vector3 ps = _parent == null ? Vector3.one : _parent.lossyScale;
-                m_LocalScale = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
+                Vector3 parentScale = _parent == null ? Vector3.one : _parent.lossyScale;
+                m_LocalScale = new Vector3(div(scale.x, parentScale.x), div(scale.y, parentScale.y), div(scale.z, parentScale.z));
             }
             if (wasActive != go.activeInHierarchy) Engine.activeChanged(go, !wasActive);
         }

@@ -243,8 +243,8 @@ namespace UnityEngine
                 {
                     if (c.started || c.destroyed) continue;
                     c.started = true;
-                    object r = call(c, "Start", null);
-                    if (r is IEnumerator) startCoroutine((MonoBehaviour)c, (IEnumerator)r);
+                    object result = call(c, "Start", null);
+                    if (result is IEnumerator) startCoroutine((MonoBehaviour)c, (IEnumerator)result);
                 }
             }
         }
@@ -276,8 +276,8 @@ namespace UnityEngine
         internal static bool send(Component c, string name, object value)
         {
             if (method(c.GetType(), name) == null) return false;
-            object r = call(c, name, value);
-            if (r is IEnumerator && c is MonoBehaviour && name != "Start") startCoroutine((MonoBehaviour)c, (IEnumerator)r);
+            object result = call(c, name, value);
+            if (result is IEnumerator && c is MonoBehaviour && name != "Start") startCoroutine((MonoBehaviour)c, (IEnumerator)result);
             return true;
         }
 
@@ -346,24 +346,24 @@ namespace UnityEngine
                     if (s.stack.Count == 0) { s.handle.done = true; return; }
                     continue;
                 }
-                object y = top.Current;
-                if (y is IEnumerator) { s.stack.Push((IEnumerator)y); continue; }
-                s.ready = until(y);
+                object yielded = top.Current;
+                if (yielded is IEnumerator) { s.stack.Push((IEnumerator)yielded); continue; }
+                s.ready = until(yielded);
                 return;
             }
         }
 
-        static Func<bool> until(object y)
+        static Func<bool> until(object yielded)
         {
             int frame = frameCount;
-            if (y is WaitForSeconds)
+            if (yielded is WaitForSeconds)
             {
-                float at = time + ((WaitForSeconds)y).seconds - 1e-4f;
+                float at = time + ((WaitForSeconds)yielded).seconds - 1e-4f;
                 return () => time >= at;
             }
-            if (y is Coroutine) return () => ((Coroutine)y).done;
-            if (y is AsyncOperation) return () => ((AsyncOperation)y).isDone;
-            if (y is WWW) return () => ((WWW)y).isDone;
+            if (yielded is Coroutine) return () => ((Coroutine)yielded).done;
+            if (yielded is AsyncOperation) return () => ((AsyncOperation)yielded).isDone;
+            if (yielded is WWW) return () => ((WWW)yielded).isDone;
             return () => frameCount > frame;
         }
 
@@ -504,10 +504,10 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                var n = (Component)Activator.CreateInstance(c.GetType(), true);
-                n.go = go;
-                go.components.Add(n);
-                map[c] = n;
+                var clone = (Component)Activator.CreateInstance(c.GetType(), true);
+                clone.go = go;
+                go.components.Add(clone);
+                map[c] = clone;
             }
             foreach (Transform child in source.transform.children.ToArray()) copyTree(child.gameObject, go.transform, map);
             return go;
@@ -516,7 +516,7 @@ namespace UnityEngine
         static object remap(object value, Dictionary<Object, Object> map)
         {
             Object o = value as Object;
-            if (o != null) { Object n; return map.TryGetValue(o, out n) ? n : o; }
+            if (o != null) { Object mapped; return map.TryGetValue(o, out mapped) ? mapped : o; }
             if (value is Array)
             {
                 var a = (Array)((Array)value).Clone();
