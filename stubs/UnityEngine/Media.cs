@@ -94,7 +94,7 @@ namespace UnityEngine
             var png = new MemoryStream();
             png.Write(signature, 0, 8);
             var ihdr = new byte[13];
-            be(ihdr, 0, w); be(ihdr, 4, h);
+            writeBigEndian(ihdr, 0, w); writeBigEndian(ihdr, 4, h);
             ihdr[8] = 8; ihdr[9] = 6;
             chunk(png, "IHDR", ihdr);
             chunk(png, "IDAT", z.ToArray());
@@ -110,9 +110,9 @@ namespace UnityEngine
             var idat = new MemoryStream();
             while (pos + 8 <= data.Length)
             {
-                int len = rbe(data, pos);
+                int len = readBigEndian(data, pos);
                 string type = System.Text.Encoding.ASCII.GetString(data, pos + 4, 4);
-                if (type == "IHDR") { w = rbe(data, pos + 8); h = rbe(data, pos + 12); colorType = data[pos + 17]; }
+                if (type == "IHDR") { w = readBigEndian(data, pos + 8); h = readBigEndian(data, pos + 12); colorType = data[pos + 17]; }
                 else if (type == "IDAT") idat.Write(data, pos + 8, len);
                 else if (type == "IEND") break;
                 pos += 12 + len;
@@ -147,13 +147,13 @@ namespace UnityEngine
         static void chunk(Stream s, string type, byte[] body)
         {
             var head = new byte[4];
-            be(head, 0, body.Length);
+            writeBigEndian(head, 0, body.Length);
             s.Write(head, 0, 4);
             byte[] t = System.Text.Encoding.ASCII.GetBytes(type);
             s.Write(t, 0, 4);
             s.Write(body, 0, body.Length);
             uint crc = crc32(t.Concat(body));
-            be(head, 0, (int)crc);
+            writeBigEndian(head, 0, (int)crc);
             s.Write(head, 0, 4);
         }
 
@@ -168,8 +168,8 @@ namespace UnityEngine
             return c ^ 0xFFFFFFFF;
         }
 
-        static void be(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
-        static int rbe(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
+        static void writeBigEndian(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
+        static int readBigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
     }
 
     /// <summary>A sound: a blank placeholder of fixed length, as the game's art is not here.</summary>
