@@ -53,8 +53,8 @@ public class iTween : MonoBehaviour
 
     void Start()
     {
-        object e = arg("easetype", EaseType.linear);
-        ease = e is string ? (EaseType)Enum.Parse(typeof(EaseType), (string)e, true) : (EaseType)e;
+        object easeType = arg("easetype", EaseType.linear);
+        ease = easeType is string ? (EaseType)Enum.Parse(typeof(EaseType), (string)easeType, true) : (EaseType)easeType;
         local = Convert.ToBoolean(arg("islocal", false));
         duration = Convert.ToSingle(arg("time", 1f));
         if (scaling)
@@ -79,16 +79,16 @@ public class iTween : MonoBehaviour
     void Update()
     {
         elapsed += Time.deltaTime;
-        float f = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
-        float e = ease == EaseType.easeOutSine ? Mathf.Sin(f * Mathf.PI / 2f) : f;
-        if (scaling) transform.localScale = Vector3.Lerp(fromScale, toScale, e);
-        else if (local) transform.localPosition = Spline.InterpConstantSpeed(path, e);
-        else transform.position = Spline.InterpConstantSpeed(path, e);
-        if (f < 1f) return;
+        float progress = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
+        float eased = ease == EaseType.easeOutSine ? Mathf.Sin(progress * Mathf.PI / 2f) : progress;
+        if (scaling) transform.localScale = Vector3.Lerp(fromScale, toScale, eased);
+        else if (local) transform.localPosition = Spline.InterpConstantSpeed(path, eased);
+        else transform.position = Spline.InterpConstantSpeed(path, eased);
+        if (progress < 1f) return;
         enabled = false;
         Destroy(this);
-        var name = arg("oncomplete") as string;
+        var onComplete = arg("oncomplete") as string;
         var receiver = arg("oncompletetarget") as GameObject ?? gameObject;
-        if (name != null && receiver != null) receiver.SendMessage(name, null, SendMessageOptions.DontRequireReceiver);
+        if (onComplete != null && receiver != null) receiver.SendMessage(onComplete, null, SendMessageOptions.DontRequireReceiver);
     }
 }
