@@ -18,7 +18,7 @@ public static class GameScene
         // The field in UI units, 20 world units a screen high (shots fly 18 a second), away from the UI's world.
         GameObject field = Ui.Child(null, "Field");
         field.transform.position = new Vector3(100, 0, 0);
-        field.transform.localScale = Vector3.one * (20f / 1024f);
+        field.transform.localScale = Vector3.one * (20f / GameScreenConsts.HeightScene);
         Camera fieldCamera = Ui.Add<Camera>(field, "Camera");
         fieldCamera.orthographicSize = 10f;
         fieldCamera.tag = "MainCamera";
@@ -48,7 +48,7 @@ public static class GameScene
         TouchController touch = starter.touchController = starter.gameObject.AddComponent<TouchController>();
         touch.aimingController = Ui.Add<AimingController>(lemur.gameObject, "aiming");
         touch.aimingController.camera = fieldCamera;
-        touch.shotStart = Ui.At(Ui.Child(lemur.gameObject, "shotStart").transform, 0, 60);
+        touch.shotStart = Ui.At(Ui.Child(lemur.gameObject, "shotStart").transform, 0, GameScreenConsts.DistanceBetweenAimingPointAndLemur);
         starter.queueBubbles = Ui.Add<QueueBubbles>(lemur.gameObject, "queue");
         BirdController bird = starter.birdController = Ui.At(Ui.Add<BirdController>(scroller.BottomObjects, "Bird"), -200, 0);
 

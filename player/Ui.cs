@@ -63,7 +63,7 @@ public static class Ui
     {
         GameObject root = Child(null, "UI Root");
         root.AddComponent<UIRoot>();
-        root.transform.localScale = Vector3.one * (2f / 1024f);
+        root.transform.localScale = Vector3.one * (2f / PopUpConsts.HeightScene);
         camera = Child(root, "Camera");
         camera.AddComponent<Camera>();
         camera.AddComponent<UICamera>();
