@@ -29,11 +29,11 @@ public class AimingController : MonoBehaviour {
 		colors.Add(ColorBubble.Universal, "waypoint_boost_matching");
 		colors.Add(ColorBubble.Yellow, "waypoint_yellow");
 
-		ferfreshCountDot ();
-		BoostController.boostsRefreshed += ferfreshCountDot;
+		refreshCountDots ();
+		BoostController.boostsRefreshed += refreshCountDots;
 	}
 	void OnDestroy() {
-		BoostController.boostsRefreshed -= ferfreshCountDot;
+		BoostController.boostsRefreshed -= refreshCountDots;
 	}
 	
 	// Public 'draw' function
@@ -139,17 +139,17 @@ public class AimingController : MonoBehaviour {
 	}
 	
 	private void addNewDot(Vector3 position) {
-		GameObject ip = Instantiate(PrefabsStorage.runtime.AimDot) as GameObject;
-		UISprite sprite = ip.GetComponent<UISprite>();
-		Vector3 tmpScale = ip.transform.localScale;		
-		ip.transform.parent = transform;		
-		ip.transform.localPosition = position;
+		GameObject dot = Instantiate(PrefabsStorage.runtime.AimDot) as GameObject;
+		UISprite sprite = dot.GetComponent<UISprite>();
+		Vector3 tmpScale = dot.transform.localScale;		
+		dot.transform.parent = transform;		
+		dot.transform.localPosition = position;
 		// The scale is restored after reparenting because setting the parent can change
 		// localScale.
-		ip.transform.localScale = tmpScale;
+		dot.transform.localScale = tmpScale;
 		sprite.ParentHasChanged();
 		sprite.depth = 20;
-		dots.Add(ip);
+		dots.Add(dot);
 	}
 	
 	private float calculateDrawDistance(Vector3 rayPos, Vector3 direction) {
@@ -176,7 +176,7 @@ public class AimingController : MonoBehaviour {
 		return maxDistance;
 	}
 	
-	private void ferfreshCountDot() {
+	private void refreshCountDots() {
 		if (BoostController.boostIsBought(BoostInfo.Type.B_LONG_LINE)) {
 			// Once the long line boost is bought, the count is never reset to 6 by this method.
 			_countDots = 38;
