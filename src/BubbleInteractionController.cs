@@ -11,15 +11,15 @@ public class BubbleInteractionController : MonoBehaviour
     /// Work handed back from the background thread; Update runs it on the main thread, where Unity
     /// objects can be touched.
     /// </summary>
-    private System.Action testact;
+    private System.Action mainThreadAction;
     
     void Update()
     {
-        if (testact != null)
+        if (mainThreadAction != null)
         {
-            testact();
+            mainThreadAction();
             // Cleared after one run so the second part of a move executes once per shot.
-            testact = null;
+            mainThreadAction = null;
         }
     }
     
@@ -111,8 +111,8 @@ public class BubbleInteractionController : MonoBehaviour
 		List<Bubble> neigBubbles = _bubbleGridController.getNeighbors(bubble);
 		foreach (Bubble bub in neigBubbles)
 		{
-			List<Bubble> contarr = bub.contiguity(bubble, _scroleController, _birdController, _winLoseController);
-			foreach (Bubble forBub in contarr)
+			List<Bubble> contiguousBubbles = bub.contiguity(bubble, _scroleController, _birdController, _winLoseController);
+			foreach (Bubble forBub in contiguousBubbles)
 			{
 				if (!forDestroyer.Contains(forBub))
 				{
@@ -153,7 +153,7 @@ public class BubbleInteractionController : MonoBehaviour
 					{
 						forFalling = _enshrinedController.recalculateEnshrined(minEnshrined);
 					}
-                testact = () =>
+                mainThreadAction = () =>
 		        {
 		            logicInteractionBubblePart2(bubble,forDestroyer,forFalling, forChangeType);
 					
@@ -261,7 +261,7 @@ public class BubbleInteractionController : MonoBehaviour
 			forDestroyTime = Mathf.Max(forDestroyTime, forFalling.Count * deltaTime * 0.35f);
 			// Sorted by row descending so the lowest rows go first, each 0.35 * deltaTime after
 			// the previous.
-			forFalling.Sort((Bubble emp1, Bubble emp2) => { return emp2.getNumberString().CompareTo(emp1.getNumberString()); });
+			forFalling.Sort((Bubble first, Bubble second) => { return second.getNumberString().CompareTo(first.getNumberString()); });
 			int count = 0;
 			foreach (Bubble bub in forFalling)
 			{
@@ -272,8 +272,7 @@ public class BubbleInteractionController : MonoBehaviour
 		}
 		foreach (Bubble bub in forDestroyer)
 		{
-			float timeForDestroy = 0;
-			timeForDestroy = (bub.getDestroyGeneration() + 1) * deltaTime;
+			float timeForDestroy = (bub.getDestroyGeneration() + 1) * deltaTime;
 			bub.destoy(timeForDestroy, _birdController);
 		}
 		
