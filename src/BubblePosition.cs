@@ -12,29 +12,29 @@ public class BubblePosition
 	/// </summary>
 	public static Vector2 getPosition (int stringNumber, int columnNumber)
 	{
-		Vector2 testV2 = new Vector2(0, 0);
+		Vector2 position = new Vector2(0, 0);
 		if (stringNumber % 2 == 0)
 		{
-			testV2 = testV2 - new Vector2(27f, 0);
+			position = position - new Vector2(27f, 0);
 		}
 		else
 		{
-			testV2 = testV2 + new Vector2(27f, 0);
+			position = position + new Vector2(27f, 0);
 		}
-		testV2 = testV2 + new Vector2((columnNumber - 5) * GameScreenConsts.DiameterBubble, -stringNumber * GameScreenConsts.HeightBetweenBubble);
-		return testV2;
+		position = position + new Vector2((columnNumber - 5) * GameScreenConsts.DiameterBubble, -stringNumber * GameScreenConsts.HeightBetweenBubble);
+		return position;
 	}
 	
 	public static void setBubbleInGrid (Bubble bubble, int stringNumber, int columnNumber, bool withAnimation)
 	{
-		Vector2 testV2 = getPosition(stringNumber, columnNumber);
+		Vector2 position = getPosition(stringNumber, columnNumber);
 		if (withAnimation)
 		{
-			TweenPosition.Begin (bubble.gameObject, 0.08f, testV2);
+			TweenPosition.Begin (bubble.gameObject, 0.08f, position);
 		}
 		else
 		{
-			bubble.transform.localPosition = testV2;
+			bubble.transform.localPosition = position;
 		}
 		// Two-digit padding, e.g. row 3 column 7 gives "Bubble_03_07".
 		bubble.name = "Bubble_" + stringNumber.ToString("D2") + "_" + columnNumber.ToString("D2");
