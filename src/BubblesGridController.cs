@@ -183,9 +183,9 @@ public class BubblesGridController : MonoBehaviour, IUndo
         // them at once, since Destroy waits until the end of the frame.
         for (int i = 0; i < count; i++)
         {
-            Transform transform = GameObjectStorages.runtime.FallingBubblesParent.GetChild(i);
-            transform.gameObject.SetActive(false);
-            UnityEngine.Object.Destroy(transform.gameObject);
+            Transform fallingBubble = GameObjectStorages.runtime.FallingBubblesParent.GetChild(i);
+            fallingBubble.gameObject.SetActive(false);
+            UnityEngine.Object.Destroy(fallingBubble.gameObject);
         }
 
         List<List<BubbleUndoInfo>> oldState = _states.Pop();
@@ -264,18 +264,18 @@ public class BubblesGridController : MonoBehaviour, IUndo
     public List<Bubble> getNeighbors(Bubble bubble)
     {
         List<Vector2> neighborCoordinats = BubbleUtils.getNeighborsCoordinates(bubble.getNumberString(), bubble.getNumberColumn());
-        List<Bubble> datas = new List<Bubble>();
+        List<Bubble> neighbors = new List<Bubble>();
         foreach (Vector2 coordinat in neighborCoordinats)
         {
             // ReferenceEquals checks the C# reference, ignoring Unity's overloaded null for
             // destroyed objects.
             if (_bubbles.Count > (int)coordinat.x && !ReferenceEquals(_bubbles[(int) coordinat.x][(int) coordinat.y], null))
             {
-                datas.Add(_bubbles[(int)coordinat.x][(int)coordinat.y]);
+                neighbors.Add(_bubbles[(int)coordinat.x][(int)coordinat.y]);
             }
         }
 
-        return datas;
+        return neighbors;
     }
 
     /// <summary>
@@ -321,9 +321,9 @@ public class BubblesGridController : MonoBehaviour, IUndo
     public List<Bubble> getBubblesByType(BubbleTypes type)
     {
         List<Bubble> resultBubbles = new List<Bubble>();
-        foreach (List<Bubble> lolBubbles in _bubbles)
+        foreach (List<Bubble> row in _bubbles)
         {
-            foreach (Bubble bubble in lolBubbles)
+            foreach (Bubble bubble in row)
             {
                 if(bubble != null && bubble.getType() == type)
                 {
@@ -340,9 +340,9 @@ public class BubblesGridController : MonoBehaviour, IUndo
     public List<Bubble> getBubblesByType(BubbleTypes fromType, BubbleTypes toType)
     {
         List<Bubble> resultBubbles = new List<Bubble>();
-        foreach (List<Bubble> lolBubbles in _bubbles)
+        foreach (List<Bubble> row in _bubbles)
         {
-            foreach (Bubble bubble in lolBubbles)
+            foreach (Bubble bubble in row)
             {
                 if (bubble != null && (int)bubble.getType() >= (int)fromType && (int)bubble.getType() <= (int)toType)
                 {
@@ -356,9 +356,9 @@ public class BubblesGridController : MonoBehaviour, IUndo
     public List<Bubble> getBubblesByCollor(Bubble.ColorBubble color)
     {
         List<Bubble> resultBubbles = new List<Bubble>();
-        foreach (List<Bubble> lolBubbles in _bubbles)
+        foreach (List<Bubble> row in _bubbles)
         {
-            foreach (Bubble bubble in lolBubbles)
+            foreach (Bubble bubble in row)
             {
                 if (bubble != null && bubble.getColor() == color)
                 {
@@ -558,9 +558,9 @@ public class BubblesGridController : MonoBehaviour, IUndo
                     if (_bubbleCreator == null)
                         Debug.Log("_bubbleCreator");
 
-                    Bubble bubbleTemp = _bubbleCreator.createBubble(initBubbles[i][j], "Bubble", true, _counterTypes);
-                    bubbleTemp.initInGrid(this, i, j, false);
-                    result[i].Add(bubbleTemp);
+                    Bubble bubble = _bubbleCreator.createBubble(initBubbles[i][j], "Bubble", true, _counterTypes);
+                    bubble.initInGrid(this, i, j, false);
+                    result[i].Add(bubble);
                 }
                 else
                 {
