@@ -163,7 +163,7 @@ public class BubblesGridController : MonoBehaviour, IUndo
                 else
                 {
                     undoInfo.enshrined = -1;
-                    undoInfo.index = -1;
+                    undoInfo.index = (int)BubbleTypes.Empty;
                 }
 
                 store[i].Add(undoInfo);
@@ -209,7 +209,7 @@ public class BubblesGridController : MonoBehaviour, IUndo
                 int oldEnshrinedDistance = oldState[lineIndex][bubbleIndex].enshrined;
 
                 // Cells whose stored type matches the live bubble are left alone.
-                if(oldBubble == null && oldBubbleIndex != -1)
+                if(oldBubble == null && oldBubbleIndex != (int)BubbleTypes.Empty)
                 {
                     // Create new bubble
                     Bubble newBubble = _bubbleCreator.createBubble(oldBubbleIndex, "Bubble", true, _counterTypes);
@@ -218,7 +218,7 @@ public class BubblesGridController : MonoBehaviour, IUndo
                     _bubbles[lineIndex][bubbleIndex] = newBubble;
                 }else if(oldBubble != null && oldBubbleIndex != (int)oldBubble.getType())
                 {
-                    if(oldBubbleIndex == -1)
+                    if(oldBubbleIndex == (int)BubbleTypes.Empty)
                     {
                         // Destroy bubble
                         _bubbles[lineIndex][bubbleIndex] = null;
@@ -553,7 +553,7 @@ public class BubblesGridController : MonoBehaviour, IUndo
             result.Add(new List<Bubble>());
             for (int j = 0; j < initWidth; j++)
             {
-                if (initBubbles[i][j] != -1)
+                if (initBubbles[i][j] != (int)BubbleTypes.Empty)
                 {
                     if (_bubbleCreator == null)
                         Debug.Log("_bubbleCreator");
