@@ -71,9 +71,9 @@ public class StarContiguityBehaviour : ContiguityBehaviour {
                                                    BirdController birdControlle, WinLoseController winLoseController) {
         // Nonreacting and universal shots pick no colour, so the star clears nothing, not even
         // itself.
-        if (((int)newBubble.getColor() == (int)Bubble.ColorBubble.Nonreacting)
+        if ((newBubble.getColor() == Bubble.ColorBubble.Nonreacting)
             ||
-            ((int)newBubble.getColor() == (int)Bubble.ColorBubble.Universal)) {
+            (newBubble.getColor() == Bubble.ColorBubble.Universal)) {
             return new List<Bubble>();
         }
         var gridController = bubble.getGridController();
