@@ -56,18 +56,18 @@ public class EnshrinedBubblesController
 		//запус рекурсивной функции
 		calculateEnshrinedNeighbors(needChecking, 1);
 		//отделение и составления списка "висящих" пузыри
-		List<Bubble> enB = new List<Bubble>();
+		List<Bubble> unattached = new List<Bubble>();
 		for (int i = 0; i < _bubbles.Count; ++i)
 		{
 			for (int j = 0; j < GameScreenConsts.CountBubblesInString; ++j)
 			{
 				if (_bubbles[i][j] != null && _bubbles[i][j].enshrinedDistance == -1)
 				{
-					enB.Add(_bubbles[i][j]);
+					unattached.Add(_bubbles[i][j]);
 				}
 			}
 		}
-		return enB;
+		return unattached;
 	}
 	
 	/// <summary>
@@ -150,16 +150,16 @@ public class EnshrinedBubblesController
 		List<Bubble> neigh = _gridController.getNeighbors(needRecalculate);
 		calculateEnshrinedNeighbors(neigh, needRecalculate);
 		
-		List<Bubble> enB = new List<Bubble>();
+		List<Bubble> unattached = new List<Bubble>();
 		foreach (Bubble bub in needRecalculate)
 		{
 			if (bub.enshrinedDistance == -1)
 			{
-				enB.Add(bub);
+				unattached.Add(bub);
 			}
 		}
 		
-		return enB;
+		return unattached;
 	}
 	
 	private void calculateEnshrinedNeighbors (List<Bubble> needCheck, List<Bubble> notHaveDistance)
