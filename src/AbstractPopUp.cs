@@ -41,19 +41,19 @@ public abstract class AbstractPopUp : MonoBehaviour
 	{
 		// Throws InvalidCastException if the caller passes anything other than a
 		// PopUpShowEventArgs.
-		PopUpShowEventArgs temp = (PopUpShowEventArgs) eventArgs;
-		this.prepareForShow(temp);
+		PopUpShowEventArgs showArgs = (PopUpShowEventArgs) eventArgs;
+		this.prepareForShow(showArgs);
 		// The animation component is created on the first show, so hide must not be called before
 		// any show or _animation is still null.
-		_animation.show(temp);
+		_animation.show(showArgs);
 	}
 
 	/// <summary> Скрыть. </summary>
 	public void hide(EventArgs eventArgs)
 	{
-		PopUpHideEventArgs temp = (PopUpHideEventArgs) eventArgs;
-		this.prepareForHide(temp);
-		_animation.hide(temp);
+		PopUpHideEventArgs hideArgs = (PopUpHideEventArgs) eventArgs;
+		this.prepareForHide(hideArgs);
+		_animation.hide(hideArgs);
 	}
 
 	/// <summary>
@@ -66,9 +66,9 @@ public abstract class AbstractPopUp : MonoBehaviour
 
 		this.m_PopUpID = id;
 
-		foreach (AbstractPopUpButtonManager t in managers)
+		foreach (AbstractPopUpButtonManager manager in managers)
 		{
-			t.init(this.gameObject);
+			manager.init(this.gameObject);
 
 		}
 	}
