@@ -49,17 +49,17 @@ public class BubbleCreator : MonoBehaviour
     /// <summary> Plain, prison, plus and toxic bubbles have a colour; Mathcing matches any; the rest none. </summary>
     public static Bubble.ColorBubble getColor(int index)
     {
-        if (index >= 0 && index <= 6)
+        if (index >= (int)BubbleTypes.Cyan && index <= (int)BubbleTypes.Pink)
         {
             return (Bubble.ColorBubble)index;
         }
-        if (index >= 30 && index <= 36)
+        if (index >= (int)BubbleTypes.PlusCyan && index <= (int)BubbleTypes.PlusPink)
         {
-            return (Bubble.ColorBubble)(index - 30);
+            return (Bubble.ColorBubble)(index - (int)BubbleTypes.PlusCyan);
         }
-        if (index >= 40 && index <= 46)
+        if (index >= (int)BubbleTypes.ToxicCyan && index <= (int)BubbleTypes.ToxicPink)
         {
-            return (Bubble.ColorBubble)(index - 40);
+            return (Bubble.ColorBubble)(index - (int)BubbleTypes.ToxicCyan);
         }
         if (isPrison(index))
         {
@@ -131,11 +131,11 @@ public class BubbleCreator : MonoBehaviour
             falling = new WithBabyFallingBehaviour();
             idle = "prison";
         }
-        if (index >= 30 && index <= 36)
+        if (index >= (int)BubbleTypes.PlusCyan && index <= (int)BubbleTypes.PlusPink)
         {
             destroy = new BonusBubblesBehaviour();
         }
-        if (index >= 40 && index <= 46)
+        if (index >= (int)BubbleTypes.ToxicCyan && index <= (int)BubbleTypes.ToxicPink)
         {
             destroy = new ToxicBehaviour();
         }
