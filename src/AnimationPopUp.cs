@@ -15,7 +15,7 @@ public class AnimationPopUp : MonoBehaviour {
 	/// <summary>
 	/// Extra distance past the scene edge so a swiped pop-up starts or ends fully off screen.
 	/// </summary>
-	float _patch	= 50.0f;
+	float _offScreenMargin	= 50.0f;
 
 	/// <summary>
 	/// Start is announced before the switch; with None the end follows at once in the same call,
@@ -36,18 +36,18 @@ public class AnimationPopUp : MonoBehaviour {
 				var fromPos 	= transform.localPosition;
 				var toPos 		= transform.localPosition;
 				if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.LeftSwipe) {
-					// Starts one scene width plus _patch to the left and slides back to the
+					// Starts one scene width plus _offScreenMargin to the left and slides back to the
 					// current position, which must already be the resting place.
-					fromPos 	= transform.localPosition - new Vector3(PopUpConsts.WidthScene + _patch, 0, 0);
+					fromPos 	= transform.localPosition - new Vector3(PopUpConsts.WidthScene + _offScreenMargin, 0, 0);
 					toPos 		= transform.localPosition;
 				} else if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.RightSwipe) {
-					fromPos 	= transform.localPosition + new Vector3(PopUpConsts.WidthScene + _patch, 0, 0);
+					fromPos 	= transform.localPosition + new Vector3(PopUpConsts.WidthScene + _offScreenMargin, 0, 0);
 					toPos 		= transform.localPosition;
 				} else if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.UpSwipe) {
-					fromPos 	= transform.localPosition + new Vector3(0, PopUpConsts.HeightScene + _patch, 0);
+					fromPos 	= transform.localPosition + new Vector3(0, PopUpConsts.HeightScene + _offScreenMargin, 0);
 					toPos 		= transform.localPosition;
 				} else if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.DownSwipe) {
-					fromPos 	= transform.localPosition - new Vector3(0, PopUpConsts.HeightScene + _patch, 0);
+					fromPos 	= transform.localPosition - new Vector3(0, PopUpConsts.HeightScene + _offScreenMargin, 0);
 					toPos 		= transform.localPosition;
 				}
 
@@ -125,16 +125,16 @@ public class AnimationPopUp : MonoBehaviour {
 					fromPos 	= transform.localPosition;
 					// Slides away from the current position; the start position is restored after
 					// hiding so the next show begins from the resting place.
-					toPos 		= transform.localPosition - new Vector3(PopUpConsts.WidthScene + _patch, 0, 0);
+					toPos 		= transform.localPosition - new Vector3(PopUpConsts.WidthScene + _offScreenMargin, 0, 0);
 				} else if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.RightSwipe) {
 					fromPos 	= transform.localPosition;
-					toPos 		= transform.localPosition + new Vector3(PopUpConsts.WidthScene + _patch, 0, 0);
+					toPos 		= transform.localPosition + new Vector3(PopUpConsts.WidthScene + _offScreenMargin, 0, 0);
 				} else if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.UpSwipe) {
 					fromPos 	= transform.localPosition;
-					toPos 		= transform.localPosition + new Vector3(0, PopUpConsts.HeightScene + _patch, 0);
+					toPos 		= transform.localPosition + new Vector3(0, PopUpConsts.HeightScene + _offScreenMargin, 0);
 				} else if(eventArgs.popUpAnimation == PopUpEventArgs.PopUpAnimation.DownSwipe) {
 					fromPos 	= transform.localPosition;
-					toPos 		= transform.localPosition - new Vector3(0, PopUpConsts.HeightScene + _patch, 0);
+					toPos 		= transform.localPosition - new Vector3(0, PopUpConsts.HeightScene + _offScreenMargin, 0);
 				}
 
 				var TP 		    = gameObject.AddComponent<TweenPosition>();
