@@ -29,11 +29,11 @@ public class DotsController : MonoBehaviour
 	/// </summary>
 	public Transform[] getTransforms()
 	{
-		Transform[] array = new Transform[this._dots.Count];
+		Transform[] transforms = new Transform[this._dots.Count];
 		for (int i = 0; i < this._dots.Count; i++)
 		{
-			array[i] = this._dots[i].transform;
+			transforms[i] = this._dots[i].transform;
 		}
-		return array;
+		return transforms;
 	}
 }
