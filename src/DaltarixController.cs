@@ -38,26 +38,26 @@ public class DaltarixController : Singleton<DaltarixController> {
 	public int getHeight()
 	{
 		float h = Screen.height;
-		int heightOfIs;
+		int bannerHeight;
 		if(h < 800f)
 		{
-			heightOfIs = 50;
+			bannerHeight = 50;
 		}
 		else if(h < 960f)
 		{
-			heightOfIs = 75;
+			bannerHeight = 75;
 		}
 		else if(h < 1480f)
 		{
-			heightOfIs = 100;
+			bannerHeight = 100;
 		}
 		else
 		{
-			heightOfIs = 150;
+			bannerHeight = 150;
 		}
 
 		float heightScene = GameScreenConsts.HeightScene;
 		float sizeAspect = heightScene / h ;
-		return (int)((float)heightOfIs * sizeAspect);
+		return (int)(bannerHeight * sizeAspect);
 	}
 }
