@@ -128,8 +128,7 @@ public abstract class AbstractPopUp : MonoBehaviour
 	{
 		// Each layer moves the pop-up 50 units toward the camera, so layer 2 sits at z = -100 and
 		// is drawn in front of layer 1.
-		Vector3 newPosition = new Vector3(0, 0, -PopUpConsts.LayerDepth * layer);
-		this.positionTransform.localPosition = newPosition;
+		this.positionTransform.localPosition = new Vector3(0, 0, -PopUpConsts.LayerDepth * layer);
 	}
 	/// <summary> Завершить работу с информацией. </summary>
 	/// <param name="eventArgs"></param>

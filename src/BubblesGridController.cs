@@ -497,8 +497,7 @@ public class BubblesGridController : MonoBehaviour, IUndo
                     eventArgs.isWin = false;
                     eventArgs.score = ScoreController.runtime.getScore();
 
-                    string message = _winLoseController.getTouchedDoom() ? "You hit\na doom bubble" : "A baby bubble\n got sludged!";
-                    eventArgs.message = message;
+                    eventArgs.message = _winLoseController.getTouchedDoom() ? "You hit\na doom bubble" : "A baby bubble\n got sludged!";
                     PopUpManager.Instance.Open("LoseMessage", eventArgs);
                 }
                 else

@@ -117,8 +117,7 @@ public class DoomContiguityBehaviour : ContiguityBehaviour {
 public class NoneContiguityBehaviour : ContiguityBehaviour {
     public override List<Bubble> contiguity(Bubble bubble, Bubble newBubble, GridScroller gridScroller,
                                                BirdController birdControlle, WinLoseController winLoseController) {
-        var result = new List<Bubble>();
-        return result;
+        return new List<Bubble>();
     }
 
     

@@ -56,8 +56,7 @@ public class DaltarixController : Singleton<DaltarixController> {
 			bannerHeight = 150;
 		}
 
-		float heightScene = GameScreenConsts.HeightScene;
-		float sizeAspect = heightScene / h ;
+		float sizeAspect = GameScreenConsts.HeightScene / h ;
 		return (int)(bannerHeight * sizeAspect);
 	}
 }
