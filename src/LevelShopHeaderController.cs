@@ -16,31 +16,31 @@ public class LevelShopHeaderController : MonoBehaviour
 	{
 		// Captures the prefab's positions once, so shifts from earlier calls do not add up.
 		this.firstInit();
-		// Displays levelIndex+1. Only numbers up to 99 fit, because num2 would be 10 at 100.
-		int num = levelIndex + 1;
-		int num2 = num / 10;
-		int num3 = num % 10;
-		Vector3 vector;
-		if (num2 == 0)
+		// Displays levelIndex+1. Only numbers up to 99 fit, because tens would be 10 at 100.
+		int levelNumber = levelIndex + 1;
+		int tens = levelNumber / 10;
+		int units = levelNumber % 10;
+		Vector3 shift;
+		if (tens == 0)
 		{
 			// A single digit moves by half the digit spacing so that it is centred; the second
 			// sprite is hidden.
-			vector = (this._secondDigitPosition.Value - this._firstDigitPosition.Value) / 2f;
+			shift = (this._secondDigitPosition.Value - this._firstDigitPosition.Value) / 2f;
 			this.firstDigit.enabled = true;
 			this.secondDigit.enabled = false;
-			this.firstDigit.spriteName = num3.ToString();
+			this.firstDigit.spriteName = units.ToString();
 		}
 		else
 		{
-			vector = Vector3.zero;
+			shift = Vector3.zero;
 			this.firstDigit.enabled = true;
 			this.secondDigit.enabled = true;
-			this.firstDigit.spriteName = num2.ToString();
-			this.secondDigit.spriteName = num3.ToString();
+			this.firstDigit.spriteName = tens.ToString();
+			this.secondDigit.spriteName = units.ToString();
 		}
-		this.firstDigit.transform.localPosition = this._firstDigitPosition.Value + vector;
-		this.secondDigit.transform.localPosition = this._secondDigitPosition.Value + vector;
-		this.label.transform.localPosition = this._labelPosition.Value + vector;
+		this.firstDigit.transform.localPosition = this._firstDigitPosition.Value + shift;
+		this.secondDigit.transform.localPosition = this._secondDigitPosition.Value + shift;
+		this.label.transform.localPosition = this._labelPosition.Value + shift;
 	}
 	
 	/// <summary>
@@ -50,15 +50,15 @@ public class LevelShopHeaderController : MonoBehaviour
 	{
 		if (!this._firstDigitPosition.HasValue)
 		{
-			this._firstDigitPosition = new Vector3?(this.firstDigit.transform.localPosition);
+			this._firstDigitPosition = this.firstDigit.transform.localPosition;
 		}
 		if (!this._secondDigitPosition.HasValue)
 		{
-			this._secondDigitPosition = new Vector3?(this.secondDigit.transform.localPosition);
+			this._secondDigitPosition = this.secondDigit.transform.localPosition;
 		}
 		if (!this._labelPosition.HasValue)
 		{
-			this._labelPosition = new Vector3?(this.label.transform.localPosition);
+			this._labelPosition = this.label.transform.localPosition;
 		}
 	}
 }
