@@ -58,13 +58,13 @@ public class LevelShopBoostButton : PopUpBaseButton
 	private void setUpBtn()
 	{
 		// An EMPTY boost shows the lock sprite, with no price, currency or collider.
-		bool flag = this._boost.getType() != BoostInfo.Type.EMPTY;
-		base.collider.enabled = flag;
+		bool hasBoost = this._boost.getType() != BoostInfo.Type.EMPTY;
+		base.collider.enabled = hasBoost;
 		this._spriteBoost.color = new Color(1f, 1f, 1f, 1f);
 		this._spriteCheckmark.enabled = false;
-		this._spriteCurrency.enabled = flag;
-		this._labelPrice.enabled = flag;
-		if (flag)
+		this._spriteCurrency.enabled = hasBoost;
+		this._labelPrice.enabled = hasBoost;
+		if (hasBoost)
 		{
 			if (this._boost.getCurrency() == BoostInfo.CurrencyType.Bananas)
 			{

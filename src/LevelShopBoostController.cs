@@ -14,16 +14,16 @@ public class LevelShopBoostController : MonoBehaviour
 	
 	public void init(int indexLevel)
 	{
-		List<Boost> list = GlobalDataKeeper.runtime.levels[indexLevel].staticInfo.levelShopBoosts;
+		List<Boost> shopBoosts = GlobalDataKeeper.runtime.levels[indexLevel].staticInfo.levelShopBoosts;
 		// Always three slots; levels with fewer shop boosts get BoostEmpty in the rest, so _boosts
 		// needs at least three entries.
 		for (int i = 0; i < 3; i++)
 		{
-			Boost boost = (i >= list.Count) ? new BoostEmpty() : list[i];
+			Boost boost = (i >= shopBoosts.Count) ? new BoostEmpty() : shopBoosts[i];
 			this._boosts[i].init(boost, indexLevel);
 		}
 		// With no shop boosts the info button is greyed out and disabled.
-		if (list.Count == 0)
+		if (shopBoosts.Count == 0)
 		{
 			this._boostInfoButton.collider.enabled = false;
 			this._boostInfoButton.sprite.color = new Color(0.62f, 0.62f, 0.62f, 1f);
@@ -34,22 +34,22 @@ public class LevelShopBoostController : MonoBehaviour
 			this._boostInfoButton.sprite.color = new Color(1f, 1f, 1f, 1f);
 		}
 		// Level num 7, 9 and 11 make slot 0, 1 and 2 free; any other level has no free slot.
-		int num = -1;
+		int freeSlot = -1;
 		if (GlobalDataKeeper.runtime.levels[indexLevel].num == 7)
 		{
-			num = 0;
+			freeSlot = 0;
 		}
 		if (GlobalDataKeeper.runtime.levels[indexLevel].num == 9)
 		{
-			num = 1;
+			freeSlot = 1;
 		}
 		if (GlobalDataKeeper.runtime.levels[indexLevel].num == 11)
 		{
-			num = 2;
+			freeSlot = 2;
 		}
-		if (num != -1)
+		if (freeSlot != -1)
 		{
-			this._boosts[num].makeFree();
+			this._boosts[freeSlot].makeFree();
 		}
 	}
 	

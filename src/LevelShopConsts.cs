@@ -12,6 +12,6 @@ public class LevelShopConsts
 	/// <summary>
 	/// The first avatar sits two spacings left of centre, so five avatars are centred.
 	/// </summary>
-	public static readonly float StartXPositionAvatar = (float)(-2) * LevelShopConsts.DistanceBetweenAvatar;
+	public static readonly float StartXPositionAvatar = -2f * LevelShopConsts.DistanceBetweenAvatar;
 	public static readonly float DistanceBorder = 84f;
 }
