@@ -132,22 +132,22 @@ public class InterfacePopUp : AbstractPopUp
   private void initDictionaryes()
   {
     // Each id is added once. Calling this twice, or repeating an id, throws on Dictionary.Add.
-    System.Action<string, InterfaceItemsFlags, InterfaceItemsFlags> initttt = (id, active, show) =>
+    System.Action<string, InterfaceItemsFlags, InterfaceItemsFlags> addPopUpItems = (id, active, show) =>
                   {
                     _actives.Add(id, active);
                     _showes.Add(id, show);
                   };
 
     //#NotInit
-    initttt("#NotInit", InterfaceItemsFlags.None, InterfaceItemsFlags.Resources);
+    addPopUpItems("#NotInit", InterfaceItemsFlags.None, InterfaceItemsFlags.Resources);
     //Map
-    initttt("Map", InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Settings | InterfaceItemsFlags.FBSignIn | InterfaceItemsFlags.TapJoy,
+    addPopUpItems("Map", InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Settings | InterfaceItemsFlags.FBSignIn | InterfaceItemsFlags.TapJoy,
             InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Settings | InterfaceItemsFlags.FBSignIn | InterfaceItemsFlags.TapJoy);
     //LevelPack
-    initttt("LevelPack", InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Zoom | InterfaceItemsFlags.GoalsList, InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Zoom | InterfaceItemsFlags.GoalsList);
+    addPopUpItems("LevelPack", InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Zoom | InterfaceItemsFlags.GoalsList, InterfaceItemsFlags.Resources | InterfaceItemsFlags.Goals | InterfaceItemsFlags.Zoom | InterfaceItemsFlags.GoalsList);
 
     //LevelShopPopUp
-    initttt("LevelShop", InterfaceItemsFlags.Resources | InterfaceItemsFlags.GoalsList, InterfaceItemsFlags.Resources | InterfaceItemsFlags.GoalsList);
+    addPopUpItems("LevelShop", InterfaceItemsFlags.Resources | InterfaceItemsFlags.GoalsList, InterfaceItemsFlags.Resources | InterfaceItemsFlags.GoalsList);
   }
 
   private void initActions()
