@@ -14,7 +14,7 @@ public class InterfaceGoalsItems : MonoBehaviour
 
     private bool _isEmpty;
 
-    private System.Collections.Generic.List<GoalsListItem> _GO_ListItem = new System.Collections.Generic.List<GoalsListItem>();
+    private System.Collections.Generic.List<GoalsListItem> _listItems = new System.Collections.Generic.List<GoalsListItem>();
     private float _firstPositionY = 150f;
     private float _deltaPositionY = 82f;
 
@@ -58,9 +58,9 @@ public class InterfaceGoalsItems : MonoBehaviour
         {
             // Existing items are reused; only extra goals create new ones, placed at
             // _currentPositionY, which drops by 82 for each row.
-            if (i < this._GO_ListItem.Count)
+            if (i < this._listItems.Count)
             {
-                this._GO_ListItem[i].init(goals[i]);
+                this._listItems[i].init(goals[i]);
             }
             else
             {
@@ -68,12 +68,12 @@ public class InterfaceGoalsItems : MonoBehaviour
             }
 
             this._currentPositionY -= this._deltaPositionY;
-            this._GO_ListItem[i].gameObject.SetActive(true);
+            this._listItems[i].gameObject.SetActive(true);
         }
 
-        for (var i = count; i < this._GO_ListItem.Count; i++)
+        for (var i = count; i < this._listItems.Count; i++)
         {
-            this._GO_ListItem[i].gameObject.SetActive(false);
+            this._listItems[i].gameObject.SetActive(false);
         }
 
         this._isEmpty = count == 0;
@@ -99,6 +99,6 @@ public class InterfaceGoalsItems : MonoBehaviour
 
         var scriptGoalItem = clone.GetComponent<GoalsListItem>();
         scriptGoalItem.init(goal);
-		this._GO_ListItem.Add(scriptGoalItem);
+		this._listItems.Add(scriptGoalItem);
     }
 }
