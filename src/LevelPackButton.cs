@@ -9,7 +9,7 @@ public class LevelPackButton : PopUpBaseButton
     private int _indexLevelPack;
     private int _gainedStars;
     private BoxCollider _boxCollider;
-    private GameObject _startGameObject;
+    private GameObject _starsCounter;
 
     public int levelPack { get { return _indexLevelPack; } }
     
@@ -24,7 +24,7 @@ public class LevelPackButton : PopUpBaseButton
         _gainedStars = Common.getGainedStars(indexLevelPack);
 
         _boxCollider = GetComponent<BoxCollider>();
-        _startGameObject = _labelStars.transform.parent.gameObject;
+        _starsCounter = _labelStars.transform.parent.gameObject;
     }
 
     public void setActive(bool active)
@@ -43,7 +43,7 @@ public class LevelPackButton : PopUpBaseButton
 
         // The star counter and tap collider follow the open state, so a locked pack shows no count
         // and cannot be tapped.
-        _startGameObject.SetActive(active);
+        _starsCounter.SetActive(active);
         _boxCollider.enabled = active;
     }
 }
