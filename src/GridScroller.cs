@@ -120,23 +120,23 @@ public class GridScroller : MonoBehaviour
         GridElementsPosition gridElementsPosition = new GridElementsPosition();
         Vector2 forwardGridPosition = gridElementsPosition.getGridPosition(_gridController);
 
-        float dur = (float)Math.Abs(forwardGridPosition.y - GridObject.transform.localPosition.y) / SpeedScroll;
+        float dur = Math.Abs(forwardGridPosition.y - GridObject.transform.localPosition.y) / SpeedScroll;
 
-        TweenPosition tween = TweenPosition.Begin(GridObject, dur, forwardGridPosition);				
+        TweenPosition.Begin(GridObject, dur, forwardGridPosition);				
     }
     public void updateScrollImidiate(float maxTime = 0f)
     {
         GridElementsPosition gridElementsPosition = new GridElementsPosition();
         Vector2 forwardGridPosition = gridElementsPosition.getGridPosition(_gridController);
 
-        float dur = (float)Math.Abs(forwardGridPosition.y - GridObject.transform.localPosition.y) / SpeedScroll;
+        float dur = Math.Abs(forwardGridPosition.y - GridObject.transform.localPosition.y) / SpeedScroll;
 
         if (dur > maxTime)
         {
             dur = 0f;
         }
 
-        TweenPosition tween = TweenPosition.Begin(GridObject, dur, forwardGridPosition);
+        TweenPosition.Begin(GridObject, dur, forwardGridPosition);
     }
     private void upSpeed(EventArgs eventArgs) 
 		{
