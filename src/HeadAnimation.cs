@@ -96,7 +96,7 @@ public class HeadAnimation : MonoBehaviour
 		// plus the exact endpoints.
 		for (int i = 1; i < countDots; i++) 
 		{
-			splinePath[i] = Spline.InterpConstantSpeed(path, (float)i/(float)countDots);
+			splinePath[i] = Spline.InterpConstantSpeed(path, (float)i/countDots);
 		}
 
 		splinePath[countDots] = path[countDots - 1];
