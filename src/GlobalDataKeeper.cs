@@ -375,7 +375,7 @@ public class GlobalDataKeeper : MonoBehaviour
 
     private void unpackLevelsZip()
     {
-        ZipInputStream s = new ZipInputStream(File.OpenRead(updatesZipFilePath));
+        ZipInputStream zipStream = new ZipInputStream(File.OpenRead(updatesZipFilePath));
         ZipEntry theEntry;
         string baseDirectory = Path.GetFullPath(updatesDirectory);
         if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()) &&
@@ -383,7 +383,7 @@ public class GlobalDataKeeper : MonoBehaviour
         {
             baseDirectory += Path.DirectorySeparatorChar;
         }
-        while ((theEntry = s.GetNextEntry()) != null)
+        while ((theEntry = zipStream.GetNextEntry()) != null)
         {
             string fileName = Path.GetFileName(theEntry.Name);
 
@@ -405,7 +405,7 @@ public class GlobalDataKeeper : MonoBehaviour
                 byte[] data = new byte[2048];
                 while (true)
                 {
-                    size = s.Read(data, 0, data.Length);
+                    size = zipStream.Read(data, 0, data.Length);
                     if (size > 0) 
                     {
                         streamWriter.Write(data, 0, size);
@@ -417,7 +417,7 @@ public class GlobalDataKeeper : MonoBehaviour
                 }
             }
         }
-        s.Close();
+        zipStream.Close();
     }
 
     public void loadLevel(string levelName, bool showPanel = true)
