@@ -41,10 +41,10 @@ public class GoalsCompletePopUp : AbstractPopUp
         // Ratio of the old animation-parent scale to the new pop-up scale; the clip width and
         // height are divided by it so clipping follows the rescale. Parent scale 1 with pop-up
         // scale 0.78 gives a ratio of about 1.28.
-        var parentScale = animationParent.localScale.x / this.scaleTransform.localScale.x;
+        var scaleRatio = animationParent.localScale.x / this.scaleTransform.localScale.x;
         animationParent.localScale = this.scaleTransform.localScale;
         var panel = animationParent.parent.GetComponent<UIPanel>();
-        panel.clipRange = new Vector4(panel.clipRange.x, panel.clipRange.y, panel.clipRange.z / parentScale, panel.clipRange.w / parentScale);
+        panel.clipRange = new Vector4(panel.clipRange.x, panel.clipRange.y, panel.clipRange.z / scaleRatio, panel.clipRange.w / scaleRatio);
     }
 
     public void tryClose()
