@@ -42,7 +42,7 @@ public class InterfaceButton : PopUpBaseButton
 
     public void locate(int layer)
     {
-        this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, -layer * 50f);
+        this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, -layer * PopUpConsts.LayerDepth);
     }
 
     public void setActive(bool active)

@@ -43,7 +43,7 @@ public class InterfaceGoalsList : MonoBehaviour
     public void locate(int layer)
     {
         this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y,
-                                                   -50f * layer);
+                                                   -PopUpConsts.LayerDepth * layer);
     }
 
     public void show()

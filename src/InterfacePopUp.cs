@@ -188,7 +188,7 @@ public class InterfacePopUp : AbstractPopUp
 
     _locationActions.Add(InterfaceItemsFlags.Resources, layer =>
                          {
-                           trResources.localPosition = new Vector3(trResources.localPosition.x, trResources.localPosition.y, -layer * 50.0f);
+                           trResources.localPosition = new Vector3(trResources.localPosition.x, trResources.localPosition.y, -layer * PopUpConsts.LayerDepth);
                          });
     _locationActions.Add(InterfaceItemsFlags.Goals, layer =>
                          {
