@@ -64,10 +64,9 @@ public class FeaturedGoalsPopUp : AbstractPopUp
 
     public void goToFeaturedLevel()
     {
-        // Assumes a featured goal exists; level numbers start at 1, so level 1 maps to pack index
-        // 0.
-        int indexLevelPack = this._featuredGoalInfo.level - 1;
-        this._playerIconController.goToFeaturedLevelPack(indexLevelPack);
+        // Assumes a featured goal exists; level numbers start at 1, so level 1 maps to index 0.
+        int indexLevel = this._featuredGoalInfo.level - 1;
+        this._playerIconController.goToFeaturedLevelPack(indexLevel);
     }
 
     private void searchFeaturedGoal()
