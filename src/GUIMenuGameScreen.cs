@@ -20,10 +20,10 @@ public class GUIMenuGameScreen : MonoBehaviour
 		
 		if (showGUI)
 		{
-			int invisibleLineCount = 40;
+			int linesOnScreen = 40;
 			// Sizes text so about 40 lines fill 90% of the screen height, e.g. 1080 px gives 24 pt
 			// and 48 px buttons.
-			int fontSize = (int)(Screen.height * 0.9f / invisibleLineCount);
+			int fontSize = (int)(Screen.height * 0.9f / linesOnScreen);
 			int buttonHeight = fontSize * 2;
 			
 			// GUI.skin is shared by all IMGUI drawing, so the original size and style are saved
