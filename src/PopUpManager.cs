@@ -99,9 +99,9 @@ public class PopUpManager
 
         // The layer is read before removal so that hide handlers still receive the closed pop-up's
         // layer.
-        int newLayer = _layers[popUpID];
+        int layer = _layers[popUpID];
         _layers.Remove(popUpID);
-        eventArgs.layer = newLayer;
+        eventArgs.layer = layer;
 
         EventDispatcher.Instance.Dispatch("HidePopUp", eventArgs);
         EventDispatcher.Instance.Dispatch("HidePopUp" + popUpID, eventArgs);

@@ -34,10 +34,10 @@ public class ShadowMap : MonoBehaviour
 
     private void hide(EventArgs eventArgs)
     {
-        PopUpEventArgs showEventArgs = new PopUpEventArgs();
-        showEventArgs.durationAnimation = 0.25f;
-        showEventArgs.shadowAnimation = PopUpEventArgs.ShadowAnimation.Alpha;
+        PopUpEventArgs hideEventArgs = new PopUpEventArgs();
+        hideEventArgs.durationAnimation = 0.25f;
+        hideEventArgs.shadowAnimation = PopUpEventArgs.ShadowAnimation.Alpha;
 
-        _animationShadow.hide(showEventArgs);
+        _animationShadow.hide(hideEventArgs);
     }
 }
