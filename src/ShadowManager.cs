@@ -16,26 +16,26 @@ public class AnimationShadow : MonoBehaviour {
 		
 	public void show(PopUpEventArgs eventArgs) {
 		GameObject shadow = gameObject;
-		PopUpEventArgs.ShadowAnimation shadowSnimation = eventArgs.shadowAnimation;
+		PopUpEventArgs.ShadowAnimation shadowAnimation = eventArgs.shadowAnimation;
 		// Swipe modes start one full scene width or height off screen and tween back to the
 		// current position.
-		if (shadowSnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe
-		||	shadowSnimation == PopUpEventArgs.ShadowAnimation.RightSwipe
-		||	shadowSnimation == PopUpEventArgs.ShadowAnimation.UpSwipe
-		||	shadowSnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
+		if (shadowAnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe
+		||	shadowAnimation == PopUpEventArgs.ShadowAnimation.RightSwipe
+		||	shadowAnimation == PopUpEventArgs.ShadowAnimation.UpSwipe
+		||	shadowAnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
 			_panel.alpha = 1.0f;
 			Vector3 from = transform.localPosition;
 			Vector3 to = transform.localPosition;
-			if (shadowSnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe) {
+			if (shadowAnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe) {
 				from = transform.localPosition - new Vector3(PopUpConsts.WidthScene,0,0);
 				to = transform.localPosition;
-			} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.RightSwipe) {
+			} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.RightSwipe) {
 				from = transform.localPosition + new Vector3(PopUpConsts.WidthScene,0,0);
 				to = transform.localPosition;
-			} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.UpSwipe) {
+			} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.UpSwipe) {
 				from = transform.localPosition + new Vector3(0,PopUpConsts.HeightScene,0);
 				to = transform.localPosition;
-			} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
+			} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
 				from = transform.localPosition - new Vector3(0,PopUpConsts.HeightScene,0);
 				to = transform.localPosition;
 			}
@@ -51,7 +51,7 @@ public class AnimationShadow : MonoBehaviour {
 			};
 			tween.Play(true);
 			tween.enabled = true;
-		} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.Alpha) {
+		} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.Alpha) {
 			TweenAlpha tween = shadow.GetComponent<TweenAlpha> ();
 			// Clears any callback left by a previous use of the shared TweenAlpha before replaying
 			// it.
@@ -61,30 +61,30 @@ public class AnimationShadow : MonoBehaviour {
 			tween.to = 100.0f / 100.0f;
 			tween.Reset();
 			tween.Play(true);
-		} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.None) {
+		} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.None) {
 			_panel.alpha = 1.0f;
 		}
 	}
 	
 	public void hide(PopUpEventArgs eventArgs) {
 		GameObject shadow = gameObject;
-		PopUpEventArgs.ShadowAnimation shadowSnimation = eventArgs.shadowAnimation;
-		if (shadowSnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe
-		||	shadowSnimation == PopUpEventArgs.ShadowAnimation.RightSwipe
-		||	shadowSnimation == PopUpEventArgs.ShadowAnimation.UpSwipe
-		||	shadowSnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
+		PopUpEventArgs.ShadowAnimation shadowAnimation = eventArgs.shadowAnimation;
+		if (shadowAnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe
+		||	shadowAnimation == PopUpEventArgs.ShadowAnimation.RightSwipe
+		||	shadowAnimation == PopUpEventArgs.ShadowAnimation.UpSwipe
+		||	shadowAnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
 			Vector3 from = transform.localPosition;
 			Vector3 to = transform.localPosition;
-			if (shadowSnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe) {
+			if (shadowAnimation == PopUpEventArgs.ShadowAnimation.LeftSwipe) {
 				from = transform.localPosition;
 				to = transform.localPosition - new Vector3(PopUpConsts.WidthScene,0,0);
-			} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.RightSwipe) {
+			} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.RightSwipe) {
 				from = transform.localPosition;
 				to = transform.localPosition + new Vector3(PopUpConsts.WidthScene,0,0);
-			} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.UpSwipe) {
+			} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.UpSwipe) {
 				from = transform.localPosition;
 				to = transform.localPosition + new Vector3(0,PopUpConsts.HeightScene,0);
-			} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
+			} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.DownSwipe) {
 				from = transform.localPosition;
 				to = transform.localPosition - new Vector3(0,PopUpConsts.HeightScene,0);
 			}
@@ -104,7 +104,7 @@ public class AnimationShadow : MonoBehaviour {
 			};
 			tween.Play(true);
 			tween.enabled = true;
-		} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.Alpha) {
+		} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.Alpha) {
 			TweenAlpha tween = shadow.GetComponent<TweenAlpha> ();
 			tween.onFinished = null;
 			tween.duration = eventArgs.durationAnimation;
@@ -112,7 +112,7 @@ public class AnimationShadow : MonoBehaviour {
 			tween.to = 0.0f;
 			tween.Reset();
 			tween.Play(true);
-		} else if (shadowSnimation == PopUpEventArgs.ShadowAnimation.None) {
+		} else if (shadowAnimation == PopUpEventArgs.ShadowAnimation.None) {
 			_panel.alpha = 0.0f;
 		}
 	}
@@ -141,8 +141,7 @@ public class Shadow: MonoBehaviour {
 	public void locate(int layer) {
 		// Layer depth is 50 per layer with a +15 shift (LayerDepth and LayerShadowShift); layer 2
 		// sits at z = -85.
-		Vector3 local = new Vector3(0,0,-layer * 50 + 15);
-		transform.localPosition = local;
+		transform.localPosition = new Vector3(0,0,-layer * PopUpConsts.LayerDepth + PopUpConsts.LayerShadowShift);
 	}
 	
 	public void show(PopUpEventArgs eventArgs) {
@@ -231,7 +230,7 @@ public class ShadowManager : MonoBehaviour {
 		
 		int countlayers = _layers.Count;
 		int layer = showEventArgs.layer;
-		int maxLayers =  MathUtil.MaxElement(_layers);
+		int topLayer =  MathUtil.MaxElement(_layers);
 		
 		// Adding a layer that is already open throws, because Dictionary.Add rejects duplicates.
 		_layers.Add(layer,showEventArgs);
@@ -257,12 +256,12 @@ public class ShadowManager : MonoBehaviour {
 		}
 		int countLayers = _layers.Count;
 		// Found before removal so the code can tell whether the top layer is being closed.
-		int maxLayers =  MathUtil.MaxElement(_layers);
+		int topLayer =  MathUtil.MaxElement(_layers);
 		
 		_layers.Remove(layer);
 		
 		// Closing a lower layer only drops its entry; the visible shadows stay as they are.
-		if (layer != maxLayers) {
+		if (layer != topLayer) {
 			Debug.LogWarning("You Close non top Shadow");
 			return;
 		}
