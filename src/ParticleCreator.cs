@@ -19,42 +19,42 @@ public class ParticleCreator : MonoBehaviour {
     }
 
 
-    public GameObject createParticle(GameObject patricle, Transform parent, Vector3 position) {
-        if (patricle == null)
+    public GameObject createParticle(GameObject prefab, Transform parent, Vector3 position) {
+        if (prefab == null)
             return null;
-        return create(patricle, parent, position);
+        return create(prefab, parent, position);
     }
 
-    public void createParticle(GameObject patricle, Transform parent, Vector3 position, float delay) {
-        if (patricle == null)
+    public void createParticle(GameObject prefab, Transform parent, Vector3 position, float delay) {
+        if (prefab == null)
             return;
-        StartCoroutine(createWithDelay(patricle, parent, position, delay));
+        StartCoroutine(createWithDelay(prefab, parent, position, delay));
     }
 
-    public void createParticle(GameObject patricle, Transform parent, Transform transformPosition, float delay = 0) {
-        if (patricle == null)
+    public void createParticle(GameObject prefab, Transform parent, Transform transformPosition, float delay = 0) {
+        if (prefab == null)
             return;
-        StartCoroutine(createWithDelay(patricle, parent, transformPosition, delay));
+        StartCoroutine(createWithDelay(prefab, parent, transformPosition, delay));
     }
 
-    private IEnumerator createWithDelay(GameObject patricle, Transform parent, Transform transformPosition, float delay) {
+    private IEnumerator createWithDelay(GameObject prefab, Transform parent, Transform transformPosition, float delay) {
         if (delay > 0) {
             yield return new WaitForSeconds(delay);
         }
         // The target may be destroyed during the delay; then nothing is spawned.
         if (transformPosition != null) 
-            create(patricle, parent, transformPosition.localPosition);
+            create(prefab, parent, transformPosition.localPosition);
     }
 
-    private IEnumerator createWithDelay(GameObject patricle, Transform parent, Vector3 position, float delay) {
+    private IEnumerator createWithDelay(GameObject prefab, Transform parent, Vector3 position, float delay) {
         if (delay > 0) {
             yield return new WaitForSeconds(delay);
         }
-        create(patricle, parent, position);
+        create(prefab, parent, position);
     }
 
-    private GameObject create(GameObject patricle, Transform parent, Vector3 position) {
-        var particle = _particlePool.Pop(patricle);
+    private GameObject create(GameObject prefab, Transform parent, Vector3 position) {
+        var particle = _particlePool.Pop(prefab);
         // Scale is read before reparenting and written back after it, so the prefab's local scale
         // survives the move into a new parent.
         var scale = particle.transform.localScale;
@@ -68,8 +68,8 @@ public class ParticleCreator : MonoBehaviour {
         } else {
             // Only active children are played, because the false argument leaves out inactive
             // objects.
-            var particleSyss = particle.GetComponentsInChildren<ParticleSystem>(false);
-            foreach (var ps in particleSyss) {
+            var particleSystems = particle.GetComponentsInChildren<ParticleSystem>(false);
+            foreach (var ps in particleSystems) {
                 ps.Play();
             }
         }
@@ -78,7 +78,7 @@ public class ParticleCreator : MonoBehaviour {
         if (particleItem == null) {
             Debug.LogError("Particle Item not found!");
         } else {
-            particleItem.init(patricle, _particlePool);
+            particleItem.init(prefab, _particlePool);
         }
         return particle;
     }

@@ -48,8 +48,7 @@ public class ParticlePool : MonoBehaviour {
             freeParticles[type].RemoveAt(lastIndex);
             return instance;
         } else {
-            var result = create(type);
-            return result;
+            return create(type);
         }
     }
 
@@ -69,8 +68,8 @@ public class ParticlePool : MonoBehaviour {
 
 
 
-    private GameObject create(GameObject patricle) {
-        var particle = Instantiate(patricle) as GameObject;
+    private GameObject create(GameObject prefab) {
+        var particle = Instantiate(prefab) as GameObject;
         var scale = particle.transform.localScale;
         particle.transform.parent = transform;
         particle.transform.localScale = scale;
