@@ -24,8 +24,8 @@ public class LoseMessagePopUp : AbstractPopUp
 	protected override void setUpScale()
 	{
 		// 1 at 4:3, and smaller for wider screens; at 16:9 it is 0.75.
-		float z = 1.33333337f / CheckerAspectRatio.getAspectRation();
-		this.scaleTransform.localScale = new Vector3(z, z, 1f);
+		float scale = 1.33333337f / CheckerAspectRatio.getAspectRation();
+		this.scaleTransform.localScale = new Vector3(scale, scale, 1f);
 	}
 	
 	/// <summary>

@@ -28,12 +28,12 @@ public class MovingBubble:MonoBehaviour {
     /// exactly on the aiming point divides by zero.
     /// </summary>
     public void init(int x, int y) {
-        var xx = (x - GameScreenConsts.AimingPoint.x);
-        var yy = (y - GameScreenConsts.AimingPoint.y);
-        var mult = SpeedMoving / Mathf.Sqrt(xx * xx + yy * yy);
-        xx *= mult;
-        yy *= mult;
-        _speed = new Vector3(xx, yy, 0);
+        var dx = (x - GameScreenConsts.AimingPoint.x);
+        var dy = (y - GameScreenConsts.AimingPoint.y);
+        var mult = SpeedMoving / Mathf.Sqrt(dx * dx + dy * dy);
+        dx *= mult;
+        dy *= mult;
+        _speed = new Vector3(dx, dy, 0);
         _collider = gameObject.GetComponent<SphereCollider>();
     }
 

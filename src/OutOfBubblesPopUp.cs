@@ -6,7 +6,7 @@ public class OutOfBubblesPopUp : AbstractPopUp
 	public UILabel labelTimer;
 
 	int _countSecondsLeft;
-	PopUpOutOfBubblesShowEventArgs _eventArgsWinLosePopUp;
+	PopUpOutOfBubblesShowEventArgs _eventArgsOutOfBubbles;
 
 	#region init
 	public override void init()
@@ -20,7 +20,7 @@ public class OutOfBubblesPopUp : AbstractPopUp
 
 	#region process pop up data
 	protected override void setUpData(PopUpShowEventArgs eventArgs) {
-		_eventArgsWinLosePopUp = eventArgs as PopUpOutOfBubblesShowEventArgs;
+		_eventArgsOutOfBubbles = eventArgs as PopUpOutOfBubblesShowEventArgs;
 		// 15 seconds of visible countdown; the popup gives up when the counter reaches -1, so the
 		// label shows 15 down to 0.
 		_countSecondsLeft = 15;
@@ -49,10 +49,10 @@ public class OutOfBubblesPopUp : AbstractPopUp
 		if (CommonController.Instance.checkCurrencyAmountForBoost (boost)) {
 			FlurryHandler.Instance.BuyMoreBubble ();
 			CommonController.Instance.debitCurrencyAmountForBoost (boost);
-			_eventArgsWinLosePopUp.birdController.addExtraBubbles(GameScreenConsts.CountExtraBubble);
+			_eventArgsOutOfBubbles.birdController.addExtraBubbles(GameScreenConsts.CountExtraBubble);
 			// The caller's completeHandler runs only after the extra bubbles have been added and
 			// the cost debited.
-			_eventArgsWinLosePopUp.completeHandler();
+			_eventArgsOutOfBubbles.completeHandler();
 			close();
 		}
 		else {
@@ -76,8 +76,8 @@ public class OutOfBubblesPopUp : AbstractPopUp
 		args.popUpAnimation = PopUpShowEventArgs.PopUpAnimation.IncScaleWithAlpha;
 		args.shadowAnimation = PopUpShowEventArgs.ShadowAnimation.Alpha;
 		args.colorShadow = new Color32(0, 0, 0, 180);
-		args.isWin = _eventArgsWinLosePopUp.isWin;
-		args.score = _eventArgsWinLosePopUp.score;
+		args.isWin = _eventArgsOutOfBubbles.isWin;
+		args.score = _eventArgsOutOfBubbles.score;
 		PopUpManager.Instance.Open("WinLose", args);
 	}
 
