@@ -3,14 +3,14 @@ using UnityEngine;
 // счетчик бабла для меню Win
 public class TextCounter : MonoBehaviour {
 	public int count;
-	UILabel lable;
-	float startCount;
+	UILabel label;
+	float shownCount;
 	float deltaCount;
 	public float timeDelay = 0.05f;
 
 	// Use this for initialization
 	void Start () {
-		lable = transform.GetComponent<UILabel>();
+		label = transform.GetComponent<UILabel>();
        Restart();
 	}
 	
@@ -20,17 +20,17 @@ public class TextCounter : MonoBehaviour {
 		if(deltaCount==0 && count!=0)
 			deltaCount = 1;
 		
-		startCount = 0;
+		shownCount = 0;
     }
 
 	void Update () {
-        if ((count != 0) && (startCount != count))
+        if ((count != 0) && (shownCount != count))
         {
-            startCount += deltaCount;
+            shownCount += deltaCount;
             // Clamps the last step so the label ends exactly at count.
-            if (startCount > count)
-                startCount = count;
-            lable.text = "" + (int)(startCount);
+            if (shownCount > count)
+                shownCount = count;
+            label.text = "" + (int)(shownCount);
         }
 
 	}
