@@ -71,7 +71,7 @@ public class SoundController : BaseObject
     private void AddNewClip(AudioClip clip, Transform parent, Dictionary<string, List<AudioSource>> container)
     {
        
-          List<AudioSource> listClips = new List<AudioSource>();
+          List<AudioSource> sources = new List<AudioSource>();
             for (int i = 0; i < maxSourcesPerSound; i++)
             {
                 GameObject go = new GameObject(clip.name + "_" + i);
@@ -81,11 +81,11 @@ public class SoundController : BaseObject
                 src.playOnAwake = false;
                 src.volume = 1.0f;
                 src.loop = true;
-                listClips.Add(src);
+                sources.Add(src);
             }
             // Keys are lower-case clip names, so lookups lower the name too; same-named clips
             // overwrite each other.
-            container[clip.name.ToLower()] = listClips;
+            container[clip.name.ToLower()] = sources;
         
     }
 
@@ -104,18 +104,18 @@ public class SoundController : BaseObject
         
         // Refuses to start if a source of this sound is already playing.
         if (withoutEqual)
-            foreach (AudioSource clip in soundDict[sName.ToLower()])
-                if (clip != null)
-                    if (clip.isPlaying)
+            foreach (AudioSource source in soundDict[sName.ToLower()])
+                if (source != null)
+                    if (source.isPlaying)
                         return false;
 
         // Takes the first idle source; when all eight are busy the call returns false.
-        foreach (AudioSource clip in soundDict[sName.ToLower()])
+        foreach (AudioSource source in soundDict[sName.ToLower()])
         {
-            if (!clip.isPlaying)
+            if (!source.isPlaying)
             {
-                clip.Play();
-                clip.loop = isLooped;
+                source.Play();
+                source.loop = isLooped;
                 return true;
             }
         }
@@ -128,11 +128,11 @@ public class SoundController : BaseObject
 
         if (!soundDict.ContainsKey(sName.ToLower())) return false;
 
-        foreach (AudioSource clip in soundDict[sName.ToLower()])
+        foreach (AudioSource source in soundDict[sName.ToLower()])
         {
-            if (clip.isPlaying)
+            if (source.isPlaying)
             {
-                clip.Stop();
+                source.Stop();
                 return true;
             }
         }
@@ -245,9 +245,9 @@ public class SoundController : BaseObject
               if (!isSoundOn)
               {
                   foreach (List<AudioSource> list in soundDict.Values)
-                      foreach (AudioSource clip in list)
-                          if (clip != null)
-                              clip.Stop();
+                      foreach (AudioSource source in list)
+                          if (source != null)
+                              source.Stop();
               }
         }
     }
@@ -262,9 +262,9 @@ public class SoundController : BaseObject
             {
                 foreach (List<AudioSource> list in musicDict.Values)
                 {
-                    foreach (AudioSource clip in list)
-                        if (clip != null && clip.isPlaying)
-                            clip.Stop();
+                    foreach (AudioSource source in list)
+                        if (source != null && source.isPlaying)
+                            source.Stop();
                 }
                 
             } else
