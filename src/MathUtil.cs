@@ -16,10 +16,10 @@ public static class MathUtil
             number = -number;
         }
 
-        int reminder = number % accuracy;
-        int result = number - reminder;
+        int remainder = number % accuracy;
+        int result = number - remainder;
 
-        if (reminder > accuracy / 2)
+        if (remainder > accuracy / 2)
         {
             result += accuracy;
         }

@@ -15,8 +15,8 @@ public abstract class NeighborsDestroyedBehaviour
     /// </summary>
     protected Bubble.ColorBubble getWantColor(Bubble bubble, List<Bubble> destroyedBubble)
     {
-        BubblesGridController _gridController = bubble.getGridController();
-        List<Bubble> neighbors = _gridController.getNeighbors(bubble);
+        BubblesGridController gridController = bubble.getGridController();
+        List<Bubble> neighbors = gridController.getNeighbors(bubble);
         foreach (Bubble neighbor in neighbors)
         {
             if (!destroyedBubble.Contains(neighbor))
@@ -24,7 +24,7 @@ public abstract class NeighborsDestroyedBehaviour
 
             if (neighbor.getColor() == Bubble.ColorBubble.Universal)
             {
-                List<Bubble> neighborsUniversal = _gridController.getNeighbors(neighbor);
+                List<Bubble> neighborsUniversal = gridController.getNeighbors(neighbor);
                 foreach (Bubble n in neighborsUniversal)
                 {
                     if (!destroyedBubble.Contains(n))

@@ -22,10 +22,10 @@ public class PopUpBaseButton : MonoBehaviour
 
 		if (!scaleExist)
 		{
-			UIButtonScale button    =   gameObject.AddComponent<UIButtonScale>();
+			UIButtonScale buttonScale =   gameObject.AddComponent<UIButtonScale>();
                           // Pressed button shrinks to 90%.
-                          button.pressed =   Vector3.one * 0.9f;   
-                          button.hover   =   Vector3.one;   
+                          buttonScale.pressed =   Vector3.one * 0.9f;   
+                          buttonScale.hover   =   Vector3.one;   
                           
 		}
         // The first UISprite in the hierarchy, inactive ones included, wins; this includes the
