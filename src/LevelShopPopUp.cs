@@ -128,8 +128,7 @@ public class LevelShopPopUp : AbstractPopUp
 			{
 				// Uses one fixed Gems price for every type, so the info popup shows types only,
 				// without the shop price.
-				Boost item = BoostFactory.createBoost(type, BoostInfo.CurrencyType.Gems, 8);
-				popUpBoostsInfoShowEventArgs.boosts.Add(item);
+				popUpBoostsInfoShowEventArgs.boosts.Add(BoostFactory.createBoost(type, BoostInfo.CurrencyType.Gems, 8));
 			}
 		}
 		// Empty slots are left out, so the list may be empty.
