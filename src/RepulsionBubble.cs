@@ -26,13 +26,13 @@ public class RepulsionBubble  {
     }
 
     private void OnTPFinishedRepulsion(UITweener tween) {
-        var finisedTween = (TweenPosition)tween;
-        var temp = finisedTween.from;
-        finisedTween.from = finisedTween.to;
-        finisedTween.to = temp;
-        finisedTween.method = UITweener.Method.EaseIn;
-        finisedTween.Reset();
-        finisedTween.enabled = true;
-        finisedTween.onFinished = null;
+        var finishedTween = (TweenPosition)tween;
+        var temp = finishedTween.from;
+        finishedTween.from = finishedTween.to;
+        finishedTween.to = temp;
+        finishedTween.method = UITweener.Method.EaseIn;
+        finishedTween.Reset();
+        finishedTween.enabled = true;
+        finishedTween.onFinished = null;
     }
 }

@@ -11,7 +11,7 @@ public class Rotation360 : MonoBehaviour {
 	public bool Loop;
 	
 	private float mDelay;
-	private float mCirkle;
+	private float mAngle;
 	
 	// Use this for initialization
 	void Start () {
@@ -27,17 +27,17 @@ public class Rotation360 : MonoBehaviour {
 		if (mDelay>0)
 		{
 			mDelay-=Time.deltaTime;
-			mCirkle = 0;
+			mAngle = 0;
 		}
-		else if (Mathf.Abs(mCirkle)>360 && !Loop)
+		else if (Mathf.Abs(mAngle)>360 && !Loop)
 		{
 			mDelay = Delay;
-			mCirkle = 0;
+			mAngle = 0;
 			transform.localRotation = Quaternion.identity;
 		}
 		else
 		{
-			mCirkle+=Speed;
+			mAngle+=Speed;
 			transform.Rotate(new Vector3(0,0,Speed));
 		}
 	}
