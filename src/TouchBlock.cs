@@ -147,7 +147,7 @@ public class TouchBlockManager : MonoBehaviour {
 	
 	private void locate(GameObject go,int layer, float shift) {
 		// Same depth rule as shadows: layer 3 with shift 20 gives z = -130.
-		Vector3 local = new Vector3(0,0,-layer * 50 + shift);
+		Vector3 local = new Vector3(0,0,-layer * PopUpConsts.LayerDepth + shift);
 		go.transform.localPosition = local;
 	}
 }
