@@ -8,8 +8,8 @@ public class WinRateIt : BaseWindow
     {
         // RateItShower holds the level at which the prompt appears next; 0 turns it off after the
         // user rates, and the default is 10.
-        int test = PlayerPrefs.GetInt("RateItShower", 10);
-        if (test > 0 && test <= curLevel)
+        int showFromLevel = PlayerPrefs.GetInt("RateItShower", 10);
+        if (showFromLevel > 0 && showFromLevel <= curLevel)
             MenuController.runtime.OpenWindow(MenuController.Window.WinRateIt);
     }
 
@@ -29,7 +29,7 @@ public class WinRateIt : BaseWindow
         string link = "market://details?id=" + GlobalConstants.BundleName;
         if (AmazonChecker.isAmazon())
         {
-            link = "amzn://apps/android?p=" + GlobalConstants.BundleName;;
+            link = "amzn://apps/android?p=" + GlobalConstants.BundleName;
         }
         else
         {
@@ -44,14 +44,14 @@ public class WinRateIt : BaseWindow
 
     void btnCloseClick(BaseButton btn)
     {
-        int test = PlayerPrefs.GetInt("RateItShower", 10);
+        int showFromLevel = PlayerPrefs.GetInt("RateItShower", 10);
         // Moves the threshold forward by two packs at a time until it passes the current level,
         // e.g. 10 with 15 levels per pack at level 12 becomes 40.
-        while (test <= GlobalDataKeeper.runtime.levelToPlay.num)
+        while (showFromLevel <= GlobalDataKeeper.runtime.levelToPlay.num)
         {
-            test += 2 * OverallConsts.CountLevelsInPack;
+            showFromLevel += 2 * OverallConsts.CountLevelsInPack;
         }
-        PlayerPrefs.SetInt("RateItShower", test);
+        PlayerPrefs.SetInt("RateItShower", showFromLevel);
         PlayerPrefs.Save();
         MenuController.runtime.openedWindows.Pop();
         Destroy(gameObject);
