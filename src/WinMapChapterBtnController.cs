@@ -4,13 +4,13 @@ public class WinMapChapterBtnController
 {
 	private GameObject[] _dots;
 	private BaseButton[] _btns;
-	private int _cutIsland;
+	private int _curIsland;
 	
 	public WinMapChapterBtnController(BaseButton[] btns, GameObject[] dots, int curIsland)
 	{
 		_dots = dots;
 		_btns = btns;
-		_cutIsland = curIsland;
+		_curIsland = curIsland;
 	}
 	
 	/// <summary>
@@ -23,7 +23,7 @@ public class WinMapChapterBtnController
 		{
 			UILabel countStar = _btns[i].GetComponent<BtnIsland>().lbl_starsCount;
 			
-			if (i <= _cutIsland)
+			if (i <= _curIsland)
 			{
 				_btns[i].enabled = true;
 				
