@@ -8,14 +8,14 @@ public class headerWinShop : MonoBehaviour
 	
 	void Start () 
 	{
-		int num = GlobalDataKeeper.runtime.selectedLevel.num;
+		int levelNum = GlobalDataKeeper.runtime.selectedLevel.num;
 		
 		// Shows two digit sprites. Numbers of 100 and above would make sprite names beyond "9".
-		firstDigit.spriteName = (num / 10).ToString();
+		firstDigit.spriteName = (levelNum / 10).ToString();
 		firstDigit.MakePixelPerfect();
 		firstDigit.transform.localScale /= 2;
 		
-		secondDigit.spriteName = (num % 10).ToString();
+		secondDigit.spriteName = (levelNum % 10).ToString();
 		secondDigit.MakePixelPerfect();
 		secondDigit.transform.localScale /= 2;
 		
