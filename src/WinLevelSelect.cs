@@ -30,8 +30,8 @@ public class WinLevelSelect : BaseWindow
 		{
 			// Global one-based level number; button i on island s maps to
 			// i+1+(s-1)*CountLevelsInPack.
-			int num2 = (i + 1) + ((GlobalDataKeeper.selectedIsland - 1) * OverallConsts.CountLevelsInPack);
-			string name = num2.ToString("D2");
+			int levelNum = (i + 1) + ((GlobalDataKeeper.selectedIsland - 1) * OverallConsts.CountLevelsInPack);
+			string name = levelNum.ToString("D2");
 			// btnLvlClick parses the number back from this name after the seven-character
 			// "btnLvl_" prefix.
 			btnLevels[i].gameObject.name = "btnLvl_" + name;
@@ -39,7 +39,7 @@ public class WinLevelSelect : BaseWindow
 			btnLevels[i].CheckLevelStatus();
 			// The current level pulses between grey and white; particles appear only once per
 			// newly opened level because the flag is cleared here.
-			if (num2 == GlobalDataKeeper.runtime.levelToPlay.num)
+			if (levelNum == GlobalDataKeeper.runtime.levelToPlay.num)
 			{
 				TweenColor color = btnLevels[i].gameObject.AddComponent<TweenColor>();
 				color.from = new Color(150f / 255f, 150f / 255f, 150f / 255f, 1f);
@@ -122,8 +122,8 @@ public class WinLevelSelect : BaseWindow
 	public void btnLvlClick(BaseButton btn)
 	{
 		Singleton<InterstitialHandler>.Instance.tryShow();
-		int num = int.Parse(btn.name.Remove(0, 7));
-		GlobalDataKeeper.runtime.selectedLevel = GlobalDataKeeper.runtime.levels[num - 1];
+		int levelNum = int.Parse(btn.name.Remove(0, 7));
+		GlobalDataKeeper.runtime.selectedLevel = GlobalDataKeeper.runtime.levels[levelNum - 1];
 		MenuController.runtime.OpenWindow(MenuController.Window.winShop);
 	}
 	
@@ -168,13 +168,13 @@ public class WinLevelSelect : BaseWindow
 		{
 			foreach(UserInformation friend in AvatarsStorage.Instance.friends) 
 			{
-				// E.g. with 15 levels per pack, currentLevel 19 gives k1 20, island index 1,
+				// E.g. with 15 levels per pack, currentLevel 19 gives nextLevel 20, island index 1,
 				// button 5.
-				int k1 = Mathf.Min(friend.currentLevel + 1, OverallConsts.CountLevels - 1);
-				int k2 = Mathf.Min(k1/OverallConsts.CountLevelsInPack, OverallConsts.CountIsland - 1);
-				if(GlobalDataKeeper.selectedIsland - 1 == k2) 
+				int nextLevel = Mathf.Min(friend.currentLevel + 1, OverallConsts.CountLevels - 1);
+				int islandIndex = Mathf.Min(nextLevel/OverallConsts.CountLevelsInPack, OverallConsts.CountIsland - 1);
+				if(GlobalDataKeeper.selectedIsland - 1 == islandIndex) 
 				{
-					btnLevels[k1 % (OverallConsts.CountLevelsInPack)].friendsAvatars.add(friend.avatar);
+					btnLevels[nextLevel % (OverallConsts.CountLevelsInPack)].friendsAvatars.add(friend.avatar);
 
 				}
 			}
