@@ -39,10 +39,10 @@ public class TutorialMapPopUp : AbstractPopUp
 		_curStep++;
 		// The argument is a zero-based index, and the tutorial is chosen by the one-based level
 		// number.
-		int levelNumMax = _indexLevel + 1;
+		int levelNum = _indexLevel + 1;
 		// The branches here must cover the same level numbers as haveOnLevel; a level missing here
 		// logs an error and closes at once.
-		if (levelNumMax == 5) {
+		if (levelNum == 5) {
 			if(_curStep == 1) {
 				string message = "It takes one Energy to play a level. Earn 2 Stars or better to win more!";
 				showSimpleStep(message);
@@ -60,7 +60,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 7) {
+		else if (levelNum == 7) {
 			if(_curStep == 1) {
 				string message = "Buy boosts to help you beat hard levels. Try this one!";
 				// The second argument is the index into spritesBoost; showBoostStep clamps it to
@@ -71,7 +71,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 9) {
+		else if (levelNum == 9) {
 			if(_curStep == 1) {
 				string message = "You can gain extra bubbles to throw.";
 				showBoostStep(1, message);
@@ -80,7 +80,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 11) {
+		else if (levelNum == 11) {
 			if(_curStep == 1) {
 				string message = "Super Scorer doubles your final score so you can earn more Stars!";
 				showBoostStep(2, message);
@@ -89,7 +89,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 17) {
+		else if (levelNum == 17) {
 			if(_curStep == 1) {
 				string message = "Rainbow bubbles are like wild cards, they match every color!";
 				showBoostStep(2, message);
@@ -98,7 +98,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 32) {
+		else if (levelNum == 32) {
 			if(_curStep == 1) {
 				string message = "Anti-Toxin makes you immune to the effects of popped Toxic Bubbles!";
 				showBoostStep(2, message);
@@ -107,7 +107,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 44) {
+		else if (levelNum == 44) {
 			if(_curStep == 1) {
 				string message = "Bomb Bubbles blow up any bubble they touch, even Stone and Steel Bubbles!";
 				showBoostStep(2, message);
@@ -116,7 +116,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 50) {
+		else if (levelNum == 50) {
 			if(_curStep == 1) {
 				string message = "With Baby Barrier, Sludge Bubbles can't harm your babies!";
 				showBoostStep(2, message);
@@ -125,7 +125,7 @@ public class TutorialMapPopUp : AbstractPopUp
 				end();
 			}
 		}
-		else if (levelNumMax == 86) {
+		else if (levelNum == 86) {
 			if(_curStep == 1) {
 				string message = "Doom Proof keeps you safe from pesky Doom Bubbles!";
 				showBoostStep(2, message);
@@ -135,7 +135,7 @@ public class TutorialMapPopUp : AbstractPopUp
 			}
 		}
 		else {
-			Debug.LogError("Levle " + levelNumMax + " not Have tutorial!");
+			Debug.LogError("Levle " + levelNum + " not Have tutorial!");
 			end();
 		}
 	}
@@ -168,9 +168,9 @@ public class TutorialMapPopUp : AbstractPopUp
 	}
 	void showSimpleStep(string message) {
 		labelMessage.text = message;
-		foreach(UISprite spriteFador in spritesPlate) {
+		foreach(UISprite spritePlate in spritesPlate) {
 			// Each backing plate is the label's on-screen size plus 70 units in each direction.
-			spriteFador.transform.localScale = new Vector3(labelMessage.relativeSize.x * labelMessage.transform.localScale.x + 70, labelMessage.relativeSize.y * labelMessage.transform.localScale.y + 70, 1f);
+			spritePlate.transform.localScale = new Vector3(labelMessage.relativeSize.x * labelMessage.transform.localScale.x + 70, labelMessage.relativeSize.y * labelMessage.transform.localScale.y + 70, 1f);
 		}
 	}
 	#endregion
@@ -197,16 +197,16 @@ public class TutorialMapPopUp : AbstractPopUp
 		return arrow;
 	}
 
-	GameObject createArrow(Vector3 position, float deltaZAngle = 0) {
+	GameObject createArrow(Vector3 position, float shiftDown = 0) {
 		// Tilt is 50 degrees per viewport unit from the center; for example, viewport x 0.7 gives
 		// 0.2 and a 10-degree tilt.
 		float x = UICamera.mainCamera.WorldToViewportPoint (position).x - 0.5f;
 		Quaternion rotation = Quaternion.Euler (new Vector3 (0, 0, 50 * x));
 		GameObject arrow = createArrow (position, rotation);
 		TweenPosition tweenPosition = arrow.GetComponentsInChildren<TweenPosition> (true) [0];
-		// Despite its name, deltaZAngle moves both ends of the bob tween down along y.
-		tweenPosition.from -= new Vector3 (0, deltaZAngle, 0);
-		tweenPosition.to -= new Vector3 (0, deltaZAngle, 0);
+		// shiftDown moves both ends of the bob tween down along y.
+		tweenPosition.from -= new Vector3 (0, shiftDown, 0);
+		tweenPosition.to -= new Vector3 (0, shiftDown, 0);
 		return arrow;
 	}
 
