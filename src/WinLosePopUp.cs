@@ -37,7 +37,7 @@ public class WinLosePopUp : AbstractPopUp {
 	public void close() {
 		GlobalDataKeeper.runtime.loadLevel(OverallConsts.SceneMap);
 	}
-	public void repear() {
+	public void repeat() {
 		// Early levels reload the current scene directly; later ones go back to the map and replay
 		// the level from there.
 		if(GlobalDataKeeper.runtime.levelToPlay.num <= 5) {
@@ -112,11 +112,11 @@ public class WinLosePopUp : AbstractPopUp {
 		// END
 
 		for (int i = 0; i < sprite_stars.Length; i++) {
-			bool haveStr = i < count_stars;
-			sprite_stars[i].spriteName = haveStr ? "WinLose-StarWin" : "WinLose-StarLose";
+			bool haveStar = i < count_stars;
+			sprite_stars[i].spriteName = haveStar ? "WinLose-StarWin" : "WinLose-StarLose";
 			sprite_stars[i].MakePixelPerfect();
 			TweenScale tween = sprite_stars[i].GetComponent<TweenScale>();
-			tween.method = haveStr ? UITweener.Method.EaseOut : UITweener.Method.BounceIn;
+			tween.method = haveStar ? UITweener.Method.EaseOut : UITweener.Method.BounceIn;
 			// On a loss the star tweens stay disabled, so every star shows the lose sprite without
 			// animating.
 			tween.enabled = !_isLoose;

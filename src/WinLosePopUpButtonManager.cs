@@ -16,7 +16,7 @@ public class WinLosePopUpButtonManager : AbstractPopUpButtonManager
 	}
 
 	void btnRepeatClick(PopUpBaseButton btn) {
-		_popUp.repear ();
+		_popUp.repeat ();
 	}
 
 	void btnCloseClick(PopUpBaseButton btn) {
