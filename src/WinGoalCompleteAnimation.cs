@@ -101,16 +101,16 @@ public class WinGoalCompleteAnimation : MonoBehaviour {
 
 	private IEnumerator startAnimateKeys(int rewardKeys) {
 		float duration = 1.5f;
-		GoalsListItem goalInfo = _GoalItems[0].GetComponent<GoalsListItem>();
+		GoalsListItem goalItem = _GoalItems[0].GetComponent<GoalsListItem>();
 		for (int i = 0; i < rewardKeys; i++) {
 			_progressKeysPlate.refreshCount();
 			// Read before the increment, so the key flies to the next empty slot.
 			int toIndex = GlobalDataKeeper.runtime.availableKeys ;
-			Transform fromTransform = goalInfo.spriteKey.transform;
+			Transform fromTransform = goalItem.spriteKey.transform;
 			Transform toTransform = _progressKeysPlate.getTransform( toIndex );
-			GameObject go_key = goalInfo.spriteKey.gameObject;
+			GameObject go_key = goalItem.spriteKey.gameObject;
 			GameObject go_newKey = animateKey( go_key, fromTransform, toTransform, duration, true, false, true );
-			goalInfo.subReward();
+			goalItem.subReward();
 			yield return
 				new WaitForSeconds(duration / 2 );
 			// Destroyed after a further half duration, when its full flight ends.
