@@ -62,16 +62,16 @@ public class WinBoostInfo : BaseWindow
 	
 	private void addInfo(Boost boost)
 	{
-		GameObject temp = Instantiate(pref_boostInfoPanel) as GameObject;
+		GameObject panelGO = Instantiate(pref_boostInfoPanel) as GameObject;
 		// The prefab's scale is saved because reparenting changes localScale.
-		Vector3 scale = temp.transform.localScale;
+		Vector3 scale = panelGO.transform.localScale;
 		
-		temp.transform.parent = parent_boostInfo.transform;
-		temp.transform.localPosition = new Vector3(0, curPosition, -1);
-		temp.transform.localScale = scale;
+		panelGO.transform.parent = parent_boostInfo.transform;
+		panelGO.transform.localPosition = new Vector3(0, curPosition, -1);
+		panelGO.transform.localScale = scale;
 		
-		BoostInfoPanel pan = temp.GetComponent<BoostInfoPanel>();
-		pan.init(boost);
+		BoostInfoPanel panel = panelGO.GetComponent<BoostInfoPanel>();
+		panel.init(boost);
 		
 		// Panels stack downward 175 units apart, starting at y 175.
 		curPosition -= betweenDistance;
