@@ -11,7 +11,7 @@ public class WinGoalsList : BaseWindow
 
 	public GameObject GoalItemPrefab;
 
-	private List<GoalsListItem> _GO_ListItem = new List<GoalsListItem>();
+	private List<GoalsListItem> _listItems = new List<GoalsListItem>();
 	
 	private BaseButton _btnTurnPopUp;
 
@@ -69,9 +69,9 @@ public class WinGoalsList : BaseWindow
 		}
 		_currentPositionY = _firstPositionY;
 		for(int i = 0; i < goalInfos.Count; i++) {
-			if (i < _GO_ListItem.Count)
+			if (i < _listItems.Count)
 			{
-				_GO_ListItem[i].init(goalInfos[i]);
+				_listItems[i].init(goalInfos[i]);
 			} else 
 			{
 				addGoal(goalInfos[i]);
@@ -79,9 +79,9 @@ public class WinGoalsList : BaseWindow
 			// Items are laid out downward from 147 in steps of 83: 147, 64, -19 and so on.
 			_currentPositionY -= _deltaPositionY;
 		}
-		for (int i = _GO_ListItem.Count - 1; i >= goalInfos.Count; i--) {
-			UnityEngine.Object.Destroy(_GO_ListItem[i].gameObject);
-			_GO_ListItem.RemoveAt(i);
+		for (int i = _listItems.Count - 1; i >= goalInfos.Count; i--) {
+			UnityEngine.Object.Destroy(_listItems[i].gameObject);
+			_listItems.RemoveAt(i);
 		}
 	}
 
@@ -135,7 +135,7 @@ public class WinGoalsList : BaseWindow
 		GoalsListItem goalController = go.GetComponent<GoalsListItem>();
 		goalController.init(goal);
 		
-		_GO_ListItem.Add(goalController);
+		_listItems.Add(goalController);
 	}
 
 	 private void DestroySelf()
