@@ -40,7 +40,7 @@ public class WinNewGameLink : BaseWindow
     {
         Vector3 curScale = transform.localScale;
         // Scales against a 1280-pixel-high reference; on a 640-high screen the window is halved.
-        curScale *= (float)Screen.height / 1280f;
+        curScale *= Screen.height / 1280f;
         transform.localScale = curScale;
     }
 
