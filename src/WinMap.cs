@@ -81,11 +81,11 @@ public class WinMap : BaseWindow {
 
 		int numberAllLevel = GlobalDataKeeper.runtime.levelToPlay.num;
 		int numberIslandIndex = Common.levelToIsland(numberAllLevel) - 1;
-		WinMapChapterBtnController chCont = new WinMapChapterBtnController(chapterBtn, chapterDots, numberIslandIndex);
-		chCont.setUp();
+		WinMapChapterBtnController chapterBtnController = new WinMapChapterBtnController(chapterBtn, chapterDots, numberIslandIndex);
+		chapterBtnController.setUp();
 
-		WinMapCloudController cCont = new WinMapCloudController(cloud);
-		cCont.init();
+		WinMapCloudController cloudController = new WinMapCloudController(cloud);
+		cloudController.init();
 
 		// After a restart, map touches stay blocked until the marker animation finishes.
 		touchBlock.SetActive(GlobalDataKeeper.fromRestart);
@@ -138,11 +138,11 @@ public class WinMap : BaseWindow {
 
 		// The centering component is added to the head itself, so the panel springs to follow the
 		// marker while it moves. It is removed after the walk.
-		UICenterOnChild tmp = LemurHead.AddComponent<UICenterOnChild>();
+		UICenterOnChild centerOnChild = LemurHead.AddComponent<UICenterOnChild>();
 		for (int i = curIsland; i != toIsland; i += step) {
-			tmp.oneShot = false;
-			tmp.springStrength = 5f;
-			tmp.inited = true;
+			centerOnChild.oneShot = false;
+			centerOnChild.springStrength = 5f;
+			centerOnChild.inited = true;
 			var go_headAnim = LemurHead.transform.GetChild(0).gameObject;
 
 			handlePlayerAvatarOnLemurHead();
@@ -156,10 +156,10 @@ public class WinMap : BaseWindow {
 				i = toIsland - step;
 				break;
 			}
-			tmp.Recenter();
+			centerOnChild.Recenter();
 			yield return true;
 		}
-		Destroy(tmp);
+		Destroy(centerOnChild);
 
 		touchBlock.SetActive(false);
 		clicked = false;
@@ -244,13 +244,13 @@ public class WinMap : BaseWindow {
 			if(chapterBtn[chapter].transform.FindChild("PlayerAvatar") != null) {
 				Destroy(chapterBtn[chapter].transform.FindChild("PlayerAvatar").gameObject);
 			}
-			GameObject tmp = createPlayerAvatarGO(chapterBtn[chapter].transform, playerAvatar);
+			GameObject avatarGO = createPlayerAvatarGO(chapterBtn[chapter].transform, playerAvatar);
 			// The z offset of -1 places the avatar in front of the island sprite.
-			tmp.transform.localPosition = chapterBtn[chapter].GetComponentInChildren<UISprite>().transform.localPosition + new Vector3(0, 0, -1);
-			tmp.transform.FindChild("bg").gameObject.SetActive(true);
-			tmp.transform.FindChild("bg").GetComponent<UITexture>().mainTexture = playerAvatarBG;
-			tmp.transform.FindChild("bg").GetComponent<UITexture>().transform.localScale = chapterBtn[chapter].GetComponentsInChildren<UISprite>()[0].transform.localScale;
-			tmp.transform.FindChild("avatar").localScale = chapterBtn[chapter].GetComponentsInChildren<UISprite>()[0].transform.localScale * 0.8f;
+			avatarGO.transform.localPosition = chapterBtn[chapter].GetComponentInChildren<UISprite>().transform.localPosition + new Vector3(0, 0, -1);
+			avatarGO.transform.FindChild("bg").gameObject.SetActive(true);
+			avatarGO.transform.FindChild("bg").GetComponent<UITexture>().mainTexture = playerAvatarBG;
+			avatarGO.transform.FindChild("bg").GetComponent<UITexture>().transform.localScale = chapterBtn[chapter].GetComponentsInChildren<UISprite>()[0].transform.localScale;
+			avatarGO.transform.FindChild("avatar").localScale = chapterBtn[chapter].GetComponentsInChildren<UISprite>()[0].transform.localScale * 0.8f;
 		}
 		chapterBtn[chapter].ApplySprite();
 	}
@@ -268,23 +268,23 @@ public class WinMap : BaseWindow {
 			// The avatar object is built only once. Later calls only swap its texture, so the size
 			// set up here is not reapplied.
 			if(lemurHead.transform.FindChild("PlayerAvatar") == null) {
-				GameObject tmp = runtime.createPlayerAvatarGO(lemurHead.transform, playerAvatar);
+				GameObject avatarGO = runtime.createPlayerAvatarGO(lemurHead.transform, playerAvatar);
 				Vector3 target_scale = lemurHead.transform.localScale;
 				// The head's own scale is moved onto the avatar parts, so the avatar gets the
 				// head's size without being scaled twice.
 				lemurHead.transform.localScale = Vector3.one;
-				tmp.transform.localScale = Vector3.one;
-				tmp.transform.localPosition = new Vector3(0, 0, -5);
-				tmp.transform.FindChild("bg").gameObject.SetActive(true);
-				tmp.transform.FindChild("bg").GetComponent<UITexture>().mainTexture = playerAvatarBG;
-				tmp.transform.FindChild("bg").GetComponent<UITexture>().transform.localScale = target_scale;
-				tmp.transform.FindChild("avatar").GetComponent<UITexture>().transform.localScale = target_scale * 0.8f;
-				tmp.transform.FindChild("bg").localPosition = new Vector3(0, 0, -2);
-				tmp.transform.FindChild("avatar").localPosition = new Vector3(0, 0, -3);
+				avatarGO.transform.localScale = Vector3.one;
+				avatarGO.transform.localPosition = new Vector3(0, 0, -5);
+				avatarGO.transform.FindChild("bg").gameObject.SetActive(true);
+				avatarGO.transform.FindChild("bg").GetComponent<UITexture>().mainTexture = playerAvatarBG;
+				avatarGO.transform.FindChild("bg").GetComponent<UITexture>().transform.localScale = target_scale;
+				avatarGO.transform.FindChild("avatar").GetComponent<UITexture>().transform.localScale = target_scale * 0.8f;
+				avatarGO.transform.FindChild("bg").localPosition = new Vector3(0, 0, -2);
+				avatarGO.transform.FindChild("avatar").localPosition = new Vector3(0, 0, -3);
 			} else {
-				Transform headPArent = lemurHead.transform.FindChild("PlayerAvatar");
-				if(headPArent != null) {
-					headPArent.FindChild("avatar").GetComponent<UITexture>().mainTexture = playerAvatar;
+				Transform avatarTransform = lemurHead.transform.FindChild("PlayerAvatar");
+				if(avatarTransform != null) {
+					avatarTransform.FindChild("avatar").GetComponent<UITexture>().mainTexture = playerAvatar;
 				}
 			}
 		}
@@ -331,17 +331,17 @@ public class WinMap : BaseWindow {
 	/// island. The strong one (100) is an effectively instant snap.
 	/// </summary>
 	private void centerOnIslandButton(GameObject btn, bool simulateClick = false) {
-		var tmp = btn.AddComponent<UICenterOnChild>();
-		tmp.oneShot = true;
+		var centerOnChild = btn.AddComponent<UICenterOnChild>();
+		centerOnChild.oneShot = true;
 		if(simulateClick) {
-			tmp.springStrength = 8f;
+			centerOnChild.springStrength = 8f;
 		} else {
-			tmp.springStrength = 100f;
+			centerOnChild.springStrength = 100f;
 		}
 		if(simulateClick) {
-			tmp.onFinished = onCenterOnIslandButtonFinished;
+			centerOnChild.onFinished = onCenterOnIslandButtonFinished;
 		}
-		tmp.inited = true;
+		centerOnChild.inited = true;
 	}
 
 	void onCenterOnIslandButtonFinished() {
@@ -381,15 +381,15 @@ public class WinMap : BaseWindow {
 	}
 
 	private void OnTweenScaleUpdate(TweenScale tween) {
-		Vector4 tmp = originalClipRange;
+		Vector4 clipRange = originalClipRange;
 		// The clip size is divided by the zoom so the visible area shrinks as the map grows. For
 		// example, a width of 900 at scale 1.5 becomes 600. The clip center is kept from the
 		// current panel so dragging is preserved.
-		tmp.z /= tween.scale.x;
-		tmp.w /= tween.scale.y;
-		tmp.x = dragPanel.panel.clipRange.x;
-		tmp.y = dragPanel.panel.clipRange.y;
-		dragPanel.panel.clipRange = tmp;
+		clipRange.z /= tween.scale.x;
+		clipRange.w /= tween.scale.y;
+		clipRange.x = dragPanel.panel.clipRange.x;
+		clipRange.y = dragPanel.panel.clipRange.y;
+		dragPanel.panel.clipRange = clipRange;
 		centerOnIslandButton(selectedIslandButton.gameObject);
 	}
 
@@ -425,8 +425,8 @@ public class WinMap : BaseWindow {
 				// The friend's level is shifted by one and divided by the pack size. For example,
 				// with N levels per pack, level N-1 lands on index 1. Values past the last island
 				// are clamped to it.
-				int islandIndex = (int) ((item.currentLevel + 1) / OverallConsts.CountLevelsInPack);
-				int maxCountIslands = (int)OverallConsts.CountLevels / OverallConsts.CountLevelsInPack;
+				int islandIndex = (item.currentLevel + 1) / OverallConsts.CountLevelsInPack;
+				int maxCountIslands = OverallConsts.CountLevels / OverallConsts.CountLevelsInPack;
 				if(islandIndex >= maxCountIslands) {
 					islandIndex = maxCountIslands - 1;
 				}
