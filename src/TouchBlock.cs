@@ -72,8 +72,8 @@ public class TouchBlockManager : MonoBehaviour {
 	/// before it is replaced.
 	/// </summary>
 	private void addAnimationTouchBlock(System.EventArgs eventArgs) {
-		PopUpEventArgs showEventArgs = eventArgs as PopUpEventArgs;
-		int layer = showEventArgs.layer;
+		PopUpEventArgs popUpEventArgs = eventArgs as PopUpEventArgs;
+		int layer = popUpEventArgs.layer;
 		Destroy(_animationTouchBlock);
 		_animationTouchBlock = touchBlockFactory.createTouchBlock();
 		locate(_animationTouchBlock,layer,PopUpConsts.LayerAnimationTouchBlockShift);
