@@ -129,11 +129,11 @@ public class WinGoalCompleteAnimation : MonoBehaviour {
 		}
 	}
 
-	private GameObject animateKey(GameObject prefabs, Transform fromTransform, Transform toTransform, float duration, bool withCurvingPath, bool withAlpha, bool withScale) {
+	private GameObject animateKey(GameObject keyObject, Transform fromTransform, Transform toTransform, float duration, bool withStraightPath, bool withAlpha, bool withScale) {
 		Vector3 from =  fromTransform.position - new Vector3(0, 0, 1.0f);
 		Vector3 to =  toTransform.position - new Vector3(0, 0, 1.0f);
 
-		GameObject newKeyGo = Instantiate(prefabs) as GameObject;
+		GameObject newKeyGo = Instantiate(keyObject) as GameObject;
 		newKeyGo.transform.parent = transform;
 		
 		newKeyGo.AddComponent<UIPanel>();
@@ -141,7 +141,7 @@ public class WinGoalCompleteAnimation : MonoBehaviour {
 		
 		// true gives a straight two-point path; false adds bends at 50%/90% and 20%/50% of the
 		// offset, e.g. from (100,200) to (0,0) gives (50,180) and (20,100).
-		if (withCurvingPath) {
+		if (withStraightPath) {
 			path = new Vector3[2];
 		} else {
 			path = new Vector3[4];
