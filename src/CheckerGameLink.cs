@@ -4,7 +4,7 @@ using System.Collections;
 
 public class CheckerGameLink : Singleton<CheckerGameLink>
 {
-    private bool _isActive;
+    private bool _isDeactivated;
     private string _currentGamePackageName;
     private string _newGamePackageName;
 
@@ -17,12 +17,12 @@ public class CheckerGameLink : Singleton<CheckerGameLink>
 
     public void deactivation()
     {
-        _isActive = true;
+        _isDeactivated = true;
     }
 
     public bool canShow()
     {
-        return !_isActive && _currentGamePackageName != _newGamePackageName;
+        return !_isDeactivated && _currentGamePackageName != _newGamePackageName;
     }
 
     public string getNewPackageName()
