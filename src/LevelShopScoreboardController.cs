@@ -59,8 +59,7 @@ public class LevelShopScoreboardController : MonoBehaviour
 		}
 		// Swiping is only enabled when there are more than five avatars, because up to five fit in
 		// view.
-		bool enabled = this._avatars.Count > 5;
-		this._swipeCollider.enabled = enabled;
+		this._swipeCollider.enabled = this._avatars.Count > 5;
 	}
 	
 	private void showNPC()
@@ -113,7 +112,7 @@ public class LevelShopScoreboardController : MonoBehaviour
 	private void showFriends()
 	{
 		Dictionary<UserInformation, int> dictionary = new Dictionary<UserInformation, int>(LeaderboardStorage.Instance.getFirstUserOnLevel(this._indexLevel));
-		int num = GlobalDataKeeper.runtime.levels[this._indexLevel].playerHighScore;
+		int myScore = GlobalDataKeeper.runtime.levels[this._indexLevel].playerHighScore;
 		int i;
 		// Limited to ten rows. The loop also stops when all friends are used, even if the player
 		// is not yet placed.
@@ -125,22 +124,22 @@ public class LevelShopScoreboardController : MonoBehaviour
 			}
 			this.addAvatar();
 			LeaderBoard_Avatar leaderBoard_Avatar = this._avatars[this._avatars.Count - 1];
-			int num2 = 0;
+			int bestScore = 0;
 			UserInformation userInformation = new UserInformation();
 			foreach (KeyValuePair<UserInformation, int> current in dictionary)
 			{
 				// Friends with a score of 0 or less are never picked. userInformation then stays a
 				// blank object and is not removed.
-				if (num2 < current.Value)
+				if (bestScore < current.Value)
 				{
-					num2 = current.Value;
+					bestScore = current.Value;
 					userInformation = current.Key;
 				}
 			}
-			if (num > num2)
+			if (myScore > bestScore)
 			{
 				leaderBoard_Avatar.score.color = Color.yellow;
-				leaderBoard_Avatar.score.text = num.ToString();
+				leaderBoard_Avatar.score.text = myScore.ToString();
 				if (this._avatar != null)
 				{
 					leaderBoard_Avatar.picture.spriteName = "icon-user";
@@ -155,7 +154,7 @@ public class LevelShopScoreboardController : MonoBehaviour
 				}
 				// Marks the player as placed; this row takes no friend out, so that friend comes
 				// up again next pass.
-				num = -1;
+				myScore = -1;
 			}
 			else
 			{
@@ -163,39 +162,39 @@ public class LevelShopScoreboardController : MonoBehaviour
 				// Only the part of the name before the first space is shown.
 				leaderBoard_Avatar.nameLabel.text = (spaceIndex >= 0) ? userInformation.name.Remove(spaceIndex) : userInformation.name;
 				leaderBoard_Avatar.nameLabel.color = Color.white;
-				leaderBoard_Avatar.score.text = num2.ToString();
+				leaderBoard_Avatar.score.text = bestScore.ToString();
 				leaderBoard_Avatar.picture.color = Color.white;
 				leaderBoard_Avatar.picture.spriteName = "icon-user";
 				leaderBoard_Avatar.picture.MakePixelPerfect();
-				GameObject gameObject2 = this.createPlayerAvatarGO(leaderBoard_Avatar.transform, userInformation.avatar);
-				gameObject2.transform.FindChild("bg").gameObject.SetActive(true);
-				gameObject2.transform.localPosition = leaderBoard_Avatar.picture.transform.localPosition;
-				gameObject2.transform.localScale = Vector3.one;
-				gameObject2.transform.FindChild("bg").transform.localScale = leaderBoard_Avatar.picture.transform.localScale;
-				gameObject2.transform.FindChild("avatar").transform.localScale = leaderBoard_Avatar.picture.transform.localScale * 0.9f;
+				GameObject friendAvatarObject = this.createPlayerAvatarGO(leaderBoard_Avatar.transform, userInformation.avatar);
+				friendAvatarObject.transform.FindChild("bg").gameObject.SetActive(true);
+				friendAvatarObject.transform.localPosition = leaderBoard_Avatar.picture.transform.localPosition;
+				friendAvatarObject.transform.localScale = Vector3.one;
+				friendAvatarObject.transform.FindChild("bg").transform.localScale = leaderBoard_Avatar.picture.transform.localScale;
+				friendAvatarObject.transform.FindChild("avatar").transform.localScale = leaderBoard_Avatar.picture.transform.localScale * 0.9f;
 				leaderBoard_Avatar.picture.gameObject.SetActive(false);
 				dictionary.Remove(userInformation);
 			}
 		}
 		// Appends the player after everyone else if they were not yet placed and there is still
 		// room.
-		if (num > 0 && i != 10)
+		if (myScore > 0 && i != 10)
 		{
 			this.addAvatar();
-			LeaderBoard_Avatar leaderBoard_Avatar2 = this._avatars[this._avatars.Count - 1];
-			leaderBoard_Avatar2.score.color = Color.yellow;
-			leaderBoard_Avatar2.score.text = num.ToString();
+			LeaderBoard_Avatar leaderBoard_Avatar = this._avatars[this._avatars.Count - 1];
+			leaderBoard_Avatar.score.color = Color.yellow;
+			leaderBoard_Avatar.score.text = myScore.ToString();
 			if (this._avatar != null)
 			{
-				leaderBoard_Avatar2.picture.spriteName = "icon-user";
-				leaderBoard_Avatar2.picture.MakePixelPerfect();
-				GameObject gameObject3 = this.createPlayerAvatarGO(leaderBoard_Avatar2.transform, this._avatar);
-				gameObject3.transform.FindChild("bg").gameObject.SetActive(true);
-				gameObject3.transform.localPosition = leaderBoard_Avatar2.picture.transform.localPosition;
-				gameObject3.transform.localScale = Vector3.one;
-				gameObject3.transform.FindChild("bg").transform.localScale = leaderBoard_Avatar2.picture.transform.localScale;
-				gameObject3.transform.FindChild("avatar").transform.localScale = leaderBoard_Avatar2.picture.transform.localScale * 0.9f;
-				leaderBoard_Avatar2.picture.gameObject.SetActive(false);
+				leaderBoard_Avatar.picture.spriteName = "icon-user";
+				leaderBoard_Avatar.picture.MakePixelPerfect();
+				GameObject gameObject = this.createPlayerAvatarGO(leaderBoard_Avatar.transform, this._avatar);
+				gameObject.transform.FindChild("bg").gameObject.SetActive(true);
+				gameObject.transform.localPosition = leaderBoard_Avatar.picture.transform.localPosition;
+				gameObject.transform.localScale = Vector3.one;
+				gameObject.transform.FindChild("bg").transform.localScale = leaderBoard_Avatar.picture.transform.localScale;
+				gameObject.transform.FindChild("avatar").transform.localScale = leaderBoard_Avatar.picture.transform.localScale * 0.9f;
+				leaderBoard_Avatar.picture.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -212,9 +211,9 @@ public class LevelShopScoreboardController : MonoBehaviour
 		playerAvatarObject.transform.localScale = Vector3.one;
 		playerAvatarObject.transform.localPosition = Vector3.zero;
 		playerAvatarObject.transform.FindChild("bg").gameObject.SetActive(false);
-		UITexture component = playerAvatarObject.transform.FindChild("avatar").GetComponent<UITexture>();
-		component.mainTexture = playerAvatar;
-		component.MakePixelPerfect();
+		UITexture avatarTexture = playerAvatarObject.transform.FindChild("avatar").GetComponent<UITexture>();
+		avatarTexture.mainTexture = playerAvatar;
+		avatarTexture.MakePixelPerfect();
 		return playerAvatarObject;
 	}
 	
@@ -225,7 +224,7 @@ public class LevelShopScoreboardController : MonoBehaviour
 		gameObject.transform.parent = this.ojParentAvatars.transform;
 		gameObject.transform.localScale = localScale;
 		// Row index times the spacing, measured from StartXPositionAvatar.
-		float x = LevelShopConsts.StartXPositionAvatar + LevelShopConsts.DistanceBetweenAvatar * (float)this._avatars.Count;
+		float x = LevelShopConsts.StartXPositionAvatar + LevelShopConsts.DistanceBetweenAvatar * this._avatars.Count;
 		gameObject.transform.localPosition = new Vector3(x, 0f, 0f);
 		this._avatars.Add(gameObject.GetComponent<LeaderBoard_Avatar>());
 	}
@@ -265,7 +264,7 @@ public class LevelShopScoreboardController : MonoBehaviour
 		border.transform.parent = this.ojParentAvatars.transform;
 		border.transform.localScale = Vector3.zero;
 		// Placed after the last avatar, so it must run after addAvatars has filled _avatars.
-		float x = LevelShopConsts.DistanceBorder + LevelShopConsts.StartXPositionAvatar + LevelShopConsts.DistanceBetweenAvatar * (float)(this._avatars.Count - 1);
+		float x = LevelShopConsts.DistanceBorder + LevelShopConsts.StartXPositionAvatar + LevelShopConsts.DistanceBetweenAvatar * (this._avatars.Count - 1);
 		border.transform.localPosition = new Vector3(x, 0f, 0f);
 	}
 }
