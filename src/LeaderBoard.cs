@@ -82,14 +82,14 @@ public class LeaderBoard : MonoBehaviour
 			LeaderBoard_Avatar avatar = _avatars[_avatars.Count - 1];
 			int score = 0;
 			UserInformation user = new UserInformation();
-			foreach (KeyValuePair<UserInformation, int> k in scoreBeforeLvl)
+			foreach (KeyValuePair<UserInformation, int> pair in scoreBeforeLvl)
 			{
 				// Strict comparison: friends with score 0 are never chosen, and user stays an
 				// empty UserInformation.
-				if (score < k.Value)
+				if (score < pair.Value)
 				{
-					score = k.Value;
-					user = k.Key;
+					score = pair.Value;
+					user = pair.Key;
 				}
 			}
 			// Once the player outranks the best remaining friend, the player takes this slot and
@@ -122,12 +122,12 @@ public class LeaderBoard : MonoBehaviour
 				avatar.picture.color = Color.white;
 				avatar.picture.spriteName = "icon-user";
 				avatar.picture.MakePixelPerfect();
-				GameObject g = WinMap.runtime.createPlayerAvatarGO(avatar.transform, user.avatar);
-				g.transform.FindChild("bg").gameObject.SetActive(true);
-				g.transform.localPosition = avatar.picture.transform.localPosition;
-				g.transform.localScale = Vector3.one;
-				g.transform.FindChild("bg").transform.localScale = avatar.picture.transform.localScale;
-				g.transform.FindChild("avatar").transform.localScale = avatar.picture.transform.localScale * 0.9F;
+				GameObject friendAvatarObject = WinMap.runtime.createPlayerAvatarGO(avatar.transform, user.avatar);
+				friendAvatarObject.transform.FindChild("bg").gameObject.SetActive(true);
+				friendAvatarObject.transform.localPosition = avatar.picture.transform.localPosition;
+				friendAvatarObject.transform.localScale = Vector3.one;
+				friendAvatarObject.transform.FindChild("bg").transform.localScale = avatar.picture.transform.localScale;
+				friendAvatarObject.transform.FindChild("avatar").transform.localScale = avatar.picture.transform.localScale * 0.9F;
 				avatar.picture.gameObject.SetActive(false);
 				scoreBeforeLvl.Remove(user);
 			}
@@ -156,15 +156,15 @@ public class LeaderBoard : MonoBehaviour
 	
 	private void addAvatar()
 	{
-		GameObject obj = (GameObject)Instantiate(prefabAvatar, prefabAvatar.transform.localPosition, prefabAvatar.transform.localRotation);
-		Vector3 position = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, obj.transform.localPosition.z);
-		Vector3 scale = new Vector3(obj.transform.localScale.x, obj.transform.localScale.y, obj.transform.localScale.z);;
-		obj.transform.parent = ojParentAvatars.transform;
-		obj.transform.localPosition = position;
-		obj.transform.localScale = scale;
+		GameObject avatarObject = (GameObject)Instantiate(prefabAvatar, prefabAvatar.transform.localPosition, prefabAvatar.transform.localRotation);
+		Vector3 position = new Vector3(avatarObject.transform.localPosition.x, avatarObject.transform.localPosition.y, avatarObject.transform.localPosition.z);
+		Vector3 scale = new Vector3(avatarObject.transform.localScale.x, avatarObject.transform.localScale.y, avatarObject.transform.localScale.z);
+		avatarObject.transform.parent = ojParentAvatars.transform;
+		avatarObject.transform.localPosition = position;
+		avatarObject.transform.localScale = scale;
 		// Slots are laid out left to right, 150 units apart.
-		obj.transform.localPosition += new Vector3(_distanceBetween, 0f, 0f) * _avatars.Count;		
-		_avatars.Add(obj.GetComponent<LeaderBoard_Avatar>());
+		avatarObject.transform.localPosition += new Vector3(_distanceBetween, 0f, 0f) * _avatars.Count;		
+		_avatars.Add(avatarObject.GetComponent<LeaderBoard_Avatar>());
 	}
 	
 	private List<LeaderBoard_Avatar> _avatars = new List<LeaderBoard_Avatar>();
