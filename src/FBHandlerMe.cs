@@ -19,9 +19,9 @@ public class FBHandlerMe
 
     public FBHandlerMe(System.Action completeHandler, System.Action errorHandler)
     {
-        this._destroyState = (FBHandlerMe.State) new FBHandlerMe.DestroyState(this);
-        this._idleState = (FBHandlerMe.State) new FBHandlerMe.IdleState(this);
-        this._downloadsState = (FBHandlerMe.State) new FBHandlerMe.DownloadsState(this);
+        this._destroyState = new FBHandlerMe.DestroyState(this);
+        this._idleState = new FBHandlerMe.IdleState(this);
+        this._downloadsState = new FBHandlerMe.DownloadsState(this);
         this._currentState = this._idleState;
         this._completeMeLoading = completeHandler;
         this._errorMeLoading = errorHandler;
@@ -139,7 +139,7 @@ public class FBHandlerMe
 
         private void meAvatarHandler(Texture2D texture)
         {
-            if ((UnityEngine.Object) texture == (UnityEngine.Object) null)
+            if (texture == null)
             {
                 // With no avatar the score is never requested, so both flags are false.
                 this._FBHandlerMe.transmitMeInfoToGame(false, false, false);
@@ -154,8 +154,8 @@ public class FBHandlerMe
         private void tryDonwloadMeScore()
         {
             JSONControll jsonControll = JSONControll.creatJsonController();
-            string str = "{\"type\":\"get\",\"values\":[" + '"' + this._FBHandlerMe._meInfo.id + '"' + "]}";
-            jsonControll.POST(str, new Action<string>(this.successHandlerMeScore), new Action(this.errorHandlerMeScore));
+            string request = "{\"type\":\"get\",\"values\":[" + '"' + this._FBHandlerMe._meInfo.id + '"' + "]}";
+            jsonControll.POST(request, new Action<string>(this.successHandlerMeScore), new Action(this.errorHandlerMeScore));
         }
 
         private void successHandlerMeScore(string jsonString)
@@ -170,27 +170,27 @@ public class FBHandlerMe
                 this.choiseLocalScore();
                 return;
             }
-            int[] numArray = new int[OverallConsts.CountLevels];
+            int[] fbScores = new int[OverallConsts.CountLevels];
             string id = this._FBHandlerMe._meInfo.id;
             for (int index = 0; index < OverallConsts.CountLevels; ++index)
-                numArray[index] = index >= playerScore[id].Length ? 0 : playerScore[id][index];
-            int num = Array.FindLastIndex<int>(numArray, (Predicate<int>) (score => score != 0));
+                fbScores[index] = index >= playerScore[id].Length ? 0 : playerScore[id][index];
+            int lastScoredLevel = Array.FindLastIndex<int>(fbScores, score => score != 0);
             // The last level with a nonzero score counts as reached. An all-zero array gives level
             // 0.
-            this._FBHandlerMe._meInfo.currentLevel = num == -1 ? 0 : num;
+            this._FBHandlerMe._meInfo.currentLevel = lastScoredLevel == -1 ? 0 : lastScoredLevel;
             // Compare from the highest level down. The first level where the scores differ decides
             // the winner, so progress further in the game outweighs better scores on earlier
             // levels.
             for (int index = OverallConsts.CountLevels - 1; index >= 0; --index)
             {
                 int playerHighScore = GlobalDataKeeper.runtime.levels[index].playerHighScore;
-                int num1 = numArray[index];
-                if (playerHighScore < num1)
+                int fbScore = fbScores[index];
+                if (playerHighScore < fbScore)
                 {
-                    this.choiseFBScore(numArray, playerGoals[id]);
+                    this.choiseFBScore(fbScores, playerGoals[id]);
                     return;
                 }
-                if (playerHighScore > num1)
+                if (playerHighScore > fbScore)
                 {
                     this.choiseLocalScore();
                     return;
@@ -223,7 +223,7 @@ public class FBHandlerMe
                 {
                     for (int j = 0; j < OverallConsts.CountChainsInIsland; ++j)
                     {
-                        string key = string.Format("GoalsProgress_Pack{0}_Chain{1}", (object)i, (object)j);
+                        string key = string.Format("GoalsProgress_Pack{0}_Chain{1}", i, j);
                         PlayerPrefs.SetInt(key, fbGoals[i * OverallConsts.CountChainsInIsland + j]);
                     }
                 }
@@ -236,9 +236,9 @@ public class FBHandlerMe
                 level.gainedStars = Common.getGainedStars(level, fbScores[index]);
             }
             // Resume at the level after the last scored one, clamped to the final level.
-            int index1 = Mathf.Min(OverallConsts.CountLevels - 1, this._FBHandlerMe._meInfo.currentLevel + 1);
-            GlobalDataKeeper.runtime.levelToPlay = GlobalDataKeeper.runtime.levels[index1];
-            GlobalDataKeeper.runtime.lastPlayedLevel = GlobalDataKeeper.runtime.levels[index1];
+            int levelToPlayIndex = Mathf.Min(OverallConsts.CountLevels - 1, this._FBHandlerMe._meInfo.currentLevel + 1);
+            GlobalDataKeeper.runtime.levelToPlay = GlobalDataKeeper.runtime.levels[levelToPlayIndex];
+            GlobalDataKeeper.runtime.lastPlayedLevel = GlobalDataKeeper.runtime.levels[levelToPlayIndex];
             PlayerPrefs.SetInt("lemur_head_Island_onLevel", GlobalDataKeeper.runtime.levelToPlay.num);
             GlobalDataKeeper.runtime.Save();
             // needReloaded=true makes the map scene reload so it shows the cloud progress.
