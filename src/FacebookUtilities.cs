@@ -5,18 +5,18 @@ using UnityEngine;
 
 public class FacebookUtilities : MonoBehaviour
 {
-    private static FacebookUtilities _instance = (FacebookUtilities) null;
+    private static FacebookUtilities _instance = null;
     public static FacebookUtilities instance
     {
         get
         {
             // Created on first use and kept across scene loads, so coroutines keep running through
             // scene changes.
-            if ((UnityEngine.Object) FacebookUtilities._instance == (UnityEngine.Object) null)
+            if (FacebookUtilities._instance == null)
             {
                 GameObject gameObject = new GameObject();
                 gameObject.name = "FacebookUtilities";
-                UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object) gameObject);
+                UnityEngine.Object.DontDestroyOnLoad(gameObject);
                 FacebookUtilities._instance = gameObject.AddComponent<FacebookUtilities>();
             }
             return FacebookUtilities._instance;
@@ -32,15 +32,15 @@ public class FacebookUtilities : MonoBehaviour
         if (PlayerPrefs.GetInt("PostedMessage", 0) == 1)
             return;
         PlayerPrefs.SetInt("PostedMessage", 1);
-        string str1 = "Paradise Bubble Quest";
-        string str2 = "http://media.example/ico/icon144";
-        string str3;
+        string linkName = "Paradise Bubble Quest";
+        string picture = "http://media.example/ico/icon144";
+        string link;
         // The store link depends on the store the build is running on.
         if (!AmazonChecker.isAmazon())
-            str3 = "play.google.com/store/apps/details?id=" + GlobalConstants.BundleName;
+            link = "play.google.com/store/apps/details?id=" + GlobalConstants.BundleName;
         else
-            str3 = "amazon.com/gp/mas/dl/android/" + GlobalConstants.BundleName;
-        FB.Feed(string.Empty, str3, str1, string.Empty, string.Empty, str2, string.Empty, string.Empty, string.Empty, string.Empty, null, null);
+            link = "amazon.com/gp/mas/dl/android/" + GlobalConstants.BundleName;
+        FB.Feed(string.Empty, link, linkName, string.Empty, string.Empty, picture, string.Empty, string.Empty, string.Empty, string.Empty, null, null);
     }
 
     public void fetchProfileImageForUserId(string userId, Action<Texture2D> completionHandler)
@@ -52,12 +52,12 @@ public class FacebookUtilities : MonoBehaviour
     private IEnumerator fetchImageAtUrl(string url, Action<Texture2D> completionHandler)
     {
         WWW request = new WWW(url);
-        yield return (object) request;
+        yield return request;
         if (!string.IsNullOrEmpty(request.error))
         {
-            UnityEngine.Debug.Log((object) ("Error attempting to load profile image: " + request.error));
+            UnityEngine.Debug.Log("Error attempting to load profile image: " + request.error);
             if (completionHandler != null)
-                completionHandler((Texture2D) null);
+                completionHandler(null);
         }
         else if (completionHandler != null)
             completionHandler(request.texture);
@@ -68,7 +68,7 @@ public class FacebookUtilities : MonoBehaviour
         System.Collections.Generic.Dictionary<string, string> formData = new System.Collections.Generic.Dictionary<string, string>();
         formData.Add("score", score.ToString());
         string query = FB.UserId + "/scores";
-        FB.API(query, HttpMethod.POST, (FacebookDelegate) (result =>
+        FB.API(query, HttpMethod.POST, result =>
         {
             if (completionHandler == null)
                 return;
@@ -76,20 +76,20 @@ public class FacebookUtilities : MonoBehaviour
                 completionHandler(false);
             else
                 completionHandler(result.Text.ToLower() == "true");
-        }), formData);
+        }, formData);
     }
 
     public void getScores(string userId, Action<string, string> onComplete)
     {
         string query = userId + "/scores";
-        FB.API(query, HttpMethod.GET, (FacebookDelegate) (result =>
+        FB.API(query, HttpMethod.GET, result =>
         {
             if (onComplete == null)
                 return;
             if (!string.IsNullOrEmpty(result.Error))
-                onComplete(result.Error, (string) null);
+                onComplete(result.Error, null);
             else
-                onComplete((string) null, result.Text);
-        }), (System.Collections.Generic.Dictionary<string, string>) null);
+                onComplete(null, result.Text);
+        }, null);
     }
 }
