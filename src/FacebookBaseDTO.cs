@@ -14,7 +14,7 @@ public class FacebookBaseDTO
 
     public override string ToString()
     {
-        return JsonFormatter.prettyPrint(Json.encode((object) this)) ?? string.Empty;
+        return JsonFormatter.prettyPrint(Json.encode(this)) ?? string.Empty;
     }
 }
 

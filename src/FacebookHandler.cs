@@ -34,7 +34,7 @@ public class FacebookHandler : Singleton<FacebookHandler>
         // These handlers are added on every tryLogin call. They run once when the load completes,
         // or when the callback reports not signed in, and are then cleared.
         this._EndLoading += new Action(GlobalDataKeeper.runtime.hideLoadingPanel);
-        this._EndLoading += (Action) (() => EventDispatcher.Instance.Dispatch("FBAvatarDonwloaded", new EventArgs()));
+        this._EndLoading += () => EventDispatcher.Instance.Dispatch("FBAvatarDonwloaded", new EventArgs());
         FB.Login(this._neededPermissions, new FacebookDelegate(callbackLogin));
     }
 
@@ -48,8 +48,8 @@ public class FacebookHandler : Singleton<FacebookHandler>
             this._friendsHandler.destroy();
         if (this._meHandler != null)
             this._meHandler.destroy();
-        this._friendsHandler = (FBHandlerFriends) null;
-        this._meHandler = (FBHandlerMe) null;
+        this._friendsHandler = null;
+        this._meHandler = null;
         FB.Logout();
         AvatarsStorage.Instance.logoutFacebook();
         LeaderboardStorage.Instance.clearScore();
@@ -75,13 +75,13 @@ public class FacebookHandler : Singleton<FacebookHandler>
             if (this._StartLoading != null)
             {
                 this._StartLoading();
-                this._StartLoading = (Action) null;
+                this._StartLoading = null;
             }
             FacebookUtilities.instance.postMessageToFeed();
             bonusControll.addFirstFacebookBonus();
             FlurryHandler.Instance.ConnectFB();
             // Without tryLogin there are no end handlers, so no completion callback is passed.
-            this.downloadFriendsAndMe(this._EndLoading == null ? (Action) null : new Action(this.endLoadingMe));
+            this.downloadFriendsAndMe(this._EndLoading == null ? null : new Action(this.endLoadingMe));
         }
         else
         {
@@ -94,7 +94,7 @@ public class FacebookHandler : Singleton<FacebookHandler>
         if (this._EndLoading == null)
             return;
         this._EndLoading();
-        this._EndLoading = (Action) null;
+        this._EndLoading = null;
     }
 
     private void downloadFriendsAndMe(Action completeHandler)
