@@ -41,19 +41,19 @@ public class FlurryInformer
     public virtual string[] getValues(FlurryInformer.Parameter[] parameters)
     {
         int length = parameters.Length;
-        string[] strArray = new string[length];
+        string[] values = new string[length];
         for (int index = 0; index < length; ++index)
         {
             FlurryInformer.Parameter parameter = parameters[index];
             if (this._valueGeters.ContainsKey(parameter))
-                strArray[index] = this._valueGeters[parameter]();
+                values[index] = this._valueGeters[parameter]();
             else
             {
-                Debug.LogError((object) ("Not choise Get method for parameter: " + parameter.ToString()));
-                strArray[index] = string.Empty;
+                Debug.LogError("Not choise Get method for parameter: " + parameter.ToString());
+                values[index] = string.Empty;
             }
         }
-        return strArray;
+        return values;
     }
 
     public virtual Dictionary<string, string> getDictionaryParametersAndValues(FlurryInformer.Parameter[] parameters)
@@ -74,7 +74,7 @@ public class FlurryInformer
     private string getSoftCurrency()
     {
         string str;
-        if ((UnityEngine.Object)GlobalDataKeeper.runtime == (UnityEngine.Object)null)
+        if (GlobalDataKeeper.runtime == null)
             str = MathUtil.roundOff(PlayerPrefs.GetInt("bananas", 0), 500).ToString();
         else
             str = MathUtil.roundOff(GlobalDataKeeper.runtime.bananas, 500).ToString();
@@ -84,7 +84,7 @@ public class FlurryInformer
     private string getHardCurrency()
     {
         string str;
-        if ((UnityEngine.Object)GlobalDataKeeper.runtime == (UnityEngine.Object)null)
+        if (GlobalDataKeeper.runtime == null)
             str = MathUtil.roundOff(PlayerPrefs.GetInt("gems", 0), 10).ToString();
         else
             str = MathUtil.roundOff(GlobalDataKeeper.runtime.gems, 10).ToString();
@@ -94,7 +94,7 @@ public class FlurryInformer
     private string getEnergyCurrency()
     {
         string str;
-        if ((UnityEngine.Object) GlobalDataKeeper.runtime == (UnityEngine.Object) null)
+        if (GlobalDataKeeper.runtime == null)
             str = PlayerPrefs.GetInt("energy", 5).ToString();
         else
             str = GlobalDataKeeper.runtime.energy.ToString();
@@ -104,7 +104,7 @@ public class FlurryInformer
     private string getProgressLevelNumber()
     {
         string str;
-        if ((UnityEngine.Object) GlobalDataKeeper.runtime == (UnityEngine.Object) null || GlobalDataKeeper.runtime.levelToPlay == null)
+        if (GlobalDataKeeper.runtime == null || GlobalDataKeeper.runtime.levelToPlay == null)
             str = PlayerPrefs.GetInt("levelToPlay", 1).ToString();
         else
             str = GlobalDataKeeper.runtime.levelToPlay.num.ToString();
@@ -114,7 +114,7 @@ public class FlurryInformer
     private string getCurrentLevelNumber()
     {
         string str;
-        if ((UnityEngine.Object) GlobalDataKeeper.runtime == (UnityEngine.Object) null || GlobalDataKeeper.runtime.selectedLevel == null)
+        if (GlobalDataKeeper.runtime == null || GlobalDataKeeper.runtime.selectedLevel == null)
             str = PlayerPrefs.GetInt("levelToPlay", 1).ToString();
         else
             str = GlobalDataKeeper.runtime.selectedLevel.num.ToString();

@@ -47,7 +47,7 @@ public class FlurryTimers : MonoBehaviour
   {
     if (!this._alredyInit)
     {
-      Debug.LogError((object) "Class FlurryTimer not init");
+      Debug.LogError("Class FlurryTimer not init");
       return 0;
     }
     // Returned in minutes.
@@ -58,7 +58,7 @@ public class FlurryTimers : MonoBehaviour
   {
     if (!this._alredyInit)
     {
-      Debug.LogError((object) "Class FlurryTimer not init");
+      Debug.LogError("Class FlurryTimer not init");
       return 0;
     }
     return this._timeBetweenLevel;
@@ -68,7 +68,7 @@ public class FlurryTimers : MonoBehaviour
   {
     if (!this._alredyInit)
     {
-      Debug.LogError((object) "Class FlurryTimer not init");
+      Debug.LogError("Class FlurryTimer not init");
       return 0;
     }
     return this._timeSpent;
@@ -90,14 +90,12 @@ public class FlurryTimers : MonoBehaviour
 
   private void initFirstAwake()
   {
-    int @int = PlayerPrefs.GetInt("timeonfirstawake", 0);
-    this._timeFirstAwake = @int * 60;
+    this._timeFirstAwake = PlayerPrefs.GetInt("timeonfirstawake", 0) * 60;
   }
 
   private void initBetweenLevel()
   {
-    int @int = PlayerPrefs.GetInt("timebetweenlvl", 0);
-    this._timeBetweenLevel = @int;
+    this._timeBetweenLevel = PlayerPrefs.GetInt("timebetweenlvl", 0);
   }
 
   private void initSpent()
