@@ -41,8 +41,8 @@ public class FlurryInformerGame : FlurryInformer
 
   private void setUpAttempt(string prefix = "", bool withDelete = false)
   {
-    int num = GlobalDataKeeper.runtime.selectedLevel.num;
-    string key = prefix + "AttemptNum" + num.ToString();
+    int levelNumber = GlobalDataKeeper.runtime.selectedLevel.num;
+    string key = prefix + "AttemptNum" + levelNumber.ToString();
     if (withDelete)
       PlayerPrefs.DeleteKey(key);
     int val = PlayerPrefs.GetInt(key, 0) + 1;
@@ -76,16 +76,16 @@ public class FlurryInformerGame : FlurryInformer
 
   private string getAttempts()
   {
-    int num = GlobalDataKeeper.runtime.selectedLevel.num;
-    string key = "AttemptNum" + num.ToString();
+    int levelNumber = GlobalDataKeeper.runtime.selectedLevel.num;
+    string key = "AttemptNum" + levelNumber.ToString();
     // With no stored counter the default is 1, matching the first attempt.
     return PlayerPrefs.GetInt(key, 1).ToString();
   }
 
   private string getGoalAttempts()
   {
-    int num = GlobalDataKeeper.runtime.selectedLevel.num;
-    string key = "GoalAttemptNum" + num.ToString();
+    int levelNumber = GlobalDataKeeper.runtime.selectedLevel.num;
+    string key = "GoalAttemptNum" + levelNumber.ToString();
     return PlayerPrefs.GetInt(key, 1).ToString();
   }
 }

@@ -23,7 +23,7 @@ namespace com.daltarix.madagascar.flurry
         public void startGameScene(BirdController birdController, CounterTypes counterTypes)
         {
             this._timers.startLevel();
-            this._flurryInformer = (FlurryInformer) new FlurryInformerGame(this._timers, birdController, counterTypes);
+            this._flurryInformer = new FlurryInformerGame(this._timers, birdController, counterTypes);
         }
 
         public void endGameScene()
@@ -33,7 +33,7 @@ namespace com.daltarix.madagascar.flurry
 
         private IEnumerator SendLogWithDelay(string nameLog, Dictionary<string, string> dictionary, float delay)
         {
-            yield return (object)new WaitForSeconds(delay);
+            yield return new WaitForSeconds(delay);
             FlurryWrapper.LogEventWithParametrs(nameLog, dictionary);
         }
 
@@ -71,7 +71,7 @@ namespace com.daltarix.madagascar.flurry
             };
 
             Dictionary<string, string> dictionary = this._flurryInformer.getDictionaryParametersAndValues(parameters);
-            int num = GlobalDataKeeper.runtime.selectedLevel.num;
+            int levelNumber = GlobalDataKeeper.runtime.selectedLevel.num;
             string eventName;
             if (nameEvent == "win")
             {
@@ -88,8 +88,7 @@ namespace com.daltarix.madagascar.flurry
             else
                 eventName = "replay_finish_lvl_";
             // The level number is added to the event name, e.g. "finish_lvl_12".
-            string str = eventName + num.ToString();
-            FlurryWrapper.LogEventWithParametrs(str, dictionary);
+            FlurryWrapper.LogEventWithParametrs(eventName + levelNumber.ToString(), dictionary);
         }
 
         public void BuyBoost(BoostInfo.Type boost, string NameOfWindow)
