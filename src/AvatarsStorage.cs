@@ -56,7 +56,7 @@ public class AvatarsStorage
         string pathPlayerInfo = _prefixPath + "meInfo";
         string pathPlayerAvatar = _prefixPath + "meAvatar";
 
-        UserInformation cInfo = null;
+        UserInformation meInfo = null;
 
         if(File.Exists(pathPlayerInfo) && File.Exists(pathPlayerAvatar))
         {
@@ -64,13 +64,13 @@ public class AvatarsStorage
                 using (FileStream fs = new FileStream(pathPlayerInfo, FileMode.Open))
                 {
                     var bf = new BinaryFormatter();
-                    cInfo = new UserInformation((UserInformation)bf.Deserialize(fs));
+                    meInfo = new UserInformation((UserInformation)bf.Deserialize(fs));
                 }
-                cInfo.avatar = new Texture2D(64,64);
-                cInfo.avatar.LoadImage(File.ReadAllBytes(pathPlayerAvatar));
+                meInfo.avatar = new Texture2D(64,64);
+                meInfo.avatar.LoadImage(File.ReadAllBytes(pathPlayerAvatar));
             }catch{
                 Debug.LogWarning(FBConsts.TAG_ERROR + "Me Info and Avatars not parse");
-                cInfo = null;
+                meInfo = null;
             }
         }
 
@@ -78,11 +78,11 @@ public class AvatarsStorage
         List<UserInformation> resultFriends = new List<UserInformation>();
 		string[] fileArray = Directory.GetFiles(_prefixPath + "friends/");
        
-	    foreach(string nameFile in fileArray){
-			string cleanName = nameFile.Replace(_prefixPath + "friends/", string.Empty);
+	    foreach(string filePath in fileArray){
+			string cleanName = filePath.Replace(_prefixPath + "friends/", string.Empty);
 	        if (cleanName.Contains("Info"))
 	        {                        
-	            using (var fs = new FileStream(nameFile, FileMode.Open))
+	            using (var fs = new FileStream(filePath, FileMode.Open))
 	            {
 	                var bf = new BinaryFormatter();
 	                try{
@@ -111,8 +111,8 @@ public class AvatarsStorage
 		
 		resultFriends.RemoveAll(ui => ui.avatar == null);
 		
-		if(cInfo != null)
-           me = new UserInformation(cInfo);
+		if(meInfo != null)
+           me = new UserInformation(meInfo);
         
         if(resultFriends.Count != 0)
            friends = new List<UserInformation>(resultFriends);
@@ -159,21 +159,21 @@ public class AvatarsStorage
 
 		deleteFilesFriendInfo();
 		
-        foreach (var c in friends)
+        foreach (var friend in friends)
         {
             // UserInformation to byte[]
             MemoryStream ms = new MemoryStream();
             BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(ms, c);
+            bf.Serialize(ms, friend);
             byte[] valuesBytes = ms.ToArray();
             
-            string pathValues = _prefixPath + "friends/" + c.id + "Info";
+            string pathValues = _prefixPath + "friends/" + friend.id + "Info";
             File.WriteAllBytes(pathValues, valuesBytes);
 
             // Avatar to byte[]
-            byte[] avatarBytes = c.avatar.EncodeToPNG();
+            byte[] avatarBytes = friend.avatar.EncodeToPNG();
 
-            string pathAvatar = _prefixPath + "friends/" + c.id + "Avatar";
+            string pathAvatar = _prefixPath + "friends/" + friend.id + "Avatar";
             File.WriteAllBytes(pathAvatar, avatarBytes);
         }
 
