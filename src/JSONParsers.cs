@@ -17,15 +17,15 @@ public class JSONParsers
         // Text before the first bracket is dropped; with no bracket the whole string is removed,
         // and both dictionaries stay empty.
         jsonString = FindJson(jsonString);
-        var deserializedDic = Json.Deserialize(jsonString) as List<object>;
-        if (deserializedDic == null)
+        var players = Json.Deserialize(jsonString) as List<object>;
+        if (players == null)
             return;
-        for (int i = 0; i < deserializedDic.Count; i++)
+        for (int i = 0; i < players.Count; i++)
         {
             int[] scoreArray = new int[OverallConsts.CountLevels];
             int[] goalsArray;
 
-            var dict = deserializedDic[i] as Dictionary<string, object>;
+            var dict = players[i] as Dictionary<string, object>;
             var data = dict["data"] as List<object>;
             var id = dict["id"].ToString();
 
@@ -44,19 +44,19 @@ public class JSONParsers
         {
             scores[i] = Convert.ToInt32(data[i].ToString());
         }
-        int g = FBConsts.firstPartScoresLength;
-        int s = FBConsts.firstPartScoresLength;
+        int position = FBConsts.firstPartScoresLength;
+        int scoreIndex = FBConsts.firstPartScoresLength;
         int countGoals = 0;
         goals = new int[0];
         // After that block the data is pairs of a kind code and a count, followed by that many
         // values; 11 fills goals, 12 continues scores. Values past the array ends are dropped but
         // still skipped.
-        while (g + 1 < data.Count)
+        while (position + 1 < data.Count)
         {
-            int switcher = Convert.ToInt32(data[g].ToString());
-            int count = Convert.ToInt32(data[g + 1].ToString());
-            g += 2;
-            if (switcher == 11)//goals
+            int kind = Convert.ToInt32(data[position].ToString());
+            int count = Convert.ToInt32(data[position + 1].ToString());
+            position += 2;
+            if (kind == 11)//goals
             {
                 if (goals.Length == 0)
                 {
@@ -64,19 +64,19 @@ public class JSONParsers
                 }
                 for (int j = 0; j < count && countGoals + j < goals.Length; j++)
                 {
-                    goals[countGoals + j] = Convert.ToInt32(data[g + j].ToString());
+                    goals[countGoals + j] = Convert.ToInt32(data[position + j].ToString());
                 }
                 countGoals += count;
-                g += count;
+                position += count;
             }
-            else if (switcher == 12)//point
+            else if (kind == 12)//point
             {
-                for (int j = 0; j < count && s + j < scores.Length; j++)
+                for (int j = 0; j < count && scoreIndex + j < scores.Length; j++)
                 {
-                    scores[s + j] = Convert.ToInt32(data[g + j].ToString());
+                    scores[scoreIndex + j] = Convert.ToInt32(data[position + j].ToString());
                 }
-                s += count;
-                g += count;
+                scoreIndex += count;
+                position += count;
             }
             else
             {
