@@ -140,12 +140,12 @@ public class LeaderboardStorage {
             {
                 int countOfLevelOfOnePair = reader.ReadInt32();
                 string id = reader.ReadString();
-                int[] pair = new int[countOfLevelOfOnePair];
+                int[] scores = new int[countOfLevelOfOnePair];
                 for (int j = 0; j < countOfLevelOfOnePair; j++)
                 {
-                    pair[j] = reader.ReadInt32();
+                    scores[j] = reader.ReadInt32();
                 }
-                dictionary.Add(id, pair);
+                dictionary.Add(id, scores);
             }
         }
         return dictionary;
