@@ -23,12 +23,12 @@ public class CutterAvatars : MonoBehaviour
 		pos.y = Mathf.FloorToInt((texture2d.height - size) / 2f);
 		
 		// создаём новую текстуру для обработки и выставляем размеры
-		Texture2D texture2 = new Texture2D(size, size, TextureFormat.ARGB32, false);
+		Texture2D rounded = new Texture2D(size, size, TextureFormat.ARGB32, false);
 		 
 		// забираем пиксели из оригинала со смещением
-		texture2.SetPixels(texture2d.GetPixels((int)pos.x, (int)pos.y, size, size));
+		rounded.SetPixels(texture2d.GetPixels((int)pos.x, (int)pos.y, size, size));
 		// "Применяем" изменения		
-		texture2.Apply(false ,false); 
+		rounded.Apply(false ,false); 
  
 
 
@@ -51,16 +51,16 @@ public class CutterAvatars : MonoBehaviour
 				if (distance > (size)/2.0f) 
 				{ 
 					// ...make the pixel transparent. 
-					texture2.SetPixel(i,j, color); 
-					texture2.SetPixel(i,size - j, color); 
-					texture2.SetPixel(size - i,j, color); 
-					texture2.SetPixel(size - i,size - j , color); 
+					rounded.SetPixel(i,j, color); 
+					rounded.SetPixel(i,size - j, color); 
+					rounded.SetPixel(size - i,j, color); 
+					rounded.SetPixel(size - i,size - j , color); 
 				} 
 			}  
 		} 
 		 
 		// Apply the changes to the texture and return it.   
-		texture2.Apply(false); 
-		return texture2; 		
+		rounded.Apply(false); 
+		return rounded; 		
 	}
 }
