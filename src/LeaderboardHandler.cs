@@ -92,9 +92,8 @@ public class LeaderboardHandler : global::Singleton<LeaderboardHandler>
         string string_score_secondPart = getScoresSecondPart(scoreLevelsSecondPart);
         string string_goals = getGoals(); 
 
-        string result = "{\"type\":\"put\",\"values\":{" +  "\"id\":\"" + FB.UserId + "\",\"data\":["
+        return "{\"type\":\"put\",\"values\":{" +  "\"id\":\"" + FB.UserId + "\",\"data\":["
         + string_score_fistPart + (string_score_secondPart == string.Empty ? string.Empty : ("," + string_score_secondPart)) + (string_goals == string.Empty ? string.Empty : ("," + string_goals)) + "]}}";
-        return result;
 	}
 	 
 	
