@@ -213,15 +213,15 @@ public class LastTutorial : MonoBehaviour {
 		return arrowObj;
 	}
 
-	private GameObject createArrow(Vector3 position, float deltaY = 0) {
+	private GameObject createArrow(Vector3 position, float shiftDown = 0) {
 		// Tilts by screen side: viewport x 0 gives -25 degrees, the centre 0, the right edge 25.
 		float offsetFromCentre = UICamera.mainCamera.WorldToViewportPoint(position).x  - 0.5f;
 		Quaternion rotation = Quaternion.Euler(0, 0,50f * offsetFromCentre);
 		GameObject go = createArrow(position, rotation);
 		TweenPosition tweenPosition = go.GetComponentInChildren<TweenPosition>();
-		// Shifts both tween ends down by deltaY.
-		tweenPosition.from -= new Vector3(0, deltaY, 0);
-		tweenPosition.to -= new Vector3(0, deltaY, 0);
+		// Shifts both tween ends down by shiftDown.
+		tweenPosition.from -= new Vector3(0, shiftDown, 0);
+		tweenPosition.to -= new Vector3(0, shiftDown, 0);
 		return go;
 	}
 

@@ -94,12 +94,12 @@ public class PlayerIconController : MonoBehaviour
         }
     }
 
-    public void goToFeaturedLevelPack(int indexLevelPack)
+    public void goToFeaturedLevelPack(int indexLevel)
     {
         GlobalDataKeeper.haveToPlayLevel = true;
-        // Stores indexLevelPack + 1 as the level number to play, which is later converted back to
+        // Stores indexLevel + 1 as the level number to play, which is later converted back to
         // an island through levelToIsland.
-        GlobalDataKeeper.numToPlayLevel = indexLevelPack + 1;
+        GlobalDataKeeper.numToPlayLevel = indexLevel + 1;
 
         StartCoroutine(goToFeaturedLevelPack());
     }
